@@ -1,0 +1,207 @@
+using System;
+using System.IO.Ports;
+using System.Threading;
+using System.Threading.Tasks;
+using Drabevex.Medicine.Network.Abstractions;
+using Drabevex.Medicine.Network.Abstractions.HardwareAbstractions;
+using Drabevex.Medicine.Network.Utils;
+
+namespace Drabevex.Medicine.Network.Adapters
+{
+    /// <summary>
+    /// Serial link that polls for incoming bytes and reopens the port whenever its state becomes
+    /// Closed.
+    /// </summary>
+    public class SerialPortDataAdapter : IHardwareAdapter, IHardwareListener, IHardwareSender
+    {
+        private SerialPortConnectionInfo   connectionInfo;
+        private CancellationTokenSource    source;
+        private SerialPort                 serialPort;
+        private Task                       listenTask;
+        
+        private EConnectionState connectionState;
+
+        public EHardwareAdapterType HardwareType { get; }
+
+        public event Action<byte[]> OnDataReceived;
+        public event Action OnConnectionStateChanged;
+        
+        public EConnectionState ConnectionState
+        {
+            get => connectionState;
+            // Setting Closed always starts Reconnect, so any code that closes the port also
+            // triggers a new connection attempt.
+            protected set
+            {
+                if (connectionState == value)
+                {
+                    return;
+                }
+
+                connectionState = value;
+                OnConnectionStateChanged?.Invoke();
+                
+                if (connectionState == EConnectionState.Closed)
+                {
+                    Reconnect();
+                }
+            }
+        }
+
+        public SerialPortDataAdapter(SerialPortConnectionInfo connectionInfo)
+        {
+            this.connectionInfo = connectionInfo;
+            // connectionState starts at its default value, so this assignment raises the event and
+            // starts Reconnect before Connect below runs.
+            ConnectionState     = EConnectionState.Closed;
+
+            Connect();
+        }
+
+        public void Send(byte[] message)
+        {
+            // Throws NullReferenceException if no port object has been created yet.
+            if (!serialPort.IsOpen)
+            {
+                ConnectionState = EConnectionState.Closed;
+                return;
+            }
+            serialPort.Write(message, 0, message.Length);
+        }
+        
+        /// <summary>
+        /// Polls every 10 ms and delivers whatever bytes are buffered as one array, so a message
+        /// can arrive split across several callbacks.
+        /// </summary>
+        private async Task Listen(CancellationToken token)
+        {
+            while (!token.IsCancellationRequested)
+            {
+                int bytesCount;
+                try
+                {
+                    // An exception here is taken to mean the port is gone; closing it moves the
+                    // state to Closed, which schedules a reconnect.
+                    bytesCount = serialPort.BytesToRead;
+                }
+                catch (Exception)
+                {
+                    CloseSerialPort();
+                    break;
+                }
+
+                if (bytesCount > 0)
+                {
+                    byte[] buffer = new byte[bytesCount];
+                    serialPort.Read(buffer, 0, bytesCount);
+                    OnDataReceived?.Invoke(buffer);
+                }
+
+                // Cancelling the token makes this delay throw, which ends the task as cancelled.
+                await Task.Delay(10, token);
+            }
+        }
+
+        private void Connect()
+        {
+            try
+            {
+                OpenSerialPort();
+                ConnectionState = EConnectionState.Opened;
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"{nameof(SerialPortDataAdapter)}.Connect(): " + ex.Message);
+                // serialPort is null here if the constructor threw, and that
+                // NullReferenceException is not caught.
+                serialPort.Close();
+                ConnectionState = EConnectionState.Closed;
+            }
+        }
+
+        public void Reconnect()
+        {
+            try
+            {
+                Disconnect();
+                
+                // Retries every 10 ms in the background until Connect reaches Opened, with no
+                // limit on the number of attempts.
+                Task.Run(() =>
+                {
+                    while (ConnectionState != EConnectionState.Opened)
+                    {
+                        Connect();
+                        Task.Delay(10).Wait();
+                    }
+                });
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"{nameof(SerialPortDataAdapter)}.Reconnect(): " + ex.Message);
+            }
+        }
+
+        public void Disconnect()
+        {
+            try
+            {
+                CloseSerialPort();
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"{nameof(SerialPortDataAdapter)}.Disconnect(): " + ex.Message);
+            }
+        }
+
+        public void ChangeConnectionInfo(ConnectionInfo newConnectionInfo)
+        {
+            if (!(newConnectionInfo is SerialPortConnectionInfo info))
+            {
+                return;
+            }
+
+            // Takes effect on the next open; Reconnect closes the current port first.
+            connectionInfo = info;
+            Reconnect();
+        }
+
+        private void OpenSerialPort()
+        {
+            serialPort = new SerialPort(connectionInfo.Name, connectionInfo.BaudRate)
+            {
+                Parity          = Parity.None,
+                DataBits        = 8,
+                DtrEnable       = false,
+                RtsEnable       = false,
+                ReadBufferSize  = 4096,
+                WriteBufferSize = 4096,
+                StopBits        = StopBits.One,
+                WriteTimeout    = connectionInfo.WriteTimeout,
+                ReadTimeout     = connectionInfo.ReadTimeout
+            };
+         
+            serialPort.Open();
+            
+            // Stops any previous listen loop before the new one starts reading the new port.
+            source?.Cancel();
+            source = new CancellationTokenSource();
+            listenTask = Listen(source.Token);
+        }
+
+        public void CloseSerialPort()
+        {
+            // Setting the state first sets off Reconnect while the old port is still open.
+            ConnectionState = EConnectionState.Closed;
+            source.Cancel();
+            serialPort.Close();
+        }
+        
+        public void Dispose()
+        {
+            source?.Dispose();
+            serialPort?.Dispose();
+            listenTask?.Dispose();
+        }
+    }
+}

@@ -1,0 +1,219 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using Drabevex.Medicine.Network.Abstractions;
+using Drabevex.Medicine.Network.Abstractions.HardwareAbstractions;
+using Drabevex.Medicine.Network.Utils;
+
+namespace Drabevex.Medicine.Network.Adapters
+{
+    /// <summary>
+    /// TCP client that reconnects through BeginConnect callbacks and polls the socket for received
+    /// data.
+    /// </summary>
+    public class TcpClientDataAdapter : IHardwareAdapter, IHardwareListener, IHardwareSender
+    {
+        public EHardwareAdapterType HardwareType { get; } = EHardwareAdapterType.Lan;
+
+        private EConnectionState connectionState = EConnectionState.Closed;
+
+        public EConnectionState ConnectionState
+        {
+            get => connectionState;
+
+            private set
+            {
+                if (connectionState == value)
+                {
+                    return;
+                }
+
+                connectionState = value;
+                OnConnectionStateChanged?.Invoke();
+                Console.WriteLine(connectionState);
+                
+                // Every change to Closed, including the one made in Disconnect, starts a new
+                // BeginConnect.
+                if (connectionState == EConnectionState.Closed)
+                {
+                    Reconnect();
+                }
+            }
+        }
+
+        private TcpConnectionInfo  connectionInfo;
+        private readonly IPEndPoint    endPoint;
+        private readonly Socket        client;
+        
+        private CancellationTokenSource cancellationTokenSource;
+        /// <summary>
+        /// Send skips a message that is byte-for-byte equal to the previous one, so it never sends
+        /// the same payload twice in a row.
+        /// </summary>
+        private          byte[]         lastMessage = {byte.MinValue};
+
+        public event Action<byte[]> OnDataReceived;
+        public event Action OnConnectionStateChanged;
+
+        public TcpClientDataAdapter(TcpConnectionInfo connectionInfo)
+        {
+            this.connectionInfo = connectionInfo;
+            
+            endPoint = new IPEndPoint(connectionInfo.Ip, connectionInfo.Port);
+            // One socket is reused for every reconnect; Disconnect(true) leaves it reusable.
+            client   = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+
+            Task.Run(Connect);
+        }
+
+        public void Send(byte[] message)
+        {
+            if (!client.Connected || ConnectionState == EConnectionState.Closed)
+            {
+                Console.Error.WriteLine($"{nameof(TcpConnectionInfo)}.Send(): Unable to send data. {connectionInfo.Ip}:{connectionInfo.Port} is closed or not available");
+                ConnectionState = EConnectionState.Closed;
+                return;
+            }
+            // A single zero byte matches the initial lastMessage and is therefore never sent as
+            // the first message.
+            if (message.SequenceEqual(lastMessage))
+            {
+                return;
+            }
+
+            // Stores the caller's array by reference, so later changes the caller makes to it
+            // affect the next comparison.
+            lastMessage = message;
+            client.Send(lastMessage);
+        }
+
+        public void Reconnect()
+        {
+            if (client.Connected)
+            {
+                Disconnect();
+            }
+            try
+            {
+                client.BeginConnect(endPoint, ConnectCallback, client);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"{nameof(TcpClientDataAdapter)}.Reconnect(): " + ex.Message);
+            }
+        }
+        
+        private void ConnectCallback(IAsyncResult asyncResult)
+        {
+            try
+            {
+                client.EndConnect(asyncResult);
+                ConnectionState = EConnectionState.Opened;
+                StartReceiving();
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine(ex);
+                ConnectionState = EConnectionState.Closed;
+                // Retries at once and without delay whenever the connection fails.
+                client.BeginConnect(endPoint, ConnectCallback, client);
+            }
+        }
+
+        private void Connect()
+        {
+            try
+            {
+                client.BeginConnect(endPoint, ConnectCallback, client);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"{nameof(TcpClientDataAdapter)}.Connect(): " + ex.Message);
+            }
+        }
+        
+        public void Disconnect()
+        {
+            try
+            {
+                // Throws before any receive loop has started, because the source is still null;
+                // the error is only logged.
+                if (cancellationTokenSource.Token.CanBeCanceled)
+                {
+                    cancellationTokenSource?.Cancel();
+                }
+                client.Disconnect(true);
+                ConnectionState = EConnectionState.Closed;
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"{nameof(TcpClientDataAdapter)}.Disconnect(): " + ex.Message);
+            }
+        }
+
+        public void ChangeConnectionInfo(ConnectionInfo newConnectionInfo)
+        {  
+            if (!(newConnectionInfo is TcpConnectionInfo info))
+            {
+                return;
+            }
+
+            // The endpoint is readonly and was built in the constructor, so the new address is
+            // used only in log messages.
+            connectionInfo = info;
+        }
+
+        private void StartReceiving()
+        {
+            cancellationTokenSource = new CancellationTokenSource();
+            // The token only stops the task from starting; the loop checks the source itself.
+            Task.Factory.StartNew(ReceiveTask, cancellationTokenSource.Token);
+        }
+
+        private void ReceiveTask()
+        {
+            while (!cancellationTokenSource.IsCancellationRequested)
+            {
+                if (ConnectionState == EConnectionState.Opened && client.Available > 0)
+                {
+                    try
+                    {
+                        byte[] buffer = new byte[client.Available];
+                        client.Receive(buffer);
+                        OnDataReceived?.Invoke(buffer);
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine(ex.Message);
+                        break;
+                    }
+                }
+                Task.Delay(10).Wait();
+                // Re-evaluated every 10 ms; a false result sets the state to Closed and
+                // reconnects.
+                ConnectionState = SocketConnected() ? EConnectionState.Opened : EConnectionState.Closed;
+            }
+        }
+
+        public void Dispose()
+        {
+            client?.Disconnect(false);
+            client?.Dispose();
+            cancellationTokenSource?.Dispose();
+        }
+        
+        /// <summary>
+        /// A socket that polls readable with 0 bytes available means the peer closed the
+        /// connection; every other case counts as connected. The poll waits up to 1 ms.
+        /// </summary>
+        private bool SocketConnected()
+        {
+            bool isPolled = client.Poll(1000, SelectMode.SelectRead);
+            bool isAvailable = client.Available == 0;
+            return !isPolled || !isAvailable;
+        }
+    }
+}

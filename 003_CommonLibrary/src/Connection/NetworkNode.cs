@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using NetMQ;
+using NetMQ.Sockets;
+
+namespace CommonLibrary.Connection
+{
+    /// <summary>
+    /// Endpoint over a NetMQ stream socket. It starts listening as soon as it is constructed.
+    /// </summary>
+    public class NetworkNode : INetworkNode, IDisposable
+    {
+        private readonly StreamSocket socket;
+        private readonly CancellationTokenSource source;
+        public bool CanListen { get; private set; }
+
+
+        public NetworkNode(string channel)
+        {
+            socket = new StreamSocket(channel);
+            source = new CancellationTokenSource();
+            CanListen = true;
+            ListenAsync(source.Token);
+        }
+
+        public event Action<byte[]> OnReceived;
+
+        public bool Send(byte[] bytes)
+        {
+            var msg = new NetMQMessage(4);
+            // A stream socket routes by the first frame, which here is the socket's own identity.
+            msg.Append(socket.Options.Identity);
+            msg.Append(bytes);
+
+            // Waits up to 20 seconds and returns false on timeout instead of throwing.
+            bool res = socket.TrySendMultipartMessage(TimeSpan.FromSeconds(20), msg);
+            return res;
+        }
+
+        public void Dispose()
+        {
+            source.Cancel();
+            socket.Close();
+            socket.Dispose();
+        }
+
+        private void ListenAsync(CancellationToken token)
+        {
+            Task.Factory.StartNew(() =>
+            {
+                while (!token.IsCancellationRequested)
+                {
+                    try
+                    {
+                        byte[] id;
+                        // The first frame is the peer identity and is ignored; the data follows in
+                        // a second frame.
+                        if (socket.TryReceiveFrameBytes(out id))
+                        {
+                            byte[] msg = socket.ReceiveFrameBytes();
+                            OnReceived?.Invoke(msg);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        // Only marks the failure; the loop keeps running until the token is
+                        // cancelled.
+                        CanListen = false;
+                    }
+                }
+            }, token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZeroJsonRpcClient.Clients
+{
+    public class ClientSettings
+    {
+        public int RpcTimeout { get; set; } = 5;
+    }
+}

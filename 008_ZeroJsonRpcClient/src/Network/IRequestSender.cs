@@ -1,0 +1,9 @@
+using System;
+
+namespace ZeroJsonRpcClient.Network
+{
+    public interface IRequestSender : IDisposable
+    {
+        string Send(string jsonRpc, int timeout);
+    }
+}

@@ -1,0 +1,21 @@
+namespace Lanlaria.Medicine.Domain.Auscultation
+{
+    public class AuscultationSound
+    {
+        public string Path { get; set; }
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Returns the first three of the last seven characters, so "a/x012.wav" gives "012". A
+        /// Path shorter than seven characters throws.
+        /// </summary>
+        public string GetSoundNumber()
+        {
+            if (string.IsNullOrEmpty(Path))
+                return string.Empty;
+
+            var str = Path.Remove(0, Path.Length - 7);
+            return str.Remove(3, str.Length - 3); 
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Lanlaria.Medicine.Domain.Dummy.PrecordialDomain.Enums
+{
+    /// <summary>
+    /// Apex impulse area; NotDefined is the default.
+    /// </summary>
+    public enum AreaUpperImpulseType
+    {
+        NotDefined,
+        Spilled,
+        Normal
+    }
+}

@@ -1,0 +1,11 @@
+namespace Lanlaria.Medicine.Domain.Dummy.PrecordialDomain.Enums
+{
+    /// <summary>
+    /// Whether the heartbeat is defined; Defined is the default.
+    /// </summary>
+    public enum HeartbeatType
+    {
+        Defined,
+        NotDefined
+    }
+}

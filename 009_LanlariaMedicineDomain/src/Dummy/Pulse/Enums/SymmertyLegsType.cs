@@ -1,0 +1,12 @@
+namespace Lanlaria.Medicine.Domain.Dummy.Pulse.Enums
+{
+    /// <summary>
+    /// Leg pulse asymmetry side; None is the default.
+    /// </summary>
+    public enum SymmertyLegsType
+    {
+        None,
+        LeftLeg,
+        RightLeg
+    }
+}

@@ -1,0 +1,11 @@
+namespace Lanlaria.Medicine.Domain.Dummy.Pulse
+{
+    /// <summary>
+    /// On/off state; On is the default value zero.
+    /// </summary>
+    public enum MotorcycleState
+    {
+        On,
+        Off
+    }
+}
