@@ -6,6 +6,9 @@ namespace Drabevex.Medicine.Network.Abstractions
     public enum EConnectionState
     {
         Connected,
-        Disconnected
+        Disconnected,
+        Opened = Connected,
+        Success = Connected,
+        Closed = Disconnected
     }
 }

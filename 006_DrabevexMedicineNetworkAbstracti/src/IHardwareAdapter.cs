@@ -24,5 +24,6 @@ namespace Drabevex.Medicine.Network.Abstractions
     {
         SerialPort,
         Tcp,
+        Lan = Tcp,
     }
 }
