@@ -46,7 +46,7 @@ namespace Drabevex.Medicine.Network.Adapters
 
         private TcpConnectionInfo  connectionInfo;
         private readonly IPEndPoint    endPoint;
-        private readonly Socket        client;
+        private          Socket        client;
         
         private CancellationTokenSource cancellationTokenSource;
         /// <summary>
@@ -63,7 +63,6 @@ namespace Drabevex.Medicine.Network.Adapters
             this.connectionInfo = connectionInfo;
             
             endPoint = new IPEndPoint(connectionInfo.Ip, connectionInfo.Port);
-            // One socket is reused for every reconnect; Disconnect(true) leaves it reusable.
             client   = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
             Task.Run(Connect);
@@ -96,30 +95,28 @@ namespace Drabevex.Medicine.Network.Adapters
             {
                 Disconnect();
             }
-            try
-            {
-                client.BeginConnect(endPoint, ConnectCallback, client);
-            }
-            catch (Exception ex)
-            {
-                Console.Error.WriteLine($"{nameof(TcpClientDataAdapter)}.Reconnect(): " + ex.Message);
-            }
+            Connect();
         }
         
         private void ConnectCallback(IAsyncResult asyncResult)
         {
+            var socket = (Socket)asyncResult.AsyncState;
             try
             {
-                client.EndConnect(asyncResult);
+                socket.EndConnect(asyncResult);
                 ConnectionState = EConnectionState.Opened;
                 StartReceiving();
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine(ex);
-                ConnectionState = EConnectionState.Closed;
-                // Retries at once and without delay whenever the connection fails.
-                client.BeginConnect(endPoint, ConnectCallback, client);
+                Console.Error.WriteLine($"{nameof(TcpClientDataAdapter)}.Connect(): " + ex.Message);
+                // An attempt that a newer one replaced is dropped; the current one retries every
+                // half second while the connection fails.
+                if (socket == client)
+                {
+                    ConnectionState = EConnectionState.Closed;
+                    Task.Delay(500).ContinueWith(task => Connect());
+                }
             }
         }
 
@@ -127,6 +124,10 @@ namespace Drabevex.Medicine.Network.Adapters
         {
             try
             {
+                // A socket whose connection failed or ended does not connect again under Mono, so
+                // every attempt takes a new one.
+                client.Close();
+                client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 client.BeginConnect(endPoint, ConnectCallback, client);
             }
             catch (Exception ex)

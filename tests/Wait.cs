@@ -1,0 +1,23 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+
+namespace RobotPatient.Tests
+{
+    internal static class Wait
+    {
+        public static bool Until(Func<bool> condition, int milliseconds = 5000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.ElapsedMilliseconds > milliseconds)
+                {
+                    return false;
+                }
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+    }
+}
