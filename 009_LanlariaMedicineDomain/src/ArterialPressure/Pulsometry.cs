@@ -1,4 +1,3 @@
-using Lanlaria.Medicine.Common.Infrastructure;
 
 namespace Lanlaria.Medicine.Domain.ArterialPressure
 {

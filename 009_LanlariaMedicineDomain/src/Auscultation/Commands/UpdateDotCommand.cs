@@ -1,6 +1,6 @@
 using AutoMapper;
 using System.Linq;
-using Lanlaria.Medicine.Common.Models.Auscultation;
+using AuscultationType = Lanlaria.Medicine.Common.Models.Auscultation.AuscultationType;
 using Lanlaria.Medicine.DataAccess;
 using Lanlaria.Medicine.DataAccess.Models.Auscultation;
 using Lanlaria.Medicine.Domain.Infrastructure;

@@ -2,7 +2,8 @@ using Ninject;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Lanlaria.Medicine.Common.Models.Auscultation;
+using AuscultationType = Lanlaria.Medicine.Common.Models.Auscultation.AuscultationType;
+using Pathology = Lanlaria.Medicine.Common.Models.Auscultation.Pathology;
 using Lanlaria.Medicine.DataAccess.Models.Auscultation;
 using Lanlaria.Medicine.Domain.Auscultation.Commands;
 using Lanlaria.Medicine.Domain.Auscultation.Queries;
@@ -79,9 +80,9 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
         /// <summary>
         /// The entries in soundsPaths map to the point names by index: the sound at index i goes to
         /// the i-th name in the list. The array length must match the number of names exactly, or a
-        /// plain Exception is thrown. Pulse, ET and Pressure are accepted here but add nothing.
+        /// plain Exception is thrown. Lung, carotid and armpit sets are accepted here but add nothing.
         /// </summary>
-        protected void AddSoundsSet(AuscultationType type, string pathologyName, string[] soundsPaths)
+        protected void AddSoundsSet(AuscultationType type, string pathologyName, params string[] soundsPaths)
         {
             var dots = queryBus.Query<GetDotsQuery, IEnumerable<Dot>>(new GetDotsQuery());
             var pathologys = queryBus.Query<GetPathologysByAuscultationTypeQuery, IEnumerable<Pathology>>(new GetPathologysByAuscultationTypeQuery(type));
@@ -89,7 +90,8 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
             var sounds = new List<CreateSound>();
             switch (type)
             {
-                case AuscultationType.Lungs:
+                case AuscultationType.Heart:
+                case AuscultationType.HeartInFront:
                     {
                         if (soundsPaths.Length == 5)
                         {
@@ -114,12 +116,12 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
                             throw new Exception("Error sounds count");
                         }
                     }
-                case AuscultationType.Toni:
+                case AuscultationType.Scenario:
                     {
                         if (soundsPaths.Length == 21)
                         {
                             // There are 21 names, which is why exactly 21 paths are required. The
-                            // first five names are the same as in the Lungs list.
+                            // first five names are the same as in the heart list.
                             var dotsNames = new List<string> { "Митральный клапан", "Аортальный клапан", "Пульмональный клапан", "Трикуспидальный клапан", "Точка Боткина-Эрба", "ПП1", "ПП2", "ПП3", "ПП4", "ПЛ1", "ПЛ2", "ПЛ3", "ПЛ4", "ЗП1", "ЗП2", "ЗП3", "ЗП4", "ЗЛ1", "ЗЛ2", "ЗЛ3", "ЗЛ4" };
                             for (var index = 0; index < soundsPaths.Length; index++)
                             {
@@ -135,7 +137,7 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
                             throw new Exception("Error sounds count");
                         }
                     }
-                case AuscultationType.Stethoscope:
+                case AuscultationType.Intestines:
                {
                     if (soundsPaths.Length == 4)
                     {
@@ -163,20 +165,20 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
                 default:
                     throw new ArgumentOutOfRangeException(nameof(type), type, null);
 
-                case AuscultationType.Pulse:
+                case AuscultationType.CarotidArtery:
                     break;
 
-                case AuscultationType.ET:
+                case AuscultationType.Armpit:
                     break;
 
-                case AuscultationType.Pressure:
+                case AuscultationType.Lungs:
                     break;
             }
         }
 
         /// <summary>
-        /// One path is reused for every point of the type. For example, Pressure creates 16 sounds
-        /// with the same path, and ET creates 1.
+        /// One path is reused for every point of the type. For example, Lungs creates 16 sounds
+        /// with the same path, and Armpit creates 1.
         /// </summary>
         protected void AddSoundsSet(AuscultationType type, string pathologyName, string soundPath)
         {
@@ -186,7 +188,7 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
             var sounds = new List<CreateSound>();
             switch (type)
             {
-                case AuscultationType.Pressure:
+                case AuscultationType.Lungs:
                     {
                         var dotsNames = new List<string>
                         { "ПП1", "ПП2", "ПП3", "ПП4", "ПЛ1", "ПЛ2", "ПЛ3", "ПЛ4", "ЗП1", "ЗП2", "ЗП3", "ЗП4", "ЗЛ1", "ЗЛ2", "ЗЛ3", "ЗЛ4" };
@@ -199,7 +201,7 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
                         commandBus.Handle(new CreateSoundCommand(sounds));
                         break;
                     }
-                case AuscultationType.Stethoscope:
+                case AuscultationType.Intestines:
                     {
                         var dotsNames = new List<string> { "Точка 1", "Точка 2", "Точка 3", "Точка 4" };
                         foreach (var name in dotsNames)
@@ -211,8 +213,8 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
                         commandBus.Handle(new CreateSoundCommand(sounds));
                         break;
                     }
-                // Pulse uses the two named artery points, so one call produces 2 sounds.
-                case AuscultationType.Pulse:
+                // CarotidArtery uses the two named artery points, so one call produces 2 sounds.
+                case AuscultationType.CarotidArtery:
                     {
                         var dotsNames = new List<string> { "Точка сонной артерии 1", "Точка сонной артерии 2" };
                         foreach (var name in dotsNames)
@@ -224,7 +226,7 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
                         commandBus.Handle(new CreateSoundCommand(sounds));
                         break;
                     }
-                case AuscultationType.ET:
+                case AuscultationType.Armpit:
                     {
                         var dotsNames = new List<string> { "Точка подмышки 1" };
                         foreach (var name in dotsNames)
@@ -236,12 +238,13 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
                         commandBus.Handle(new CreateSoundCommand(sounds));
                         break;
                     }
-                // Lungs and Toni need one sound per point and are handled only by the array
+                // Heart and Scenario sets need one sound per point and are handled only by the array
                 // overload, so here they add nothing.
-                case AuscultationType.Lungs:
+                case AuscultationType.Heart:
+                case AuscultationType.HeartInFront:
                     break;
 
-                case AuscultationType.Toni:
+                case AuscultationType.Scenario:
                     break;
 
                 default:

@@ -30,17 +30,13 @@ namespace Lanlaria.Medicine.Domain.Auscultation.Queries
 
         #region Implementation of IQueryHandler<GetDotsByAuscultationTypeQuery,IEnumerable<Dot>>
 
-        /// <summary>
-        /// The Type comparison converts the common enum into the data-access enum by numeric value,
-        /// so both enums must stay in step.
-        /// </summary>
         public IEnumerable<Dot> Ask(GetDotsByAuscultationTypeQuery spec)
         {
             var dotsTable = dataContext.Query<Dot>();
 
             // ToList runs the query now, so later changes to the table do not affect the returned
             // sequence.
-            return dotsTable.Where(dot => dot.Type == (DataAccess.Models.Auscultation.AuscultationType) spec.AuscultationType).ToList();
+            return dotsTable.Where(dot => dot.Type == spec.AuscultationType).ToList();
         }
 
         #endregion

@@ -44,7 +44,7 @@ namespace Lanlaria.Medicine.Domain.Auscultation.Queries
             // ToList loads the pathologies first, so the inner queries do not run while this outer
             // query is still open on the same context.
             foreach (var pathology in dataContext.Query<DataAccess.Models.Auscultation.Pathology>()
-                .Where(pathology => pathology.Type == (DataAccess.Models.Auscultation.AuscultationType)spec.AuscultationType).ToList())
+                .Where(pathology => pathology.Type == spec.AuscultationType).ToList())
             {
                 var resultItem = new Pathology
                 {
@@ -60,13 +60,13 @@ namespace Lanlaria.Medicine.Domain.Auscultation.Queries
                     .Where(sound =>
                         sound.PathologyId == pathology.Id && sound.AuscultationType == pathology.Type).ToList())
                 {
-                    // A dot matches either by the pathology's type or, when the sound's type has
-                    // the value 3, whatever the dot's own type is. Single throws when the id gives
+                    // A dot matches either by the pathology's type or, when the sound's type is
+                    // Scenario (3), whatever the dot's own type is. Single throws when the id gives
                     // no dot or more than one.
                     var dotData = dataContext.Query<Dot>()
                         .Single(_ => _.Id == sound.DotId && _.Type == pathology.Type
                                                          || (_.Id == sound.DotId &&
-                                                             sound.AuscultationType == (DataAccess.Models.Auscultation.AuscultationType)3));
+                                                             sound.AuscultationType == AuscultationType.Scenario));
 
                     // Marks are found through dotData.DotId here, not through dotData.Id.
                     var dummyDotsData = dataContext.Query<DummyDot>().Where(_ => _.DotId == dotData.DotId).ToList();

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Lanlaria.Medicine.Domain.Auscultation
+namespace Lanlaria.Medicine.Common.Models.Auscultation
 {
     /// <summary>
     /// This links a radio label number to a point id.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Lanlaria.Medicine.Common.Models.Auscultation;
 
-namespace Lanlaria.Medicine.Domain.Auscultation
+namespace Lanlaria.Medicine.Common.Models.Auscultation
 {
     /// <summary>
     /// This is a pathology with its points, and its Dots are the ones searched when a point is

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Lanlaria.Medicine.Common.Models.Auscultation;
 
-namespace Lanlaria.Medicine.Domain.Auscultation
+namespace Lanlaria.Medicine.Common.Models.Auscultation
 {
     /// <summary>
     /// This is one listening point of a pathology, with the labels that trigger it and its sound.

@@ -1,4 +1,4 @@
-namespace Lanlaria.Medicine.Domain.Auscultation
+namespace Lanlaria.Medicine.Common.Models.Auscultation
 {
     public class AuscultationSound
     {
