@@ -41,6 +41,8 @@ namespace Lanlaria.Medicine.Domain.Auscultation
             // The dummy dot record keeps its own Id, and only the command's fields are copied.
             CreateMap<CreateDummyDotCommand, DataModels.DummyDot>(MemberList.Source)
                 .ForMember(dot => dot.Id, cfg => cfg.Ignore());
+            CreateMap<UpdateDummyDotCommand, DataModels.DummyDot>(MemberList.Source)
+                .ForMember(dot => dot.Id, cfg => cfg.Ignore());
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Lanlaria.Medicine.Domain.Auscultation.Commands
         {
             // First throws if no dot has this name. Where names repeat, the first match wins.
             // Equals is case-sensitive here.
-            var dotId = dataContext.Query<Dot>().First(_ => _.Name.Equals(command.DotName)).Id;
+            var dotId = dataContext.Query<Dot>().First(_ => _.Name.Equals(command.DotName)).DotId;
             dataContext.Create(new DummyDot
             {
                 Label = command.Label,

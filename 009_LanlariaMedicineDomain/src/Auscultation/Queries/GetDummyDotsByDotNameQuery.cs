@@ -34,9 +34,9 @@ namespace Lanlaria.Medicine.Domain.Auscultation.Queries
         /// </summary>
         public IEnumerable<DummyDot> Ask(GetDummyDotsByDotNameQuery spec)
         {
-            int dotId = dataContext.Query<Dot>().First(_ => _.Name.Equals(spec.DotName)).Id;
+            int dotId = dataContext.Query<Dot>().First(_ => _.Name.Equals(spec.DotName)).DotId;
 
-            // Marks are linked by Dot.Id, the value read on the line above.
+            // Marks are linked by Dot.DotId, the value read on the line above.
             return dataContext.Query<DummyDot>().Where(dot => dot.DotId.Equals(dotId)).ToList();
         }
 
