@@ -1,4 +1,5 @@
 using System;
+using SymeTix.Common.Enums;
 
 namespace SymeTix.DataAccessCore.Models.Actions
 {

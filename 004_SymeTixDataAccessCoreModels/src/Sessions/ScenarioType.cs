@@ -1,0 +1,8 @@
+namespace SymeTix.DataAccessCore.Models.Sessions
+{
+    public enum ScenarioType
+    {
+        Test,
+        Exam
+    }
+}
