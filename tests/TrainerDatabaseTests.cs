@@ -63,6 +63,27 @@ namespace RobotPatient.Tests
         }
 
         [Fact]
+        public void GroupsHoldTheirStudentsUntilRemoved()
+        {
+            var repository = NewRepository();
+            Assert.True(repository.CreateGroup("101"));
+            Assert.False(repository.CreateGroup("101"));
+            Assert.True(repository.CreateStudent("Иванов", "101"));
+            Assert.True(repository.CreateStudent("Петров", "101"));
+            Assert.False(repository.CreateStudent("Иванов", "102"));
+            repository.RemoveStudent(repository.GetStudentsByGroupName("101").Single(s => s.Name == "Петров").Id);
+
+            // A fresh context reads what the file holds, not what the first one tracks.
+            var reopened = NewRepository();
+            var student = reopened.GetStudentsByGroupName("101").Single();
+            Assert.Equal("Иванов", student.Name);
+            Assert.Equal("101", student.Group.Name);
+            reopened.RemoveGroup("101");
+            Assert.Empty(reopened.GetAllListOfGroups());
+            Assert.Empty(NewRepository().GetStudentsByGroupName("101"));
+        }
+
+        [Fact]
         public void TestResultsAreSavedListedAndRemoved()
         {
             var repository = NewRepository();

@@ -71,9 +71,9 @@ namespace SymeTix.DataAccessCore.Models
                 return false;
             }
 
-            // The student is linked only by GroupName; no check is made that a group with that
-            // name exists.
-            dataContext.Create(new StudentModel {Name = studentName, GroupName = groupName});
+            // The student is linked to the group of that name, if there is one, and keeps its name.
+            dataContext.Create(new StudentModel {Name = studentName, GroupName = groupName,
+                Group = dataContext.Query<Group>().FirstOrDefault(_ => _.Name == groupName)});
             dataContext.Commit();
             return true;
         }

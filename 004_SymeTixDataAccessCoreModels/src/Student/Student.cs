@@ -4,8 +4,7 @@ using SymeTix.DataAccessCore.Models.Training;
 namespace SymeTix.DataAccessCore.Models.Student
 {
     /// <summary>
-    /// Holds GroupName as a plain string and a Group navigation; CreateStudent sets only the
-    /// string.
+    /// Holds GroupName as a plain string and a Group navigation; CreateStudent sets both.
     /// </summary>
     public class Student
     {
