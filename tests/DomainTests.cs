@@ -98,13 +98,13 @@ namespace RobotPatient.Tests
             using (new TemporaryWorkingDirectory())
             {
                 var eyes = new Eyes();
-                var moves = new List<string>();
+                var moves = new List<(EyePosition, int, int)>();
                 var reopened = new ManualResetEventSlim();
                 eyes.Manipulated += (leftValue, rightValue, position) =>
                 {
                     lock (moves)
                     {
-                        moves.Add($"{position} {leftValue} {rightValue}");
+                        moves.Add((position, leftValue, rightValue));
                         if (moves.Count == 5)
                             reopened.Set();
                     }
@@ -114,7 +114,7 @@ namespace RobotPatient.Tests
                 eyes.Blink();
                 Assert.Equal(EyePosition.Close, eyes.CurrentPosition);
                 Assert.True(reopened.Wait(5000));
-                Assert.Equal(new[] { "Open 245 245", "Close 170 170", "Open 245 245", "Close 170 170", "Open 245 245" }, moves);
+                Assert.Equal(new[] { (EyePosition.Open, 245, 245), (EyePosition.Close, 170, 170), (EyePosition.Open, 245, 245), (EyePosition.Close, 170, 170), (EyePosition.Open, 245, 245) }, moves);
                 Assert.Equal(EyePosition.Open, eyes.CurrentPosition);
             }
         }

@@ -2,7 +2,8 @@ namespace CommonLibrary.Enums
 {
     /// <summary>
     /// States of the ECG sequence; numbers are explicit, so new states should take new numbers
-    /// instead of reusing old ones.
+    /// instead of reusing old ones. The defibrillator's rhythms follow TELA: a rhythm that is one
+    /// of the states above is its second name.
     /// </summary>
     public enum EEkgState
     {
@@ -26,6 +27,23 @@ namespace CommonLibrary.Enums
         GPTah = 13,               // Суправентрикулярная или AB - реципрокная тахикардия
         STRaise = 14,             // Повышение сегмента ST, выпуклое вниз.Типично ДФМГЛЖ, подострый перикардит
         STDepression = 15,        // Депрессия сегмента ST.Типично для стабильной форм стенокардии
-        TELA = 16                 // Тромбоэмболия легочной артерии
+        TELA = 16,                // Тромбоэмболия легочной артерии
+        FibrillationPredsercovayaForm = 17,
+        ParoxysmalTachycardia = 18,
+        ExtrasystoleOnTheGround = 19,
+        MultifocalExtrasystole = 20,
+        Badigeminia = 21,
+        Trigymia = 22,
+        SinusTachycardia = 23,
+        SinusBradycardia = 24,
+        ParoxysmalAtrialTachycardia = 25,
+        ParoxysmalNodalTachycardia = 26,
+        ParoxysmalTachycardia2 = 27,
+        SinusRhythmNormal = Normal,
+        Flutter = TP,
+        ParoxysmalVentricularTachycardia = GTah,
+        Fibrillation = Fibrilation,
+        AsystoleOfTheVentricles = Asystol,
+        ParoxysmalSupraventricularTachycardia = GPTah
     }
 }

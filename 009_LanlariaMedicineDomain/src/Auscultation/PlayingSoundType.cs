@@ -1,7 +1,7 @@
 namespace Lanlaria.Medicine.Domain.Auscultation
 {
     /// <summary>
-    /// Ways auscultation sounds can be played.
+    /// Ways auscultation sounds can be played; the second names are the Core's for the same ways.
     /// </summary>
     public enum PlayingSoundType
     {
@@ -9,6 +9,11 @@ namespace Lanlaria.Medicine.Domain.Auscultation
         DesktopPlaying,
         ManyDevicePlaying,
         ManyDeviceHardwarePlaying,
-        OnePlayerHardwarePlaying
+        OnePlayerHardwarePlaying,
+        OnlyDevice = HardwarePlaying,
+        WinLocalFourChannels = DesktopPlaying,
+        WinRemote = ManyDevicePlaying,
+        WinLocalFourChannelsDummy = ManyDeviceHardwarePlaying,
+        WinRemoteFourChannelsDummy = OnePlayerHardwarePlaying
     }
 }

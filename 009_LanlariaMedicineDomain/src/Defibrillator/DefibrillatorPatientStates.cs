@@ -1,13 +1,16 @@
 namespace Lanlaria.Medicine.Domain.Defibrillator
 {
     /// <summary>
-    /// Patient outcome states for defibrillator scenarios.
+    /// Patient outcome states for defibrillator scenarios, and the patient's age group.
     /// </summary>
     public enum DefibrillatorPatientStates
     {
         Unknown,
         Resuscitation,
         Alive,
-        Dead
+        Dead,
+        Adult,
+        Child,
+        Infant
     }
 }

@@ -7,6 +7,9 @@ namespace Lanlaria.Medicine.Domain.Defibrillator
     {
         Defibrillator,
         Stimulant,
-        Monitor
+        Monitor,
+        Off,
+        Cpr,
+        Defibrillation = Defibrillator
     }
 }

@@ -1,12 +1,17 @@
 namespace Lanlaria.Medicine.Domain.Defibrillator
 {
     /// <summary>
-    /// How many ECG electrodes are attached.
+    /// How many ECG electrodes are attached. The defibrillator's frame and the Core name All Normal
+    /// or ToChest and Partially WithoutLe or OnFront.
     /// </summary>
     public enum EcgElectrodeStates
     {
         None,
         Partially,
-        All
+        All,
+        Normal = All,
+        ToChest = All,
+        WithoutLe = Partially,
+        OnFront = Partially
     }
 }

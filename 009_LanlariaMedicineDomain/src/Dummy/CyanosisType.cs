@@ -1,13 +1,17 @@
 namespace Lanlaria.Medicine.Domain.Dummy
 {
     /// <summary>
-    /// Cyanosis display levels, with Off as the default.
+    /// Cyanosis display levels, with Off as the default. The Core names Off None, NotBright Dark and
+    /// MiddleBright Normal.
     /// </summary>
     public enum CyanosisType
     {
         Off,
         Bright,
         NotBright,
-        MiddleBright
+        MiddleBright,
+        None = Off,
+        Dark = NotBright,
+        Normal = MiddleBright
     }
 }

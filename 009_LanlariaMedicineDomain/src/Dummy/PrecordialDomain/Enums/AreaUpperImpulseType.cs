@@ -7,6 +7,7 @@ namespace Lanlaria.Medicine.Domain.Dummy.PrecordialDomain.Enums
     {
         NotDefined,
         Spilled,
-        Normal
+        Normal,
+        Lifted = Spilled
     }
 }

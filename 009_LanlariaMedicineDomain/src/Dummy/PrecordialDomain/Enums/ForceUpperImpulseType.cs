@@ -7,6 +7,7 @@ namespace Lanlaria.Medicine.Domain.Dummy.PrecordialDomain.Enums
     {
         NotDefined,
         Reinforced,
-        Normal
+        Normal,
+        Negative
     }
 }

@@ -6,6 +6,7 @@ namespace Lanlaria.Medicine.Domain.Dummy.PrecordialDomain.Enums
     public enum HeartbeatType
     {
         Defined,
-        NotDefined
+        NotDefined,
+        Strengthened
     }
 }

@@ -6,6 +6,7 @@ namespace Lanlaria.Medicine.Domain.Dummy.PrecordialDomain.Enums
     public enum ViewHeartRegionType
     {
         Normal,
-        Visible
+        Visible,
+        Apex = Visible
     }
 }

@@ -8,6 +8,8 @@ namespace Lanlaria.Medicine.Domain.Dummy.Pulse.Enums
         Normal,
         Slow,
         Fast,
-        TwoHumped
+        TwoHumped,
+        Hardness,
+        Filament
     }
 }

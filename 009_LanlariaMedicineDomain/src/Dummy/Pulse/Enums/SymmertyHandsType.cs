@@ -7,6 +7,8 @@ namespace Lanlaria.Medicine.Domain.Dummy.Pulse.Enums
     {
         None,
         LeftHand,
-        RightHand
+        RightHand,
+        Left = LeftHand,
+        Right = RightHand
     }
 }

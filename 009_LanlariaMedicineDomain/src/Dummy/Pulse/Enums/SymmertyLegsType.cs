@@ -7,6 +7,8 @@ namespace Lanlaria.Medicine.Domain.Dummy.Pulse.Enums
     {
         None,
         LeftLeg,
-        RightLeg
+        RightLeg,
+        Left = LeftLeg,
+        Right = RightLeg
     }
 }

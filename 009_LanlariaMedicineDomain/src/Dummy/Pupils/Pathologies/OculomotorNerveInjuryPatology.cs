@@ -13,7 +13,7 @@ namespace Lanlaria.Medicine.Domain.Dummy.Pupils.Pathologies
         public PupilPathologyType PathologyType { get; set; }
         private readonly EyeConfiguration configuration = EyeConfiguration.GetInstance();
 
-        public OculomotorNerveInjuryPatology(bool right)
+        public OculomotorNerveInjuryPatology(bool right = false)
         {
             PathologyType = right ? PupilPathologyType.RightOculomotorNerveInjury : PupilPathologyType.LeftOculomotorNerveInjury;
         }

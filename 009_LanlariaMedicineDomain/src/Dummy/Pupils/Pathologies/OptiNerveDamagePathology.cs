@@ -14,7 +14,7 @@ namespace Lanlaria.Medicine.Domain.Dummy.Pupils.Pathologies
         public PupilPathologyType PathologyType { get; set; }
         private readonly EyeConfiguration configuration = EyeConfiguration.GetInstance();
 
-        public OptiNerveDamagePathology(bool right)
+        public OptiNerveDamagePathology(bool right = false)
         {
             PathologyType = right ? PupilPathologyType.RightOptiNerveDamage : PupilPathologyType.LeftOptiNerveDamage;
         }

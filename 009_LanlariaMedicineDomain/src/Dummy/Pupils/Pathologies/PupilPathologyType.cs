@@ -1,7 +1,8 @@
 namespace Lanlaria.Medicine.Domain.Dummy.Pupils.Pathologies
 {
     /// <summary>
-    /// Pupil pathologies; Health is the default.
+    /// Pupil pathologies; Health is the default. The Damage names are the pathologies that the Core
+    /// builds with no argument (left) and with true (right).
     /// </summary>
     public enum PupilPathologyType
     {
@@ -10,6 +11,11 @@ namespace Lanlaria.Medicine.Domain.Dummy.Pupils.Pathologies
         LeftOptiNerveDamage,
         RightOculomotorNerveInjury,
         LeftOculomotorNerveInjury,
-        UnfriendlyPupilsReaction
+        UnfriendlyPupilsReaction,
+        DamageOculomotorNerve = LeftOculomotorNerveInjury,
+        DamageOculomotorNerveAndIris = RightOculomotorNerveInjury,
+        DamageOptiNerve = LeftOptiNerveDamage,
+        DamageOptiNerveAndOculomotorNerve = RightOptiNerveDamage,
+        Unfriendly = UnfriendlyPupilsReaction
     }
 }
