@@ -3,10 +3,6 @@ using Lanlaria.Medicine.Domain.Cpr.Snapshot;
 using Lanlaria.Medicine.Core.Configuration.AdditionConf;
 namespace Lanlaria.Medicine.Core.Configuration
 {
-    using Lanlaria.Medicine.Domain.Cpr.Stateful.Enums;
-    using Lanlaria.Medicine.Domain.Cpr.Stateful.Enums.Refactored;
-    using Lanlaria.Medicine.Domain.Pac.Enums;
-
     using Newtonsoft.Json;
 
     /// <summary>

@@ -196,7 +196,7 @@ namespace Lanlaria.Medicine.Core.Extensions
         /// Takes exactly 8 bits, with the first bit as the least significant. The collection's
         /// CopyTo must be able to fill a byte array, as BitArray's does.
         /// </summary>
-        public static byte ConvertToByte(ICollection bits)
+        public static byte ConvertToByte(this ICollection bits)
         {
             if (bits.Count != 8)
             {

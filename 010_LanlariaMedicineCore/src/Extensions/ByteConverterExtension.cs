@@ -43,7 +43,7 @@ namespace Lanlaria.Medicine.Core.Extensions
             return value;
         }
 
-        private static readonly byte[] Table = new byte[256];
+        private static readonly byte[] Table = Drabevex.Medicine.Network.Extensions.ChecksumExtension.Table;
 
         /// <summary>
         /// Starts from 0xFF, and null or empty input returns 0xFF. For each byte, the running value

@@ -75,7 +75,7 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
         
         private double CalculateAverageFrecuencyPercent(CprSession session)
         {
-            AverageFrecuencyPercent = (int)session.Cycles.SelectNestedCollections(cycle => cycle.Compressions).ToList().CalculateRatePercent();
+            AverageFrecuencyPercent = (int)CompressionSnapshot.CalculateRatePercent(session.Cycles.SelectNestedCollections(cycle => cycle.Compressions).ToList());
 
             return AverageFrecuencyPercent;
         }
@@ -139,7 +139,7 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
 
         private double CalculateAverageDepthPercent(CprSession session)
         {
-            AverageDepthPercent = session.Cycles.SelectNestedCollections(cycle => cycle.Compressions).ToList().CalculateRightDepthPercent(config.DepthEfficiencyParameter);
+            AverageDepthPercent = CompressionSnapshot.CalculateRightDepthPercent(session.Cycles.SelectNestedCollections(cycle => cycle.Compressions).ToList(), config.DepthEfficiencyParameter);
 
             return AverageDepthPercent;
         }
@@ -154,7 +154,7 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
 
         private int CalculateRightHandPositionPercent(CprSession session)
         {
-            RightHandPositionPercent = (int)session.Cycles.SelectNestedCollections(cycle => cycle.Compressions).ToList().CalculateRightHandPositionPercent();
+            RightHandPositionPercent = (int)CompressionSnapshot.CalculateRightHandPositionPercent(session.Cycles.SelectNestedCollections(cycle => cycle.Compressions).ToList());
 
             return RightHandPositionPercent;
         }

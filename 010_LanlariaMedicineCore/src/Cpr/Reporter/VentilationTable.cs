@@ -6,7 +6,6 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
     using Lanlaria.Medicine.Core.Configuration;
 
     using Domain.Cpr.Session;
-    using Domain.Cpr.Stateful.Enums;
     using Domain.Cpr.Utils;
     using Domain.Cpr.Snapshot;
 

@@ -287,12 +287,12 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
         /// <summary>
         /// Сформировать команду для отладки
         /// </summary>
-        /// <param name="value">Логическое значение, передаваемое в команду</param>
-        public static OutgoingHardwareCommand CreateDebugCommand(bool value)
+        /// <param name="debugEnabled">Логическое значение, передаваемое в команду</param>
+        public static OutgoingHardwareCommand CreateDebugCommand(bool debugEnabled)
         {
             var firstByte = new BitArray(8)
             {
-                [0] = value
+                [0] = debugEnabled
             };
             return new OutgoingHardwareCommand
             {

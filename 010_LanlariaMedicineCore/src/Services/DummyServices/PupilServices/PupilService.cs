@@ -1,4 +1,3 @@
-using CommonLibrary.Logging;
 using System;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy.PupilInterfaces;
 using Lanlaria.Medicine.Core.Infrastructure.Providers;

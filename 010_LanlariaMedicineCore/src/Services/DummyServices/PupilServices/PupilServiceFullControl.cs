@@ -1,6 +1,6 @@
-using CommonLibrary.Logging;
 using System;
 using System.Diagnostics;
+using Lanlaria.Medicine.Core.Extensions;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy.PupilInterfaces;
 using Lanlaria.Medicine.Core.Infrastructure.Providers;
 using Lanlaria.Medicine.Domain.Configuration;
@@ -22,6 +22,21 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
         private readonly object locker;
         private readonly EyeConfiguration conf;
         private Illumination lastIllumination;
+
+        public PupilServiceFullControl(IDummyDataProvider dataProvider)
+        {
+            this.dataProvider = dataProvider;
+            conf = EyeConfiguration.GetInstance();
+            // MinDeviation is read as a percent of the reference level here, as the handlers
+            // compare ratios with 1.
+            minDeviation = conf.MinDeviation / 100f;
+            currentLeft = currentRight = 0.5f;
+            lastIllumination = new Illumination();
+            sw = new Stopwatch();
+            locker = new object();
+            SetPathology(PupilPathologyType.Health);
+            this.dataProvider.IlluminationReceived += DataProviderOnIlluminationReceived;
+        }
 
         /// <summary>
         /// The first sample becomes the reference level, even in manual mode. Later samples are
@@ -103,6 +118,30 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
                 currentRight += Math.Abs(value - 1) / conf.AntiPupilChangeSpeed;
                 if (currentRight > 1.0f)
                     currentRight = 1.0f;
+            }
+        }
+
+        public void SetPathology(PupilPathologyType pupilPathology)
+        {
+            switch (pupilPathology)
+            {
+                case PupilPathologyType.Health:
+                    patologyWork = this.NormWork;
+                    break;
+                case PupilPathologyType.RightOptiNerveDamage:
+                    patologyWork = this.RightOptiNerveDamageWork;
+                    break;
+                case PupilPathologyType.LeftOptiNerveDamage:
+                    patologyWork = this.LeftOptiNerveDamageWork;
+                    break;
+                case PupilPathologyType.RightOculomotorNerveInjury:
+                    patologyWork = this.RightOculomotorNerveInjuryWork;
+                    break;
+                case PupilPathologyType.LeftOculomotorNerveInjury:
+                    patologyWork = this.LeftOculomotorNerveInjuryWork;
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException(nameof(pupilPathology), pupilPathology, null);
             }
         }
 
