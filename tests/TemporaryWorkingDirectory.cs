@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Lanlaria.Medicine.Core.Configuration;
 using Lanlaria.Medicine.Domain.Configuration;
 using Lanlaria.Medicine.Domain.Infrastructure;
 using Ninject;
@@ -40,10 +41,13 @@ namespace RobotPatient.Tests
             foreach (var type in new[] { typeof(AuscultationDotsConfiguration), typeof(AuscultationLightsConfiguration),
                 typeof(DummyConfiguration), typeof(ArterialPressureDotsConfiguration) })
                 type.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(EyeConfiguration).TypeInitializer.Invoke(null, null);
+            typeof(Lanlaria.Medicine.Domain.Configuration.EyeConfiguration).TypeInitializer.Invoke(null, null);
+            typeof(Lanlaria.Medicine.Core.Configuration.EyeConfiguration).TypeInitializer.Invoke(null, null);
+            typeof(CoreConfiguration).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(CprModuleConfiguration).TypeInitializer.Invoke(null, null);
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Directory.SetCurrentDirectory(previous);
             Directory.Delete(Path, true);

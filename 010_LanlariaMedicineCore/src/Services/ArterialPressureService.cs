@@ -142,7 +142,7 @@ namespace Lanlaria.Medicine.Core.Services
         }
 
         /// <summary>
-        /// While isProcess is false the loop skips the 500 ms delay and re-checks straight away.
+        /// Checks every 500 ms, whether a pulsometry is in process or not.
         /// </summary>
         private void PressureIncreasedTask()
         {
@@ -169,10 +169,9 @@ namespace Lanlaria.Medicine.Core.Services
                         }
                     }
 
-                   
-
-                    Task.Delay(500).Wait();
                 }
+
+                Task.Delay(500).Wait();
             }
         }
 

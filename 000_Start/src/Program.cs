@@ -1,0 +1,20 @@
+using System;
+
+namespace RobotPatient.Start
+{
+    /// <summary>
+    /// The program's start: creates the parts and sets them going, then runs until a line is read
+    /// from standard input or the input ends.
+    /// </summary>
+    public static class Program
+    {
+        public static void Main()
+        {
+            var lanlaria = LanlariaStart.Start();
+            Console.WriteLine("Started. Press Enter to stop.");
+            Console.ReadLine();
+            LanlariaStart.Stop(lanlaria);
+            Environment.Exit(0);
+        }
+    }
+}
