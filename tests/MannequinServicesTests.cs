@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Concurrent;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy;
+using Lanlaria.Medicine.Domain.Dummy;
 using Xunit;
 
 namespace RobotPatient.Tests
@@ -39,6 +44,58 @@ namespace RobotPatient.Tests
                 Assert.True(Wait.Until(() => reports.Count == expected.Length));
                 Assert.Equal(expected, reports);
             }
+        }
+
+        [Fact]
+        public void CyanosisBreathingAndSweatReachTheMannequin()
+        {
+            using (var program = new StartedProgram())
+            {
+                var cyanosis = program.Get<ICyanosisService>();
+                Sends(program, () => cyanosis.SetCyanosis(CyanosisType.Normal), Command(4, 125));
+                Sends(program, cyanosis.ResetCyanosis, Command(4, 0));
+
+                // Breathing: the receiver's pressure and the four phases of the rate (11, 7, 15 and 5
+                // at 16). A rate set while not breathing waits for the next breath.
+                var excursion = program.Get<IExcursionService>();
+                excursion.SetBreathingRate(32);
+                Sends(program, () => excursion.Breath(true), Command(8, 190), Command(7, 5, 3, 7, 2));
+                Sends(program, () => excursion.SetBreathingRate(16), Command(7, 11, 7, 15, 5), Command(8, 190));
+
+                // Sweat is sent again while it is on. Turning it off turns the pump off, which sends
+                // the breathing again.
+                var sweat = program.Get<ISweatService>();
+                Sends(program, sweat.TurnOn, Command(1, 5), Command(1, 5));
+                Sends(program, sweat.TurnOff, Command(1, 0), Command(7, 11, 7, 15, 5));
+                var from = program.Mannequin.Frames().Count;
+                Thread.Sleep(1000);
+                Assert.DoesNotContain(Command(1, 5), Received(program, from));
+
+                Sends(program, () => excursion.Breath(false), Command(8, 0), Command(7, 0, 0, 0, 0));
+            }
+        }
+
+        /// <summary>
+        /// A command as the mannequin receives it: its id and data in hex.
+        /// </summary>
+        private static string Command(params byte[] bytes) => BitConverter.ToString(bytes);
+
+        /// <summary>
+        /// The commands of the frames the mannequin received after the first ones, in hex.
+        /// </summary>
+        private static string Received(StartedProgram program, int from) =>
+            string.Join("|", program.Mannequin.Frames().Skip(from).Select(frame => BitConverter.ToString(frame, 2, frame.Length - 3)));
+
+        /// <summary>
+        /// Runs the action and waits until the frames received after it (with no action, since the
+        /// start) hold the commands in this order.
+        /// </summary>
+        private static void Sends(StartedProgram program, Action action, params string[] commands)
+        {
+            var from = action == null ? 0 : program.Mannequin.Frames().Count;
+            action?.Invoke();
+            var expected = string.Join(".*", commands);
+            Assert.True(Wait.Until(() => Regex.IsMatch(Received(program, from), expected)), expected + " not in " + Received(program, from));
         }
     }
 }
