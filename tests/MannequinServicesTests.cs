@@ -5,6 +5,8 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy;
 using Lanlaria.Medicine.Domain.Dummy;
+using Lanlaria.Medicine.Domain.Dummy.Pulse;
+using Lanlaria.Medicine.Domain.Dummy.Pulse.Enums;
 using Xunit;
 
 namespace RobotPatient.Tests
@@ -72,6 +74,39 @@ namespace RobotPatient.Tests
                 Assert.DoesNotContain(Command(1, 5), Received(program, from));
 
                 Sends(program, () => excursion.Breath(false), Command(8, 0), Command(7, 0, 0, 0, 0));
+            }
+        }
+
+        [Fact]
+        public void PulseSettingsReachTheMannequin()
+        {
+            using (var program = new StartedProgram())
+            {
+                // The rhythm, the frequency, the motors in bits 0-5 with the form in bits 6-7, then
+                // the filling: the sides of the hands and legs in bits 2-5, or 0xFF when it is off.
+                Sends(program, null, Command(14, 0, 80, 0x3F, 0));
+                var pulse = program.Get<IPulseService>();
+                Sends(program, () => pulse.SetFrequency(0), Command(14, 0, 1, 0x3F, 0));
+                Sends(program, () => pulse.SetForm(FormType.Hardness), Command(14, 0, 1, 0xBF, 0));
+                Sends(program, () => pulse.SetHandsSymmetry(SymmertyHandsType.Right), Command(14, 0, 1, 0xBF, 0x04));
+                Sends(program, () => pulse.SetLegsSymmetry(SymmertyLegsType.Left), Command(14, 0, 1, 0xBF, 0x14));
+                Sends(program, () => pulse.SetFilling(false), Command(14, 0, 1, 0xBF, 0xFF));
+                Sends(program, () => pulse.SetRhythmMode(true), "0E-0[A-E]-01-BF-FF");
+
+                var scenario = new Pulse(100) { FormType = FormType.Slow, SymmertyLegsType = SymmertyLegsType.Right };
+                Sends(program, () => pulse.SetScenario(scenario), Command(14, 0, 100, 0xFF, 0x20));
+                Assert.Same(scenario, pulse.GetCurrentPulse());
+                Sends(program, pulse.TurnOffAll, Command(14, 0, 100, 0xC0, 0x20));
+
+                // Each reading of the hands sets the motors again, from the first reading as zero: in
+                // the arterial pressure mode motor 2 stays off, and the left hand pressed past 5 (of
+                // 100 at 0x7FFFFF) stops motor 3.
+                Sends(program, () => program.Mannequin.Send(15, 0, 0, 4, 0, 0, 0), Command(14, 0, 100, 0xFF, 0x20));
+                pulse.SetArterialPressureMode(true);
+                Sends(program, () => program.Mannequin.Send(15, 0, 0, 8, 0, 0, 0), Command(14, 0, 100, 0xFB, 0x20));
+                Sends(program, () => program.Mannequin.Send(15, 0, 0, 11, 0, 0, 0), Command(14, 0, 100, 0xF3, 0x20));
+                Sends(program, pulse.ResetDefaults, Command(14, 0, 80, 0x3F, 0));
+                Sends(program, () => program.Mannequin.Send(15, 0, 0, 11, 0, 0, 0), Command(14, 0, 80, 0x37, 0));
             }
         }
 
