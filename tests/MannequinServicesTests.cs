@@ -5,6 +5,8 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy;
 using Lanlaria.Medicine.Domain.Dummy;
+using Lanlaria.Medicine.Domain.Dummy.PrecordialDomain;
+using Lanlaria.Medicine.Domain.Dummy.PrecordialDomain.Enums;
 using Lanlaria.Medicine.Domain.Dummy.Pulse;
 using Lanlaria.Medicine.Domain.Dummy.Pulse.Enums;
 using Xunit;
@@ -107,6 +109,35 @@ namespace RobotPatient.Tests
                 Sends(program, () => program.Mannequin.Send(15, 0, 0, 11, 0, 0, 0), Command(14, 0, 100, 0xF3, 0x20));
                 Sends(program, pulse.ResetDefaults, Command(14, 0, 80, 0x3F, 0));
                 Sends(program, () => program.Mannequin.Send(15, 0, 0, 11, 0, 0, 0), Command(14, 0, 80, 0x37, 0));
+            }
+        }
+
+        [Fact]
+        public void PrecordialSignsReachTheMannequin()
+        {
+            using (var program = new StartedProgram())
+            {
+                // The regions and the upper impulse in bits, the apex seen, the frequency and the force.
+                Sends(program, null, Command(13, 0x17, 0, 80, 1));
+                var precordial = program.Get<IPrecordialDomainService>();
+                Sends(program, () => precordial.SetFrequency(70), Command(13, 0x17, 0, 70, 1));
+                Sends(program, () => precordial.SetAscendingAorta(false), Command(13, 0x16, 0, 70, 1));
+                Sends(program, () => precordial.SetPulmonaryTrunkRegion(false), Command(13, 0x14, 0, 70, 1));
+                Sends(program, () => precordial.SetAbdominalAorta(false), Command(13, 0x10, 0, 70, 1));
+                Sends(program, () => precordial.SetHeathbeat(HeartbeatType.Strengthened), Command(13, 0x18, 0, 70, 1));
+                Sends(program, () => precordial.SetViewHeartRegion(ViewHeartRegionType.Apex), Command(13, 0x18, 1, 70, 1));
+                Sends(program, () => precordial.SetLocalizationUpperImpulse(LocalizationUpperImpulseType.RightVeterculHeart), Command(13, 0x88, 1, 70, 1));
+                Sends(program, () => precordial.SetAreaUpperImpulse(AreaUpperImpulseType.Lifted), Command(13, 0xD8, 1, 70, 1));
+                Sends(program, () => precordial.SetForceUpperImpulse(ForceUpperImpulseType.Negative), Command(13, 0xD8, 1, 70, 0));
+
+                // With no upper impulse the force is normal again, and neither force nor area is taken.
+                Sends(program, () => precordial.SetLocalizationUpperImpulse(LocalizationUpperImpulseType.None), Command(13, 0x08, 1, 70, 1));
+                Assert.Throws<Exception>(() => precordial.SetForceUpperImpulse(ForceUpperImpulseType.Reinforced));
+                Assert.Throws<Exception>(() => precordial.SetAreaUpperImpulse(AreaUpperImpulseType.Normal));
+
+                Sends(program, () => precordial.SetScenario(new Precordial(90) { AbdominalAorta = false }), Command(13, 0x13, 0, 90, 1));
+                Sends(program, precordial.TurnOffAll, Command(13, 0, 0, 90, 1));
+                Sends(program, precordial.ResetDefaults, Command(13, 0x17, 0, 80, 1));
             }
         }
 
