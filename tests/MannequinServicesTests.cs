@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Lanlaria.Medicine.Core.Infrastructure;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy;
 using Lanlaria.Medicine.Domain.Dummy;
 using Lanlaria.Medicine.Domain.Dummy.PrecordialDomain;
@@ -138,6 +139,35 @@ namespace RobotPatient.Tests
                 Sends(program, () => precordial.SetScenario(new Precordial(90) { AbdominalAorta = false }), Command(13, 0x13, 0, 90, 1));
                 Sends(program, precordial.TurnOffAll, Command(13, 0, 0, 90, 1));
                 Sends(program, precordial.ResetDefaults, Command(13, 0x17, 0, 80, 1));
+            }
+        }
+
+        [Fact]
+        public void EyelidsOpenCloseAndBlinkByThemselves()
+        {
+            using (var program = new StartedProgram())
+            {
+                // Both blink by themselves: the eye service closes at 170 and opens at 245, the eye
+                // manager takes its positions from its settings at each command.
+                var configuration = Lanlaria.Medicine.Core.Configuration.EyeConfiguration.GetInstance();
+                configuration.LeftCloseEyelid = configuration.RightCloseEyelid = 100;
+                configuration.LeftOpenEyelid = configuration.RightOpenEyelid = 200;
+                var eyes = program.Get<IEyeService>();
+                var manager = program.Get<IEyeManager>();
+                Sends(program, () => { }, Command(2, 170, 170), Command(2, 245, 245));
+                Sends(program, () => { }, Command(2, 100, 100), Command(2, 200, 200));
+
+                // In manual mode neither blinks, and each opens and closes when told.
+                eyes.SetManualMode();
+                manager.SetManualMode(true);
+                Thread.Sleep(1000);
+                var from = program.Mannequin.Frames().Count;
+                Thread.Sleep(3500);
+                Assert.Empty(Received(program, from));
+                Sends(program, eyes.Close, Command(2, 170, 170));
+                Sends(program, eyes.Open, Command(2, 245, 245));
+                Sends(program, manager.CloseEye, Command(2, 100, 100));
+                Sends(program, () => manager.SetManualMode(false), Command(2, 200, 200));
             }
         }
 

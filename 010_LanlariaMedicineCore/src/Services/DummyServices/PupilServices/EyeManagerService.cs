@@ -52,6 +52,8 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
 			{
 				PupilsRebuild();
 			}, null, configuration.TimeBetweenRebuilding, configuration.TimeBetweenRebuilding);
+			// A blink every MinTimeBitweenBlinks milliseconds; ToBlink adds the random pause.
+			eyeBlinkingTimer = new Timer(ToBlink, null, configuration.MinTimeBitweenBlinks, configuration.MinTimeBitweenBlinks);
 		}
 
 		/// <summary>
