@@ -119,15 +119,15 @@ namespace RobotPatient.Tests
         /// <summary>
         /// Waits until a frame from the mannequin holds the command.
         /// </summary>
-        public bool Got(OutgoingHardwareCommand command)
+        public bool Got(OutgoingHardwareCommand command, int milliseconds = 10000)
         {
             var expected = new[] { command.Id }.Concat(command.Data).ToArray();
-            return Wait.Until(() => Frames().Any(frame => Contains(frame.Skip(2).Take(frame.Length - 3).ToArray(), expected)));
+            return Wait.Until(() => Frames().Any(frame => Contains(frame.Skip(2).Take(frame.Length - 3).ToArray(), expected)), milliseconds);
         }
 
         private static bool Contains(byte[] body, byte[] part)
         {
-            return Enumerable.Range(0, body.Length - part.Length + 1).Any(i => body.Skip(i).Take(part.Length).SequenceEqual(part));
+            return body.Length >= part.Length && Enumerable.Range(0, body.Length - part.Length + 1).Any(i => body.Skip(i).Take(part.Length).SequenceEqual(part));
         }
 
         /// <summary>

@@ -11,8 +11,10 @@ namespace RobotPatient.Start
         public static void Main()
         {
             var lanlaria = LanlariaStart.Start();
-            Console.WriteLine("Started. Press Enter to stop.");
+            var host = new JsonRpcHost(lanlaria);
+            Console.WriteLine($"Started; remote clients are served at {host.Address}. Press Enter to stop.");
             Console.ReadLine();
+            host.Dispose();
             LanlariaStart.Stop(lanlaria);
             Environment.Exit(0);
         }
