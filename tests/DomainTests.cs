@@ -115,7 +115,7 @@ namespace RobotPatient.Tests
                 Assert.Equal(EyePosition.Close, eyes.CurrentPosition);
                 Assert.True(reopened.Wait(5000));
                 Assert.Equal(new[] { (EyePosition.Open, 245, 245), (EyePosition.Close, 170, 170), (EyePosition.Open, 245, 245), (EyePosition.Close, 170, 170), (EyePosition.Open, 245, 245) }, moves);
-                Assert.Equal(EyePosition.Open, eyes.CurrentPosition);
+                Assert.True(Wait.Until(() => eyes.CurrentPosition == EyePosition.Open));
             }
         }
 
