@@ -1,0 +1,114 @@
+using System;
+using System.Linq;
+using Lanlaria.Medicine.Core;
+using Lanlaria.Medicine.Core.DataProviders.Commands;
+using Lanlaria.Medicine.Core.Infrastructure;
+using Lanlaria.Medicine.Core.Infrastructure.Dummy;
+using Lanlaria.Medicine.Core.Infrastructure.Dummy.PupilInterfaces;
+using Lanlaria.Medicine.Core.Infrastructure.Providers;
+using Lanlaria.Medicine.Domain.Dummy.Pupils;
+using Lanlaria.Medicine.Domain.Dummy.Pupils.Pathologies;
+using Xunit;
+
+namespace RobotPatient.Tests
+{
+    [Collection(WorkingDirectoryCollection.Name)]
+    public class MannequinSensesTests
+    {
+        /// <summary>
+        /// Acts, then waits until a frame sent after the act holds the command; a light is sent
+        /// again each second, as the eyes ignore one that comes while they blink or rebuild.
+        /// </summary>
+        private static void Sends(StartedProgram program, OutgoingHardwareCommand expected, Action act, int tries = 1)
+        {
+            var mark = program.Mannequin.Frames().Count;
+            var command = BitConverter.ToString(new[] { expected.Id }.Concat(expected.Data).ToArray());
+            Assert.True(Enumerable.Range(0, tries).Any(_ =>
+            {
+                act();
+                return Wait.Until(() => program.Mannequin.Frames().Skip(mark).Any(frame => BitConverter.ToString(frame).Contains(command)), 10000 / tries);
+            }), command);
+        }
+
+        private static void Light(StartedProgram program, OutgoingHardwareCommand expected, params byte[] lights)
+        {
+            Sends(program, expected, () =>
+            {
+                for (var i = 0; i < lights.Length; i += 2)
+                    program.Mannequin.Send(11, lights[i], lights[i + 1]);
+            }, 10);
+        }
+
+        private static OutgoingHardwareCommand Pupils(PupilPosition left, PupilPosition right)
+        {
+            return CommandCreator.CreatePupilCommand(new PupilState { Left = left, Rigth = right });
+        }
+
+        [Fact]
+        public void PupilsReactToTheLightTheMannequinReportsAsTheirPathologyAllows()
+        {
+            using (var program = new StartedProgram())
+            {
+                // With the eyes in manual mode no blink puts the pupils in manual mode. Frames carry
+                // the light as left, right; the first is the services' normal light.
+                program.Get<IEyeService>().SetManualMode();
+                var eyeManager = program.Get<IEyeManager>();
+                eyeManager.SetManualMode(true);
+                var fullControl = program.Get<IPupilServiceFullControl>();
+                Light(program, Pupils(PupilPosition.Normal, PupilPosition.Normal), 100, 100);
+
+                // Each handled light moves the pupils by |light / normal - 1| / 2.
+                Light(program, CommandCreator.CreatePupilCommand(0.25, 0.25), 150, 150);
+                fullControl.SetPathology(PupilPathologyType.RightOculomotorNerveInjury);
+                Light(program, CommandCreator.CreatePupilCommand(0.45, 0.25), 50, 60);
+                fullControl.SetPathology(PupilPathologyType.LeftOculomotorNerveInjury);
+                Light(program, CommandCreator.CreatePupilCommand(0.45, 0), 100, 150);
+                fullControl.SetPathology(PupilPathologyType.RightOptiNerveDamage);
+                Light(program, CommandCreator.CreatePupilCommand(0.7, 0.25), 50, 200);
+                fullControl.SetPathology(PupilPathologyType.LeftOptiNerveDamage);
+                Light(program, CommandCreator.CreatePupilCommand(0.95, 0.5), 200, 50);
+                fullControl.SetManualMode();
+
+                // Light over the range closes a pupil, light under it opens it.
+                eyeManager.SetManualMode(false);
+                Light(program, CommandCreator.CreatePupilCommand(0, 0), 100, 100, 250, 2);
+                eyeManager.SetPatalogy(PupilPathologyType.Unfriendly);
+                Light(program, CommandCreator.CreatePupilCommand(0, 1), 100, 100, 250, 2);
+                eyeManager.SetManualMode(true);
+
+                var pupils = program.Get<IPupilService>();
+                Light(program, Pupils(PupilPosition.Closed, PupilPosition.Closed), 100, 160);
+                Light(program, Pupils(PupilPosition.Open, PupilPosition.Open), 40, 100);
+                pupils.SetPathology(PupilPathologyType.DamageOculomotorNerve);
+                Light(program, Pupils(PupilPosition.Normal, PupilPosition.Closed), 100, 160);
+                pupils.SetPathology(PupilPathologyType.DamageOculomotorNerveAndIris);
+                Light(program, Pupils(PupilPosition.Closed, PupilPosition.Normal), 100, 160);
+                pupils.SetPathology(PupilPathologyType.DamageOptiNerve);
+                Light(program, Pupils(PupilPosition.Normal, PupilPosition.Normal), 160, 100);
+                pupils.SetPathology(PupilPathologyType.DamageOptiNerveAndOculomotorNerve);
+                Light(program, Pupils(PupilPosition.Closed, PupilPosition.Closed), 160, 100);
+
+                // The other pupil service takes a light at most every 600 ms.
+                using (var other = new Lanlaria.Medicine.Core.Services.DummyServices.PupilService(program.Get<IDummyDataProvider>()))
+                {
+                    Light(program, CommandCreator.CreatePupilCommand2Byte(new PupilState()), 100, 100);
+                    Light(program, CommandCreator.CreatePupilCommand2Byte(new PupilState { Left = PupilPosition.Closed, Rigth = PupilPosition.Closed }), 100, 160);
+                    other.SetPathology(PupilPathologyType.DamageOculomotorNerve);
+                    Light(program, CommandCreator.CreatePupilCommand2Byte(new PupilState { Rigth = PupilPosition.Closed }), 100, 160);
+                }
+            }
+        }
+
+        [Fact]
+        public void SoundsPlayAndStopOnTheMannequin()
+        {
+            using (var program = new StartedProgram())
+            {
+                var sound = program.Get<IHardwareSoundService>();
+                sound.Play("7", true);
+                Assert.True(program.Mannequin.Got(CommandCreator.CreateSoundCommand(7, true)));
+                Sends(program, CommandCreator.CreateSoundCommand(0, false), sound.Stop);
+            }
+        }
+    }
+}
