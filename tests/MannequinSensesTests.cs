@@ -1,11 +1,13 @@
 using System;
 using System.Linq;
+using Lanlaria.Medicine.Common.Models.Auscultation;
 using Lanlaria.Medicine.Core;
 using Lanlaria.Medicine.Core.DataProviders.Commands;
 using Lanlaria.Medicine.Core.Infrastructure;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy.PupilInterfaces;
 using Lanlaria.Medicine.Core.Infrastructure.Providers;
+using Lanlaria.Medicine.Domain.Configuration;
 using Lanlaria.Medicine.Domain.Dummy.Pupils;
 using Lanlaria.Medicine.Domain.Dummy.Pupils.Pathologies;
 using Xunit;
@@ -108,6 +110,41 @@ namespace RobotPatient.Tests
                 sound.Play("7", true);
                 Assert.True(program.Mannequin.Got(CommandCreator.CreateSoundCommand(7, true)));
                 Sends(program, CommandCreator.CreateSoundCommand(0, false), sound.Stop);
+            }
+        }
+
+        [Fact]
+        public void TheStethoscopeDotPlaysItsSoundOfThePathologyAndTheDotsLight()
+        {
+            using (var program = new StartedProgram())
+            {
+                var auscultation = program.Get<IAuscultationService>();
+                auscultation.StorageWorkerManager.AddMarkToDot("Пульмональный клапан", 0x01020304);
+                auscultation.SetAuscultationType(AuscultationType.HeartInFront);
+                auscultation.SetPatology(auscultation.GetPathologies().Single(pathology => pathology.Name == "Норма"));
+                var dots = auscultation.GetCurrentDots();
+                Assert.Equal(new[] { "1 060", "2 061", "3 062", "4 063", "5 063" },
+                    dots.Select(dot => $"{dot.DotId} {dot.Sound.GetSoundNumber()}").OrderBy(dot => dot));
+
+                // The device reports the label under the stethoscope in four little-endian bytes and a fifth.
+                Sends(program, CommandCreator.CreateAuscultation("062"), () => program.Mannequin.Send(19, 4, 3, 2, 1, 0));
+                Assert.Equal(ManipulationType.Coordinates, dots.Single(dot => dot.DotId == 3).ManipulationType);
+                Sends(program, CommandCreator.CreateAuscultation("000"), () => program.Mannequin.Send(19, 0, 0, 0, 0, 0));
+
+                var off = new OutgoingHardwareCommand { Id = 16, Data = new byte[3] };
+                AuscultationLightsConfiguration.Defalult.Dots.Single(dot => dot.DotId == 2).LightNumber = 10;
+                Sends(program, CommandCreator.CreateAuskultationBacklightCommand(10, true), () => auscultation.SetLightState(2, true));
+                Assert.Equal(ManipulationType.LightOn, dots.Single(dot => dot.DotId == 2).ManipulationType);
+                Sends(program, off, () => auscultation.SetLightState(2, false));
+                Assert.Equal(ManipulationType.LightOff, dots.Single(dot => dot.DotId == 2).ManipulationType);
+                Sends(program, CommandCreator.CreateAuskultationBacklightCommand(AuscultationType.GolosForm3Variant),
+                    () => auscultation.SetLightStateByPathology(AuscultationType.GolosForm3Variant, true));
+                Sends(program, off, () => auscultation.SetLightStateByPathology(AuscultationType.GolosForm3Variant, false));
+
+                var backlight = program.Get<IAuscultationBacklightService>();
+                Sends(program, CommandCreator.CreateAuskultationBacklightCommand(AuscultationType.GolosForm1Variant),
+                    () => backlight.TurnOn(AuscultationType.GolosForm1Variant));
+                Sends(program, off, backlight.TurnOff);
             }
         }
     }

@@ -131,13 +131,14 @@ namespace Lanlaria.Medicine.Core.Extensions
 
         /// <summary>
         /// Always returns three groups of 8 flags, 24 in all. Only the two Golos variants light any
-        /// flags, and the bitArray argument is not read.
+        /// flags, None (the off state) lights none, and the bitArray argument is not read.
         /// </summary>
         internal static List<bool[]> GetAuscultationBacklightData(this BitArray bitArray, AuscultationType type)
         {
             var t = new List<bool[]>();
             switch (type)
             {
+                case AuscultationType.None:
                 case AuscultationType.Intestine:
                     t.Add(new bool[8]);
                     t.Add(new bool[8]);
