@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
+using System.Text;
+using Drabevex.Medicine.Network.Extensions;
 using Lanlaria.Medicine.Common.Models.Auscultation;
 using Lanlaria.Medicine.Core;
 using Lanlaria.Medicine.Core.DataProviders.Commands;
@@ -7,6 +10,8 @@ using Lanlaria.Medicine.Core.Infrastructure;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy.PupilInterfaces;
 using Lanlaria.Medicine.Core.Infrastructure.Providers;
+using Lanlaria.Medicine.Core.Services;
+using Lanlaria.Medicine.Domain.ArterialPressure;
 using Lanlaria.Medicine.Domain.Configuration;
 using Lanlaria.Medicine.Domain.Dummy.Pupils;
 using Lanlaria.Medicine.Domain.Dummy.Pupils.Pathologies;
@@ -145,6 +150,37 @@ namespace RobotPatient.Tests
                 Sends(program, CommandCreator.CreateAuskultationBacklightCommand(AuscultationType.GolosForm1Variant),
                     () => backlight.TurnOn(AuscultationType.GolosForm1Variant));
                 Sends(program, off, backlight.TurnOff);
+            }
+        }
+
+        [Fact]
+        public void TheKorotkoffSoundPlaysWhileTheCuffPressureIsBetweenDiastolicAndSystolic()
+        {
+            using (var program = new StartedProgram())
+            {
+                var pressure = program.Get<IArterialPressureService>();
+                var pressures = new ConcurrentQueue<int>();
+                pressure.PressureIncreased += pressures.Enqueue;
+                pressure.StartPulsometry(new Pulsometry { Systolic = 120, Diastolic = 80 });
+                // The stethoscope on the pressure dot, whose label is 1092224136 by default; the
+                // device reports the cuff pressure plus 5, big-endian.
+                program.Mannequin.Send(19, 0x88, 0x04, 0x1A, 0x41, 0);
+                Sends(program, CommandCreator.CreateAuscultation("071"), () => program.Mannequin.Send(18, 0, 105));
+                program.Mannequin.Send(18, 2, 0);
+                Sends(program, CommandCreator.CreateAuscultation("000"), () => program.Mannequin.Send(18, 0, 155));
+                Assert.Equal(new[] { 100, 150 }, pressures);
+
+                // Palpation on the arm device: frames of 0xFF and four bytes with a checksum; the
+                // device reports the pressure in three digits and 17.
+                var palpation = new ArterialPressureService(program.Get<IArterialPressureDataProvider>());
+                palpation.PressureIncreased += pressures.Enqueue;
+                palpation.StartPalpation(new Pulsometry { Pulse = 72 });
+                palpation.StopPalpation();
+                var frames = new[] { new byte[] { 0xFF, 0, 0, 0, 72 }, new byte[] { 0xFF, 0x32, 0, 1, 0 } }
+                    .SelectMany(frame => frame.Concat(new[] { frame.ComputeChecksum() })).ToArray();
+                Assert.True(Wait.Until(() => program.Arm.Received.SequenceEqual(frames)));
+                program.Arm.Socket.Send(Encoding.ASCII.GetBytes("130\x11"));
+                Assert.True(Wait.Until(() => pressures.Contains(130)));
             }
         }
     }
