@@ -31,6 +31,7 @@ namespace Lanlaria.Medicine.Core.Services
         {
             this.dataProvider = dataProvider;
             this.dummyDataProvider = dummyDataProvider;
+            this.dummyDataProvider.DummyStateChanged += DummyDataProviderOnDummyStateChanged;
         }
 
         private bool passImpulse = false;
