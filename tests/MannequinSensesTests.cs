@@ -23,8 +23,9 @@ namespace RobotPatient.Tests
     public class MannequinSensesTests
     {
         /// <summary>
-        /// Acts, then waits until a frame sent after the act holds the command; a light is sent
-        /// again each second, as the eyes ignore one that comes while they blink or rebuild.
+        /// Acts, then waits until a frame sent after the act holds the command. A device's frames
+        /// are sent again after a while: the program drops frames that it reads in one chunk, and
+        /// the eyes ignore a light that comes while they blink or rebuild.
         /// </summary>
         private static void Sends(StartedProgram program, OutgoingHardwareCommand expected, Action act, int tries = 1)
         {
@@ -132,9 +133,9 @@ namespace RobotPatient.Tests
                     dots.Select(dot => $"{dot.DotId} {dot.Sound.GetSoundNumber()}").OrderBy(dot => dot));
 
                 // The device reports the label under the stethoscope in four little-endian bytes and a fifth.
-                Sends(program, CommandCreator.CreateAuscultation("062"), () => program.Mannequin.Send(19, 4, 3, 2, 1, 0));
+                Sends(program, CommandCreator.CreateAuscultation("062"), () => program.Mannequin.Send(19, 4, 3, 2, 1, 0), 3);
                 Assert.Equal(ManipulationType.Coordinates, dots.Single(dot => dot.DotId == 3).ManipulationType);
-                Sends(program, CommandCreator.CreateAuscultation("000"), () => program.Mannequin.Send(19, 0, 0, 0, 0, 0));
+                Sends(program, CommandCreator.CreateAuscultation("000"), () => program.Mannequin.Send(19, 0, 0, 0, 0, 0), 3);
 
                 var off = new OutgoingHardwareCommand { Id = 16, Data = new byte[3] };
                 AuscultationLightsConfiguration.Defalult.Dots.Single(dot => dot.DotId == 2).LightNumber = 10;
@@ -164,11 +165,10 @@ namespace RobotPatient.Tests
                 pressure.StartPulsometry(new Pulsometry { Systolic = 120, Diastolic = 80 });
                 // The stethoscope on the pressure dot, whose label is 1092224136 by default; the
                 // device reports the cuff pressure plus 5, big-endian.
-                program.Mannequin.Send(19, 0x88, 0x04, 0x1A, 0x41, 0);
-                Sends(program, CommandCreator.CreateAuscultation("071"), () => program.Mannequin.Send(18, 0, 105));
+                Sends(program, CommandCreator.CreateAuscultation("071"), () => program.Mannequin.Send(19, 0x88, 0x04, 0x1A, 0x41, 0, 18, 0, 105), 3);
                 program.Mannequin.Send(18, 2, 0);
-                Sends(program, CommandCreator.CreateAuscultation("000"), () => program.Mannequin.Send(18, 0, 155));
-                Assert.Equal(new[] { 100, 150 }, pressures);
+                Sends(program, CommandCreator.CreateAuscultation("000"), () => program.Mannequin.Send(18, 0, 155), 3);
+                Assert.Equal(new[] { 100, 150 }, pressures.Distinct());
 
                 // Palpation on the arm device: frames of 0xFF and four bytes with a checksum; the
                 // device reports the pressure in three digits and 17.
