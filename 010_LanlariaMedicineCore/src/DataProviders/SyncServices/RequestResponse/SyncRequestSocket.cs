@@ -44,9 +44,8 @@ namespace Lanlaria.Medicine.Core.DataProviders.SyncServices.RequestResponse
 
                 if (info != null)
                 {
-                    // The event carries this station's own model, not the deserialized reply; the
-                    // reply only gates whether the event fires.
-                    OnDataRecived?.Invoke(DataModel);
+                    // The event carries the peer's model from the reply.
+                    OnDataRecived?.Invoke(info);
                 }
                 Task.Delay(100).Wait();
             }

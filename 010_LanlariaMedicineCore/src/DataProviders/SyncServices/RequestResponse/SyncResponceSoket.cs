@@ -40,9 +40,8 @@ namespace Lanlaria.Medicine.Core.DataProviders.SyncServices.RequestResponse
 
                 if (info != null)
                 {
-                    // As on the request side, the event passes the local model rather than the
-                    // received one.
-                    OnDataRecived?.Invoke(DataModel);
+                    // As on the request side, the event carries the peer's model.
+                    OnDataRecived?.Invoke(info);
                 }
 
                 responseSocket.SendFrame(JsonConvert.SerializeObject(DataModel));
