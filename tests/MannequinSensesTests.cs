@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Drabevex.Medicine.Network.Extensions;
 using Lanlaria.Medicine.Common.Models.Auscultation;
 using Lanlaria.Medicine.Core;
@@ -173,14 +174,39 @@ namespace RobotPatient.Tests
                 // Palpation on the arm device: frames of 0xFF and four bytes with a checksum; the
                 // device reports the pressure in three digits and 17.
                 var palpation = new ArterialPressureService(program.Get<IArterialPressureDataProvider>());
-                palpation.PressureIncreased += pressures.Enqueue;
+                var palpated = new ConcurrentQueue<int>();
+                palpation.PressureIncreased += palpated.Enqueue;
                 palpation.StartPalpation(new Pulsometry { Pulse = 72 });
                 palpation.StopPalpation();
                 var frames = new[] { new byte[] { 0xFF, 0, 0, 0, 72 }, new byte[] { 0xFF, 0x32, 0, 1, 0 } }
                     .SelectMany(frame => frame.Concat(new[] { frame.ComputeChecksum() })).ToArray();
                 Assert.True(Wait.Until(() => program.Arm.Received.SequenceEqual(frames)));
-                program.Arm.Socket.Send(Encoding.ASCII.GetBytes("130\x11"));
-                Assert.True(Wait.Until(() => pressures.Contains(130)));
+                foreach (var report in new[] { "1300", "1a0\x11", "130\x11" })
+                {
+                    program.Arm.Socket.Send(Encoding.ASCII.GetBytes(report));
+                    Thread.Sleep(100);
+                }
+                Assert.True(Wait.Until(() => palpated.Any()));
+                Assert.Equal(new[] { 130 }, palpated);
+            }
+        }
+
+        [Fact]
+        public void CommandsPutTheirValuesWhereTheMannequinReadsThem()
+        {
+            using (new TemporaryWorkingDirectory())
+            {
+                var commands = new[]
+                {
+                    ("05-87", CommandCreator.CreateSoundCommand(7, true)),
+                    ("11-01-02", CommandCreator.CreateAuscultation("258")),
+                    ("10-00-04-00", CommandCreator.CreateAuskultationBacklightCommand(10, true)),
+                    ("10-00-00-0F", CommandCreator.CreateAuskultationBacklightCommand(AuscultationType.GolosForm1Variant)),
+                    ("03-06", Pupils(PupilPosition.Closed, PupilPosition.Open)),
+                    ("03-A0-A0", CommandCreator.CreatePupilCommand2Byte(new PupilState { Left = PupilPosition.Open, Rigth = PupilPosition.Closed })),
+                    ("03-A1-69", CommandCreator.CreatePupilCommand(0.25, 2))
+                };
+                Assert.All(commands, command => Assert.Equal(command.Item1, BitConverter.ToString(new[] { command.Item2.Id }.Concat(command.Item2.Data).ToArray())));
             }
         }
     }
