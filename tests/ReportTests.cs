@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using HtmlAgilityPack;
+using Lanlaria.Medicine.Core.Cpr.Reporter;
+using Lanlaria.Medicine.Core.Extensions;
+using Lanlaria.Medicine.Core.Infrastructure;
+using Lanlaria.Medicine.Core.Infrastructure.Providers;
+using Lanlaria.Medicine.Domain.Cpr.Session;
+using Xunit;
+
+namespace RobotPatient.Tests
+{
+    [Collection(WorkingDirectoryCollection.Name)]
+    public class ReportTests
+    {
+        [Fact]
+        public void GenerateReportFillsTheTablesAndAChartPairPer30Seconds()
+        {
+            using (var program = new StartedProgram())
+            {
+                CopyPages();
+                var service = program.Get<ICprMonoSessionService>();
+                Assert.True(Wait.Until(() => program.Get<IDummyDataProvider>().IsAvailable));
+                service.StartSession(null);
+                // Two compressions 55 deep with hands in place, a breath, then a compression that opens the next cycle.
+                foreach (var breath in new[] { false, false, true, false })
+                {
+                    foreach (var value in new byte[] { 0, 20, 40, 55, 40, 20, 0 })
+                    {
+                        program.Mannequin.Send(10, breath ? (byte)0 : value, breath ? value : (byte)0, breath ? (byte)0 : (byte)1);
+                    }
+                }
+                var data = service.StopSession();
+                var session = new CprSession(data.CompressionCount, data.VentilationCount, data.StartTime.Value, data.StopTime.Value) { StudentName = "Иванов Иван" };
+                data.ManekenDatas.ForEach(session.Write);
+
+                session.GenerateReport();
+
+                var page = new HtmlDocument();
+                page.Load("Pages/Generated.html", Encoding.GetEncoding("windows-1251"));
+                Assert.Equal(new HeadTable(session).Data.Select(value => value ?? ""), Values(page, "Table"));
+                Assert.Equal(new PauseTable(session).Data.Select(value => value.ToString()), Values(page, "Table_1"));
+                Assert.Equal(new VentilationTable(session).data.Select(value => value.ToString()), Values(page, "Table_2"));
+                Assert.Equal(new CompressionTable(session).Data.Select(value => value.ToString()), Values(page, "Table_3"));
+                Assert.Equal(new EfficiencyTable(session).Data.Select(value => value.ToString()), Values(page, "Table_4"));
+                Assert.Contains("Иванов Иван", Values(page, "Table"));
+                Assert.Equal("3", Values(page, "Table_3").First());
+
+                var pairs = (int)Math.Ceiling(session.Time.TotalSeconds / 30);
+                Assert.Equal(Enumerable.Range(0, 2 * pairs).Select(i => $"{i}c"), page.GetElementbyId("canvas").Elements("canvas").Select(canvas => canvas.Id));
+                var points = page.GetElementbyId("ChartsAreas").Elements("textarea").Select(area => area.InnerText).ToList();
+                Assert.Equal(2 * pairs, points.Count);
+                Assert.Contains("\"y\":-55", points[0]);
+            }
+        }
+
+        /// <summary>
+        /// The value cells of a report table, in order.
+        /// </summary>
+        private static string[] Values(HtmlDocument page, string table)
+        {
+            return page.GetElementbyId(table).Elements("tr").Select(row => row.Elements("td").Last().InnerText).ToArray();
+        }
+
+        /// <summary>
+        /// The report's pages as the build ships them, in the working directory, and read from there as at a new start.
+        /// </summary>
+        private static void CopyPages()
+        {
+            var pages = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Pages");
+            foreach (var file in Directory.GetFiles(pages, "*", SearchOption.AllDirectories))
+            {
+                var copy = "Pages" + file.Substring(pages.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            typeof(ReporterExtention).TypeInitializer.Invoke(null, null);
+        }
+    }
+}
