@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using HtmlAgilityPack;
 using Lanlaria.Medicine.Core.Cpr.Reporter;
 using Lanlaria.Medicine.Core.Extensions;
@@ -56,6 +58,32 @@ namespace RobotPatient.Tests
             }
         }
 
+        [Fact]
+        public void SaveReportToPdfAsksForTheFileAndWritesTheReportsText()
+        {
+            using (new TemporaryWorkingDirectory())
+            {
+                CopyPages();
+                var start = DateTime.Now;
+                var session = new CprSession(30, 2, start, start.AddSeconds(40)) { StudentName = "Иванов Иван" };
+                var document = session.GenerateReport();
+                Assert.Throws<Exception>(() => session.SaveReportToPdf(null));
+                StartXvfb();
+
+                var file = Path.GetFullPath("report.pdf");
+                Assert.Equal(file, InDialog(() => session.SaveReportToPdf(document), $"type --delay 20 {file} && xdotool key Return"));
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(file))
+                {
+                    var text = string.Join("\n", pdf.GetPages().Select(pdfPage => pdfPage.Text));
+                    Assert.Contains("Иванов Иван", text);
+                    Assert.Contains("Отчёт о сердечно-лёгочной реанимации", text);
+                    Assert.Contains("Манекен не оживлен", text);
+                }
+
+                Assert.Null(InDialog(() => session.SaveReportToPdf(document), "key Escape"));
+            }
+        }
+
         /// <summary>
         /// The value cells of a report table, in order.
         /// </summary>
@@ -77,6 +105,31 @@ namespace RobotPatient.Tests
                 File.Copy(file, copy);
             }
             typeof(ReporterExtention).TypeInitializer.Invoke(null, null);
+        }
+
+        /// <summary>
+        /// Windows Forms draws on an X server of this process's own, on a display that Xvfb picks; it ends when the
+        /// process closes its link.
+        /// </summary>
+        private static void StartXvfb()
+        {
+            var xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -nolisten tcp -terminate") { UseShellExecute = false, RedirectStandardOutput = true });
+            Environment.SetEnvironmentVariable("DISPLAY", ":" + xvfb.StandardOutput.ReadLine());
+        }
+
+        /// <summary>
+        /// Opens the dialog and acts on it as a user: xdotool waits for the window, then types (a typed newline is lost,
+        /// so Return is a key of its own).
+        /// </summary>
+        private static string InDialog(Func<string> show, string keys)
+        {
+            var user = $"timeout 30 xdotool search --sync --onlyvisible --name '^Save As$' windowfocus --sync {keys}";
+            Process.Start(new ProcessStartInfo("sh", $"-c \"{user}\"") { UseShellExecute = false }).Dispose();
+            string result = null;
+            var dialog = new Thread(() => result = show()) { IsBackground = true };
+            dialog.Start();
+            Assert.True(dialog.Join(30000));
+            return result;
         }
     }
 }

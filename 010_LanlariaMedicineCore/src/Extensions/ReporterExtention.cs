@@ -79,7 +79,7 @@ namespace Lanlaria.Medicine.Core.Extensions
             var url = new Uri(new FileInfo("Pages/Script").FullName).OriginalString;
 
             PdfLayoutResult layoutResult;
-            var document = htmlConverter.Convert(htmlDocument.ParsedText, url, out layoutResult);
+            var document = htmlConverter.Convert(htmlDocument.DocumentNode.OuterHtml, url, out layoutResult);
 
             document.Save(saveFileDialog.FileName);
             document.Close(true);
