@@ -141,10 +141,13 @@ namespace RobotPatient.Tests
             Thread.Sleep(100);
         }
 
+        /// <summary>
+        /// The listener stops first, so that the program cannot connect again in between.
+        /// </summary>
         public void Dispose()
         {
-            Socket.Close();
             listener.Stop();
+            Socket.Close();
         }
     }
 }
