@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Autofac;
 using Lanlaria.Medicine.Domain.Configuration;
 using Lanlaria.Medicine.Domain.Infrastructure;
 using Ninject;
+using SymeTix.Core.Configuration;
 using Xunit;
 
 namespace RobotPatient.Tests
@@ -38,12 +40,13 @@ namespace RobotPatient.Tests
         public static void ReloadSettings()
         {
             foreach (var type in new[] { typeof(AuscultationDotsConfiguration), typeof(AuscultationLightsConfiguration),
-                typeof(DummyConfiguration), typeof(ArterialPressureDotsConfiguration) })
+                typeof(DummyConfiguration), typeof(ArterialPressureDotsConfiguration), typeof(SymeTixConfiguration),
+                typeof(VersionCollectionConfiguration) })
                 type.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(EyeConfiguration).TypeInitializer.Invoke(null, null);
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Directory.SetCurrentDirectory(previous);
             Directory.Delete(Path, true);
@@ -71,6 +74,21 @@ namespace RobotPatient.Tests
             Kernel = new StandardKernel(new DependencyModule(), new DependencyDomain());
             Kernel.Bind<ICommandBus>().To<CommandBus>();
             Kernel.Bind<IQueryBus>().To<QueryBus>();
+        }
+    }
+
+    /// <summary>
+    /// The trainer's container as the program's start builds it: 007's DependencyModule creates the
+    /// manikin link from the settings in Configs/, read afresh.
+    /// </summary>
+    internal static class TrainerContainer
+    {
+        public static IContainer Build()
+        {
+            TemporaryWorkingDirectory.ReloadSettings();
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new SymeTix.Core.Infrastructure.DependencyModule());
+            return builder.Build();
         }
     }
 }
