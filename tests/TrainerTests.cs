@@ -91,19 +91,29 @@ namespace RobotPatient.Tests
             return socket;
         }
 
+        private Socket SendFrames(int scenarioCount, params byte[][] frames)
+        {
+            Provider(scenarioCount);
+            var link = AcceptLink();
+            link.Send(frames.SelectMany(f => f).ToArray());
+            return link;
+        }
+
+        private static void AssertClosed(Socket socket)
+        {
+            socket.ReceiveTimeout = 5000;
+            Assert.Equal(0, socket.Receive(new byte[1]));
+        }
+
         [Fact]
         public void EachMessageRaisesItsEventWithTheDetailedResultsOfNineScenarios()
         {
-            Provider(9);
-            var tcp = AcceptLink();
-            tcp.Send(new[]
-            {
+            SendFrames(9,
                 Frame(0x01, 3), Frame(0x02, 1), Frame(0x02, 2), Frame(0x02, 3), Frame(0x03, 1), Frame(0x03, 2), Frame(0x03, 3),
                 Frame(0x04, 0), Frame(0x04, 1), Frame(0x04, 2), Frame(0x05, 1), Frame(0x05, 2), Frame(0x05, 3),
                 Frame(0x06, 1), Frame(0x06, 0), Frame(0x07, 0), Frame(0x07, 1), Frame(0x07, 2), Frame(0x08, 1), Frame(0x08, 0),
                 Frame(0x09, 0), Frame(0x09, 1), Frame(0x09, 2), Frame(0x0A, 0x0A), Frame(0x0A, 0x14), Frame(0x0A, 0x06),
-                Frame(0x0B, 42), Frame(0x0C, 0x01, 0x3D), Frame(0x0C, 0x00, 0x2D)
-            }.SelectMany(f => f).ToArray());
+                Frame(0x0B, 42), Frame(0x0C, 0x01, 0x3D), Frame(0x0C, 0x00, 0x2D));
             AssertEvents("Mode 3", "Compression Success", "Compression TooLow", "Compression TooHigh",
                 "Ivl Success", "Ivl TooLow", "Ivl TooHigh", "PrecardialPunch Error", "PrecardialPunch Success", "PrecardialPunch TooHigh",
                 "XiphoidFracture Success", "RibFracture Success", "PainShock Success", "HeadMove Success", "HeadMove JutOutLowerJaw",
@@ -115,13 +125,9 @@ namespace RobotPatient.Tests
         [Fact]
         public void FewerScenariosGivePassOrFailResultsAndSwapTheBleedingCodes()
         {
-            Provider(6);
-            var tcp = AcceptLink();
-            tcp.Send(new[]
-            {
+            SendFrames(6,
                 Frame(0x02, 1), Frame(0x02, 2), Frame(0x03, 1), Frame(0x03, 3), Frame(0x06, 0), Frame(0x06, 1), Frame(0x06, 2),
-                Frame(0x09, 1), Frame(0x09, 2)
-            }.SelectMany(f => f).ToArray());
+                Frame(0x09, 1), Frame(0x09, 2));
             AssertEvents("Compression Success", "Compression Error", "Ivl Success", "Ivl Error", "HeadMove NoAngle",
                 "HeadMove JutOutLowerJaw", "HeadMove HeadTiltedBack", "Bleeding Error", "Bleeding Success");
         }
@@ -129,15 +135,47 @@ namespace RobotPatient.Tests
         [Fact]
         public void AFrameSplitOverTwoReadsIsJoinedAndOneWithABadChecksumIsDropped()
         {
-            Provider(9);
-            var tcp = AcceptLink();
             var bad = Frame(0x01, 4);
             bad[4] ^= 0xFF;
             var split = Frame(0x0C, 0x01, 0x3D);
-            tcp.Send(bad.Concat(Frame(0x01, 5)).Concat(split.Take(3)).ToArray());
+            var tcp = SendFrames(9, bad, Frame(0x01, 5), split.Take(3).ToArray());
             AssertEvents("Mode 5");
             tcp.Send(split.Skip(3).ToArray());
             AssertEvents("Time 5:17");
+        }
+
+        [Fact]
+        public void LinkSwitchesBetweenTcpAndSerialAndSendsModesOverTheCurrentOne()
+        {
+            var provider = Provider(9);
+            var tcp = AcceptLink();
+            Assert.Equal(AdapterType.WIRELESS, provider.GetCurrentAdapterType());
+            provider.Reconnect();
+            AssertClosed(tcp);
+            tcp = AcceptLink();
+            provider.HardwareAdapterOnSend(3);
+            Assert.Equal(new byte[] { 0xAA, 0xBB, 3 }, NetworkTests.ReadAtLeast(tcp, 3));
+
+            using (var serial = new SerialPair())
+            {
+                SymeTixConfiguration.Default.ComPort = serial.Program;
+                provider.ChangeHardwareAdapter(AdapterType.COM);
+                AssertClosed(tcp);
+                Assert.Equal(AdapterType.COM, provider.GetCurrentAdapterType());
+                provider.Reconnect();
+                provider.SendResetMode();
+                Assert.Equal(new byte[] { 0xAA, 0xBB, 68 }, serial.Read(3));
+                serial.Write(Frame(0x0B, 60));
+                AssertEvents("Battery 60");
+
+                provider.ChangeHardwareAdapter(AdapterType.WIRELESS);
+                AcceptLink();
+                Assert.Equal(AdapterType.WIRELESS, provider.GetCurrentAdapterType());
+                serial.Write(Frame(0x0B, 50));
+                AssertEvents();
+            }
+            Thread.Sleep(200);
+            Assert.False(manikin.Pending(), "a link that was switched off connected again");
         }
 
         [Fact]

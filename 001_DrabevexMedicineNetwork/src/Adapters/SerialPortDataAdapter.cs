@@ -29,8 +29,8 @@ namespace Drabevex.Medicine.Network.Adapters
         public EConnectionState ConnectionState
         {
             get => connectionState;
-            // Setting Closed always starts Reconnect, so any code that closes the port also
-            // triggers a new connection attempt.
+            // Setting Closed starts Reconnect, so a port that closes is opened again; Disconnect
+            // sets the field first, so a port closed on purpose stays closed.
             protected set
             {
                 if (connectionState == value)
@@ -51,11 +51,15 @@ namespace Drabevex.Medicine.Network.Adapters
         public SerialPortDataAdapter(SerialPortConnectionInfo connectionInfo)
         {
             this.connectionInfo = connectionInfo;
-            // connectionState starts at its default value, so this assignment raises the event and
-            // starts Reconnect before Connect below runs.
-            ConnectionState     = EConnectionState.Closed;
+            // Set without the setter, so only a failed first Connect starts the reconnect loop: a
+            // loop running beside Connect would open a second port in its place.
+            connectionState     = EConnectionState.Closed;
 
             Connect();
+            if (ConnectionState != EConnectionState.Opened)
+            {
+                Reconnect();
+            }
         }
 
         public void Send(byte[] message)
@@ -146,6 +150,7 @@ namespace Drabevex.Medicine.Network.Adapters
         {
             try
             {
+                connectionState = EConnectionState.Closed;
                 CloseSerialPort();
             }
             catch (Exception ex)

@@ -35,8 +35,8 @@ namespace Drabevex.Medicine.Network.Adapters
                 OnConnectionStateChanged?.Invoke();
                 Console.WriteLine(connectionState);
                 
-                // Every change to Closed, including the one made in Disconnect, starts a new
-                // BeginConnect.
+                // Every change to Closed through this setter starts a new BeginConnect; Disconnect
+                // sets the field, so a link closed on purpose stays closed.
                 if (connectionState == EConnectionState.Closed)
                 {
                     Reconnect();
@@ -140,14 +140,14 @@ namespace Drabevex.Medicine.Network.Adapters
         {
             try
             {
+                connectionState = EConnectionState.Closed;
                 // Throws before any receive loop has started, because the source is still null;
                 // the error is only logged.
                 if (cancellationTokenSource.Token.CanBeCanceled)
                 {
                     cancellationTokenSource?.Cancel();
                 }
-                client.Disconnect(true);
-                ConnectionState = EConnectionState.Closed;
+                client.Close();
             }
             catch (Exception ex)
             {
