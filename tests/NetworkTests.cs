@@ -172,6 +172,8 @@ namespace RobotPatient.Tests
         {
             socat.Kill();
             socat.WaitForExit();
+            // A killed socat leaves its link, which would lead a link still retrying to the next pair.
+            File.Delete(Program);
         }
     }
 }
