@@ -16,13 +16,24 @@ namespace RobotPatient.Tests
 {
     public class NetworkTests
     {
+        private static readonly System.Collections.Generic.HashSet<int> Given = new System.Collections.Generic.HashSet<int>();
+
+        /// <summary>
+        /// A port that no earlier test of this run was given: the links of earlier tests keep
+        /// trying to connect to theirs.
+        /// </summary>
         internal static int FreePort()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
+            while (true)
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                lock (Given)
+                    if (Given.Add(port))
+                        return port;
+            }
         }
 
         internal static byte[] ReadAtLeast(Socket socket, int count)
@@ -172,6 +183,8 @@ namespace RobotPatient.Tests
         {
             socat.Kill();
             socat.WaitForExit();
+            // A killed socat leaves its link, which would lead a link still retrying to the next pair.
+            File.Delete(Program);
         }
     }
 }

@@ -35,8 +35,8 @@ namespace RobotPatient.Tests
 
         public StartedProgram()
         {
-            var mannequin = new TcpListener(IPAddress.Loopback, 0);
-            var arm = new TcpListener(IPAddress.Loopback, 0);
+            var mannequin = new TcpListener(IPAddress.Loopback, NetworkTests.FreePort());
+            var arm = new TcpListener(IPAddress.Loopback, NetworkTests.FreePort());
             mannequin.Start();
             arm.Start();
             var configuration = CoreConfiguration.Default;

@@ -5,6 +5,7 @@ using Lanlaria.Medicine.Core.Configuration;
 using Lanlaria.Medicine.Domain.Configuration;
 using Lanlaria.Medicine.Domain.Infrastructure;
 using Ninject;
+using SymeTix.Core.Configuration;
 using Xunit;
 
 namespace RobotPatient.Tests
@@ -39,7 +40,8 @@ namespace RobotPatient.Tests
         public static void ReloadSettings()
         {
             foreach (var type in new[] { typeof(AuscultationDotsConfiguration), typeof(AuscultationLightsConfiguration),
-                typeof(DummyConfiguration), typeof(ArterialPressureDotsConfiguration) })
+                typeof(DummyConfiguration), typeof(ArterialPressureDotsConfiguration), typeof(SymeTixConfiguration),
+                typeof(VersionCollectionConfiguration) })
                 type.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(Lanlaria.Medicine.Domain.Configuration.EyeConfiguration).TypeInitializer.Invoke(null, null);
             typeof(Lanlaria.Medicine.Core.Configuration.EyeConfiguration).TypeInitializer.Invoke(null, null);
@@ -77,4 +79,5 @@ namespace RobotPatient.Tests
             Kernel.Bind<IQueryBus>().To<QueryBus>();
         }
     }
+
 }

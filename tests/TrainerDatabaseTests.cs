@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Autofac;
 using Microsoft.EntityFrameworkCore;
+using RobotPatient.Start;
 using SymeTix.Common.Enums;
+using SymeTix.Core.Configuration;
 using SymeTix.DataAccessCore;
 using SymeTix.DataAccessCore.Extensions;
 using SymeTix.DataAccessCore.Models;
@@ -49,17 +52,23 @@ namespace RobotPatient.Tests
         }
 
         [Fact]
-        public void ScenariosFollowTheVersionFlags()
+        public void TheStartBuildsTheScenariosOfTheConfiguredVersion()
         {
-            var repository = NewRepository();
-            repository.UpdateScenarios(6, hasClnicalExam: true, hasComa: true, hasArterialBlood: false, hasBrokenLeg: true,
-                hasClinicalDeathWithArterialBlood: true, hasVentilationFreeReanimation: false, hasVentilationFreeReanimationExam: false);
-
-            Assert.Equal(new[] { 1, 2, 5, 6, 7, 9 }, repository.GetListOfScenarios().Select(s => s.Id));
-            Assert.Equal(ScenarioType.Test, repository.GetScenarioByName("Клиническая смерть. Метод 30:2").Type);
-            Assert.Equal(EScenarioMode.BrokenLeg, repository.GetScenarioById(7).ScenarioMode);
-            Assert.Null(repository.GetScenarioById(8));
-            Assert.Equal(5, repository.GetScenarioByMode(EScenarioMode.Precardial).Id);
+            TemporaryWorkingDirectory.ReloadSettings();
+            var settings = SymeTixConfiguration.Default;
+            settings.DummyIp = "127.0.0.1";
+            settings.DummyPort = NetworkTests.FreePort();
+            settings.VersionConfiguration = new VersionConfiguration { ScenarioCount = 6, HasClinicalDeathExam = true, HasComa = true,
+                HasBrokenLeg = true, HasClinicalDeathWithArterialBlood = true };
+            using (var container = SymeTixStart.Start())
+            {
+                var repository = container.Resolve<IRepository>();
+                Assert.Equal(new[] { 1, 2, 5, 6, 7, 9 }, repository.GetListOfScenarios().Select(s => s.Id));
+                Assert.Equal(ScenarioType.Test, repository.GetScenarioByName("Клиническая смерть. Метод 30:2").Type);
+                Assert.Equal(EScenarioMode.BrokenLeg, repository.GetScenarioById(7).ScenarioMode);
+                Assert.Null(repository.GetScenarioById(8));
+                Assert.Equal(5, repository.GetScenarioByMode(EScenarioMode.Precardial).Id);
+            }
         }
 
         [Fact]

@@ -12,8 +12,10 @@ namespace RobotPatient.Start
         {
             var lanlaria = LanlariaStart.Start();
             var host = new JsonRpcHost(lanlaria);
+            var symeTix = SymeTixStart.Start();
             Console.WriteLine($"Started; remote clients are served at {host.Address}. Press Enter to stop.");
             Console.ReadLine();
+            symeTix.Dispose();
             host.Dispose();
             LanlariaStart.Stop(lanlaria);
             Environment.Exit(0);
