@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -17,6 +18,8 @@ namespace RobotPatient.Tests
     [Collection(WorkingDirectoryCollection.Name)]
     public class ReportTests
     {
+        private readonly List<string> dialogs = new List<string>();
+
         [Fact]
         public void GenerateReportFillsTheTablesAndAChartPairPer30Seconds()
         {
@@ -26,12 +29,17 @@ namespace RobotPatient.Tests
                 var service = program.Get<ICprMonoSessionService>();
                 Assert.True(Wait.Until(() => program.Get<IDummyDataProvider>().IsAvailable));
                 service.StartSession(null);
-                // Two compressions 55 deep with hands in place, a breath, then a compression that opens the next cycle.
+                var received = 0;
+                program.Get<IDummyDataProvider>().CprReceived += frame => Interlocked.Increment(ref received);
+                // Two compressions 55 deep with hands in place, a breath, then a compression that opens the next cycle;
+                // each frame is read before the next is sent.
                 foreach (var breath in new[] { false, false, true, false })
                 {
                     foreach (var value in new byte[] { 0, 20, 40, 55, 40, 20, 0 })
                     {
+                        var sent = received + 1;
                         program.Mannequin.Send(10, breath ? (byte)0 : value, breath ? value : (byte)0, breath ? (byte)0 : (byte)1);
+                        Assert.True(Wait.Until(() => received == sent));
                     }
                 }
                 var data = service.StopSession();
@@ -71,7 +79,7 @@ namespace RobotPatient.Tests
                 StartXvfb();
 
                 var file = Path.GetFullPath("report.pdf");
-                Assert.Equal(file, InDialog(() => session.SaveReportToPdf(document), $"type --delay 20 {file} && xdotool key Return"));
+                Assert.Equal(file, InDialog(() => session.SaveReportToPdf(document), $"type --delay 20 {file}", "key Return"));
                 using (var pdf = UglyToad.PdfPig.PdfDocument.Open(file))
                 {
                     var text = string.Join("\n", pdf.GetPages().Select(pdfPage => pdfPage.Text));
@@ -118,18 +126,38 @@ namespace RobotPatient.Tests
         }
 
         /// <summary>
-        /// Opens the dialog and acts on it as a user: xdotool waits for the window, then types (a typed newline is lost,
-        /// so Return is a key of its own).
+        /// Opens the dialog and acts on it as a user, with xdotool: on a window of its own, since the window of the
+        /// dialog before may still be on the screen for a moment (a typed newline is lost, so Return is a command of
+        /// its own). xdotool waits for the window, keeping the X server from ending before Windows Forms opens its link.
         /// </summary>
-        private static string InDialog(Func<string> show, string keys)
+        private string InDialog(Func<string> show, params string[] commands)
         {
-            var user = $"timeout 30 xdotool search --sync --onlyvisible --name '^Save As$' windowfocus --sync {keys}";
-            Process.Start(new ProcessStartInfo("sh", $"-c \"{user}\"") { UseShellExecute = false }).Dispose();
             string result = null;
             var dialog = new Thread(() => result = show()) { IsBackground = true };
             dialog.Start();
-            Assert.True(dialog.Join(30000));
+            string window = null;
+            Assert.True(Wait.Until(() => (window = Xdotool("search --sync --onlyvisible --name '^Save As$'").Except(dialogs).FirstOrDefault()) != null, 60000));
+            dialogs.Add(window);
+            Xdotool($"windowfocus --sync {window}");
+            foreach (var command in commands)
+            {
+                Xdotool(command);
+            }
+            Assert.True(dialog.Join(60000));
             return result;
+        }
+
+        /// <summary>
+        /// Runs xdotool on the test's display, giving up after 30 seconds, and gives the lines it prints.
+        /// </summary>
+        private static string[] Xdotool(string arguments)
+        {
+            using (var xdotool = Process.Start(new ProcessStartInfo("sh", $"-c \"timeout 30 xdotool {arguments}\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                var output = xdotool.StandardOutput.ReadToEnd();
+                xdotool.WaitForExit();
+                return output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            }
         }
     }
 }

@@ -170,13 +170,15 @@ namespace RobotPatient.Tests
                 AssertEvents("Battery 60");
 
                 provider.ChangeHardwareAdapter(AdapterType.WIRELESS);
-                AcceptLink();
+                tcp = AcceptLink();
                 Assert.Equal(AdapterType.WIRELESS, provider.GetCurrentAdapterType());
                 serial.Write(Frame(0x0B, 50));
                 AssertEvents();
             }
             Thread.Sleep(200);
             Assert.False(manikin.Pending(), "a link that was switched off connected again");
+            // The manikin's end of the current link stays open until here, or its finalizer could close it.
+            GC.KeepAlive(tcp);
         }
 
         [Fact]
