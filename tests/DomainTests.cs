@@ -155,11 +155,12 @@ namespace RobotPatient.Tests
 
                 File.WriteAllText("Configs/DummyConfiguration.conf", "{ \"Количество вдохов в минуту\": 20 }");
                 File.WriteAllText("Configs/EyeConfiguration.conf", "{ \"Время одного моргания (мсек):\": 300 }");
-                File.WriteAllText("Configs/ArterialPressureDotsConfiguration.conf", "{ \"Номер звука АД\": \"/Sounds/072.mp3\" }");
+                File.WriteAllText("Configs/ArterialPressureDotsConfiguration.conf", "{ \"Номер звука АД\": \"/Sounds/072.mp3\", \"Номера радио-меток АД\": [11, 22] }");
                 TemporaryWorkingDirectory.ReloadSettings();
                 Assert.Equal((20, 191), (DummyConfiguration.Default.DefaultBreathingRate, DummyConfiguration.Default.BatteryMax));
                 Assert.Equal((300, 170), (EyeConfiguration.GetInstance().BlinkTime, EyeConfiguration.GetInstance().CloseLeftEyeValue));
                 Assert.Equal("/Sounds/072.mp3", ArterialPressureDotsConfiguration.Default.SoundPath);
+                Assert.Equal(new[] { 11, 22 }, ArterialPressureDotsConfiguration.Default.ArterialPressureDots);
             }
         }
     }

@@ -92,6 +92,9 @@ namespace RobotPatient.Tests
         {
             var client = new PulseServiceClient(Client());
             var service = program.Get<IPulseService>();
+            client.CurrentPulse = new Pulse(70);
+            Assert.Equal(70, client.GetCurrentPulse().Frequency);
+            Assert.True(program.Mannequin.Got(CommandCreator.CreatePulseCommand(service.CurrentPulse)));
             foreach (var set in new Action[]
             {
                 () => client.SetScenario(new Pulse(72)), () => client.SetFrequency(95), () => client.SetFilling(false), () => client.SetForm(FormType.Slow), () => client.SetHandsSymmetry(SymmertyHandsType.LeftHand),

@@ -59,15 +59,19 @@ namespace RobotPatient.Tests
             using (var program = new StartedProgram())
             {
                 // With the eyes in manual mode no blink puts the pupils in manual mode. Frames carry
-                // the light as left, right; the first is the services' normal light.
+                // the light as left, right; the first is the services' normal light. Each handled
+                // light moves the pupils by |light / normal - 1| / 2, and only the full-control
+                // service, which the start leaves in charge, answers it.
                 program.Get<IEyeService>().SetManualMode();
                 var eyeManager = program.Get<IEyeManager>();
-                eyeManager.SetManualMode(true);
                 var fullControl = program.Get<IPupilServiceFullControl>();
-                Light(program, Pupils(PupilPosition.Normal, PupilPosition.Normal), 100, 100);
-
-                // Each handled light moves the pupils by |light / normal - 1| / 2.
-                Light(program, CommandCreator.CreatePupilCommand(0.25, 0.25), 150, 150);
+                // The start's first blink holds these pupils until 600 ms after the eyes open.
+                Assert.True(program.Mannequin.Got(CommandCreator.CreateEyeCommand(245, 245)));
+                Thread.Sleep(1000);
+                var mark = program.Mannequin.Frames().Count;
+                Light(program, CommandCreator.CreatePupilCommand(0.25, 0.25), 100, 100, 150, 150);
+                Thread.Sleep(1000);
+                Assert.Equal("03-A1-A1", string.Join("|", program.Mannequin.Frames().Skip(mark).Select(frame => BitConverter.ToString(frame, 2, frame.Length - 3))));
                 fullControl.SetPathology(PupilPathologyType.RightOculomotorNerveInjury);
                 Light(program, CommandCreator.CreatePupilCommand(0.45, 0.25), 50, 60);
                 fullControl.SetPathology(PupilPathologyType.LeftOculomotorNerveInjury);
@@ -86,6 +90,8 @@ namespace RobotPatient.Tests
                 eyeManager.SetManualMode(true);
 
                 var pupils = program.Get<IPupilService>();
+                pupils.ResetManualMode();
+                Light(program, Pupils(PupilPosition.Normal, PupilPosition.Normal), 100, 100);
                 Light(program, Pupils(PupilPosition.Closed, PupilPosition.Closed), 100, 160);
                 Light(program, Pupils(PupilPosition.Open, PupilPosition.Open), 40, 100);
                 pupils.SetPathology(PupilPathologyType.DamageOculomotorNerve);
@@ -127,15 +133,27 @@ namespace RobotPatient.Tests
             {
                 var auscultation = program.Get<IAuscultationService>();
                 auscultation.StorageWorkerManager.AddMarkToDot("Пульмональный клапан", 0x01020304);
+                auscultation.StorageWorkerManager.AddMarkToDot("Аортальный клапан", 0x05060708);
                 auscultation.SetAuscultationType(AuscultationType.HeartInFront);
                 auscultation.SetPatology(auscultation.GetPathologies().Single(pathology => pathology.Name == "Норма"));
                 var dots = auscultation.GetCurrentDots();
                 Assert.Equal(new[] { "1 060", "2 061", "3 062", "4 063", "5 063" },
                     dots.Select(dot => $"{dot.DotId} {dot.Sound.GetSoundNumber()}").OrderBy(dot => dot));
 
-                // The device reports the label under the stethoscope in four little-endian bytes and a fifth.
+                // The device reports the label under the stethoscope in four little-endian bytes and a
+                // fifth. A lift before any dot of the pathology was touched leaves the link read.
+                program.Mannequin.Send(19, 9, 9, 9, 9, 0);
+                program.Mannequin.Send(19, 0, 0, 0, 0, 0);
                 Sends(program, CommandCreator.CreateAuscultation("062"), () => program.Mannequin.Send(19, 4, 3, 2, 1, 0), 3);
                 Assert.Equal(ManipulationType.Coordinates, dots.Single(dot => dot.DotId == 3).ManipulationType);
+                Sends(program, CommandCreator.CreateAuscultation("000"), () => program.Mannequin.Send(19, 0, 0, 0, 0, 0), 3);
+
+                // A lift after six touches in a row still stops the sound.
+                for (var touch = 0; touch < 3; touch++)
+                {
+                    program.Mannequin.Send(19, 8, 7, 6, 5, 0);
+                    program.Mannequin.Send(19, 4, 3, 2, 1, 0);
+                }
                 Sends(program, CommandCreator.CreateAuscultation("000"), () => program.Mannequin.Send(19, 0, 0, 0, 0, 0), 3);
 
                 var off = new OutgoingHardwareCommand { Id = 16, Data = new byte[3] };
@@ -171,16 +189,18 @@ namespace RobotPatient.Tests
                 Sends(program, CommandCreator.CreateAuscultation("000"), () => program.Mannequin.Send(18, 0, 155), 3);
                 Assert.Equal(new[] { 100, 150 }, pressures.Distinct());
 
-                // Palpation on the arm device: frames of 0xFF and four bytes with a checksum; the
-                // device reports the pressure in three digits and 17.
-                var palpation = new ArterialPressureService(program.Get<IArterialPressureDataProvider>());
-                var palpated = new ConcurrentQueue<int>();
-                palpation.PressureIncreased += palpated.Enqueue;
-                palpation.StartPalpation(new Pulsometry { Pulse = 72 });
-                palpation.StopPalpation();
+                // Palpation on the arm device: frames of 0xFF and four bytes with a checksum.
+                pressure.StartPalpation(new Pulsometry { Pulse = 72 });
+                pressure.StopPalpation();
                 var frames = new[] { new byte[] { 0xFF, 0, 0, 0, 72 }, new byte[] { 0xFF, 0x32, 0, 1, 0 } }
                     .SelectMany(frame => frame.Concat(new[] { frame.ComputeChecksum() })).ToArray();
                 Assert.True(Wait.Until(() => program.Arm.Received.SequenceEqual(frames)));
+
+                // The service of the arm device alone takes its reports: the pressure in three
+                // digits and 17.
+                var palpation = new ArterialPressureService(program.Get<IArterialPressureDataProvider>());
+                var palpated = new ConcurrentQueue<int>();
+                palpation.PressureIncreased += palpated.Enqueue;
                 foreach (var report in new[] { "1300", "1a0\x11", "130\x11" })
                 {
                     program.Arm.Socket.Send(Encoding.ASCII.GetBytes(report));

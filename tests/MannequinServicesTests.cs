@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -147,19 +149,28 @@ namespace RobotPatient.Tests
         {
             using (var program = new StartedProgram())
             {
-                // Both blink by themselves: the eye service closes at 170 and opens at 245, the eye
-                // manager takes its positions from its settings at each command.
+                // Only the eye service blinks by itself, every 3 to 3.5 s; the eye manager, which
+                // closes at 170 too, is in manual mode.
+                var closes = new List<long>();
+                var watch = Stopwatch.StartNew();
+                for (var seen = Regex.Matches(Received(program, 0), Command(2, 170, 170)).Count; watch.ElapsedMilliseconds < 10000; Thread.Sleep(10))
+                {
+                    var count = Regex.Matches(Received(program, 0), Command(2, 170, 170)).Count;
+                    closes.AddRange(Enumerable.Repeat(watch.ElapsedMilliseconds, count - seen));
+                    seen = count;
+                }
+                Assert.True(closes.Count >= 2, string.Join(" ", closes));
+                Assert.All(closes.Zip(closes.Skip(1), (last, next) => next - last), gap => Assert.InRange(gap, 2000, 4500));
+
+                // The eye manager takes its positions from its settings at each command.
                 var configuration = Lanlaria.Medicine.Core.Configuration.EyeConfiguration.GetInstance();
                 configuration.LeftCloseEyelid = configuration.RightCloseEyelid = 100;
                 configuration.LeftOpenEyelid = configuration.RightOpenEyelid = 200;
                 var eyes = program.Get<IEyeService>();
                 var manager = program.Get<IEyeManager>();
-                Sends(program, () => { }, Command(2, 170, 170), Command(2, 245, 245));
-                Sends(program, () => { }, Command(2, 100, 100), Command(2, 200, 200));
 
-                // In manual mode neither blinks, and each opens and closes when told.
+                // In manual mode it does not blink either, and each opens and closes when told.
                 eyes.SetManualMode();
-                manager.SetManualMode(true);
                 Thread.Sleep(1000);
                 var from = program.Mannequin.Frames().Count;
                 Thread.Sleep(3500);

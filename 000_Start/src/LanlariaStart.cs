@@ -85,7 +85,7 @@ namespace RobotPatient.Start
             kernel.Bind<IAuscultationService>().ToMethod(ctx => new AuscultationService(SoundMode,
                 ctx.Kernel.Get<ICommandBus>(), ctx.Kernel.Get<IQueryBus>(), ctx.Kernel.Get<IDummyDataProvider>())).InSingletonScope();
             kernel.Bind<IArterialPressureService>().ToMethod(ctx =>
-                new ArterialPressureService(ctx.Kernel.Get<IDummyDataProvider>(), SoundMode)).InSingletonScope();
+                new ArterialPressureService(ctx.Kernel.Get<IDummyDataProvider>(), SoundMode, ctx.Kernel.Get<IArterialPressureDataProvider>())).InSingletonScope();
             kernel.Bind<IDefibrillatorService>().To<DefibrillatorService>().InSingletonScope();
             kernel.Bind<ICprMonoSessionService>().To<CprMonoSessionService>().InSingletonScope();
             kernel.Bind<ICprSessionService>().To<CprSessionService>().InSingletonScope();
@@ -104,6 +104,9 @@ namespace RobotPatient.Start
             {
                 kernel.Get(service);
             }
+            // The eye service blinks and the full-control service drives the pupils; the other two stay quiet.
+            kernel.Get<IEyeManager>().SetManualMode(true);
+            kernel.Get<IPupilService>().SetManualMode();
             return kernel;
         }
 

@@ -12,7 +12,7 @@ namespace Lanlaria.Medicine.Domain.Configuration
         private const string ConfigName = "Configs/ArterialPressureDotsConfiguration.conf";
         private static readonly object SyncObj = new object();
 
-        [JsonProperty("Номера радио-меток АД")]
+        [JsonProperty("Номера радио-меток АД", ObjectCreationHandling = ObjectCreationHandling.Replace)]
         public List<int> ArterialPressureDots { get; set; } = new List<int>() { 1092224136 };
 
         [JsonProperty("Номер звука АД")]

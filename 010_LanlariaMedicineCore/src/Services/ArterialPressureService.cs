@@ -51,9 +51,9 @@ namespace Lanlaria.Medicine.Core.Services
             // cancelled here.
             Task.Factory.StartNew(PressureIncreasedTask);
         }
-        public ArterialPressureService(IDummyDataProvider dummyDataProvider,  PlayingSoundType playingSoundType)
+        public ArterialPressureService(IDummyDataProvider dummyDataProvider,  PlayingSoundType playingSoundType, IArterialPressureDataProvider arterialPressureDataProvider = null)
         {
-            this.dummyDataProvider = dummyDataProvider; this.playingSoundType = playingSoundType;
+            this.dummyDataProvider = dummyDataProvider; this.playingSoundType = playingSoundType; this.arterialPressureDataProvider = arterialPressureDataProvider;
             SoundPlayer = new SoundPlayer();
             ManyDevicesSoundPlayer = new ManyDevicesSoundPlayer();
             this.dummyDataProvider.ArterialPressureReceived += DummyDataProviderOnArterialPressureReceived;

@@ -191,7 +191,7 @@ namespace Lanlaria.Medicine.Core.Services
         private void DataProviderOnDotChanged(int dotId)
         {
             // Zero sends the default sound only while count is below 5. Any other event increments
-            // count, so after five events zero stays silent until a dummy-mode play resets count.
+            // count, so after five events zero stays silent until a play resets count.
             if (dotId == 0 & count<5)
             {
                 Send(DefaultSoundNumber);
@@ -224,10 +224,15 @@ namespace Lanlaria.Medicine.Core.Services
             switch (playingSoundType)
             {
                 case PlayingSoundType.OnlyDevice:
+                    if (dotId == 0)
+                    {
+                        return;
+                    }
                     // Sound is sent only when the current dot maps to this hardware label.
                     if (Auscultation.CurrentDot.DummyId.Exists(b=>b.Label==dotId))
                     {
                         Send(Auscultation.CurrentDot?.Sound.GetSoundNumber());
+                        count = 0;
                     }
                     break;
                 case PlayingSoundType.WinLocalFourChannels:

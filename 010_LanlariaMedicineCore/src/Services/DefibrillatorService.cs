@@ -125,14 +125,14 @@ namespace Lanlaria.Medicine.Core.Services
 
 
         /// <summary>
-        /// An incoming packet with the impulse flag raises only Impulse, with no send data. Any
-        /// other packet raises only NewRecived.
+        /// An incoming packet with the impulse flag raises only Impulse, with the data sent back.
+        /// Any other packet raises only NewRecived.
         /// </summary>
         private void DataProviderOnNewData(DefibrillatorData defibrillatorData)
         {
             if (defibrillatorData.Impulse)
             {
-                Impulse?.Invoke(defibrillatorData, null);
+                Impulse?.Invoke(defibrillatorData, sendDefibrillatorData);
             }
             else
             {

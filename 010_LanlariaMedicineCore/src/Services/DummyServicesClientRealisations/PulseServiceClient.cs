@@ -107,7 +107,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServicesClientRealisations
 
         public Pulse CurrentPulse {
             get => this.GetCurrentPulse();
-            set => CurrentPulse = value ?? throw new ArgumentNullException(nameof(value));
+            set => SetScenario(value ?? throw new ArgumentNullException(nameof(value)));
         }
 
         /// <summary>
