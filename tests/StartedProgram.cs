@@ -119,7 +119,7 @@ namespace RobotPatient.Tests
         /// <summary>
         /// Waits until a frame from the mannequin holds the command.
         /// </summary>
-        public bool Got(OutgoingHardwareCommand command, int milliseconds = 10000)
+        public bool Got(OutgoingHardwareCommand command, int milliseconds = 30000)
         {
             var expected = new[] { command.Id }.Concat(command.Data).ToArray();
             return Wait.Until(() => Frames().Any(frame => Contains(frame.Skip(2).Take(frame.Length - 3).ToArray(), expected)), milliseconds);

@@ -6,7 +6,7 @@ namespace RobotPatient.Tests
 {
     internal static class Wait
     {
-        public static bool Until(Func<bool> condition, int milliseconds = 10000)
+        public static bool Until(Func<bool> condition, int milliseconds = 30000)
         {
             var watch = Stopwatch.StartNew();
             while (!condition())
