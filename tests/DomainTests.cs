@@ -49,8 +49,8 @@ namespace RobotPatient.Tests
             Assert.Equal(75, snapshot.CompressionSnapshot.TotalRate, 6);
             Assert.Equal(Math.Sin(Math.PI / 4) * 50 + 50, snapshot.CompressionSnapshot.CompressionEfficiency, 6);
             Assert.Equal(500, snapshot.VentilationSnapshot.AverageVolume);
-            Assert.Equal(100.0 / 6, snapshot.VentilationSnapshot.Efficiency, 6);
-            Assert.Equal((snapshot.CompressionSnapshot.CompressionEfficiency * 75 + 100.0 / 6 * 25) / 100 * 1.1,
+            Assert.Equal(500.0 / 6, snapshot.VentilationSnapshot.Efficiency, 6);
+            Assert.Equal((snapshot.CompressionSnapshot.CompressionEfficiency * 75 + 500.0 / 6 * 25) / 100 * 1.1,
                 snapshot.ReanimationEfficiency, 6);
         }
 
@@ -162,6 +162,16 @@ namespace RobotPatient.Tests
                 Assert.Equal("/Sounds/072.mp3", ArterialPressureDotsConfiguration.Default.SoundPath);
                 Assert.Equal(new[] { 11, 22 }, ArterialPressureDotsConfiguration.Default.ArterialPressureDots);
             }
+        }
+
+        [Fact]
+        public void CompressionDepthIsItsDeepestReading()
+        {
+            // The release starts with drops of 5 or less before the larger drop that ends the push.
+            var time = DateTime.Now;
+            var compression = new Compression(new[] { 20, 40, 55, 52, 49, 46, 30, 5, 0 }
+                .Select(value => new ManekenData(0, value, true, 0, time = time.AddMilliseconds(100))).ToList());
+            Assert.Equal((true, 55), (compression.IsEnded, compression.Depth));
         }
     }
 }

@@ -46,8 +46,8 @@ namespace Lanlaria.Medicine.Domain.Cpr.Session
             if (data.NotEmpty() && (manekenData.Compression + 5 < data.Last().Compression))
             {
                 currentState = Depressure;
-                // The deepest reading is the last one before the drop, which is taken as Depth.
-                Depth = data.Last().Compression;
+                // Depth is the deepest reading of the push; small drops may come before this one.
+                Depth = data.Max(i => i.Compression);
                 // The reading that triggered the switch is handled again in Depressure, so it is
                 // not lost.
                 return currentState(manekenData);

@@ -83,7 +83,7 @@ namespace Lanlaria.Medicine.Domain.Cpr.Snapshot
 
         /// <summary>
         /// Volumes below c1 score linearly up to 100, volumes from c1 to c2 score 100, and volumes
-        /// above c2 score (v - c2) / (1000 - c2) * 100.
+        /// above c2 score (1000 - v) / (1000 - c2) * 100.
         /// </summary>
         public static double CalculateVentilationEfficiency(ICollection<Session.Ventilation> ventilations, double c1, double c2)
         {
@@ -100,7 +100,7 @@ namespace Lanlaria.Medicine.Domain.Cpr.Snapshot
                     else if (currentValue > c2)
                     {
                         // Example with c2 = 600: a volume of 800 scores 200 / 400 * 100 = 50.
-                        effiiency += ((currentValue - c2) / (1000 - c2)) * 100;
+                        effiiency += ((1000 - currentValue) / (1000 - c2)) * 100;
                     }
                     else
                     {
