@@ -144,12 +144,13 @@ namespace Lanlaria.Medicine.Domain.Cpr.Snapshot
     public static double CalculateRateEfficiency(double totalRate, int offset)
     {
       double efficiency;
-      // Inside the widened 100..120 band the score is 100. Outside it falls along a sine. With
-      // offset 0, a rate of 80 gives sin(0.3π)*50+50 ≈ 90.
+      // Inside the widened 100..120 band the score is 100. Outside it falls along a sine to 0,
+      // reached 100 below and above the band. With offset 0, a rate of 80 gives
+      // sin(0.3π)*50+50 ≈ 90.
       if (totalRate < 100 - offset)
-        efficiency = Math.Sin(totalRate / 100 * Math.PI - Math.PI / 2) * 50 + 50;
+        efficiency = Math.Sin((totalRate + offset) / 100 * Math.PI - Math.PI / 2) * 50 + 50;
       else if (totalRate > 120 + offset)
-        efficiency = Math.Sin((totalRate - 120 - offset) / 100 * Math.PI + Math.PI / 2) * 50 + 50;
+        efficiency = Math.Sin(Math.Min((totalRate - 120 - offset) / 100, 1) * Math.PI + Math.PI / 2) * 50 + 50;
       else
         efficiency = 100;
       return efficiency;
@@ -166,12 +167,12 @@ namespace Lanlaria.Medicine.Domain.Cpr.Snapshot
 
     private double CalculateCurrentRate(ICollection<Compression> compressions, int currentRateTimeInSeconds)
     {
-      var endedCount = compressions.Count(compression => compression.IsEnded);
+      var ended = compressions.Where(compression => compression.IsEnded).ToList();
 
       var takeCount = 5;
-      // Skip with a negative count skips nothing. Fewer than five ended compressions then fail the
-      // check below and give 0.
-      var take = compressions.Where(compression => compression.IsEnded).Skip(endedCount - takeCount).ToList();
+      // Takes the ended compressions that start at most currentRateTimeInSeconds before the last
+      // one ends. Fewer than five of them give 0.
+      var take = ended.Where(compression => (ended.Last().Data.Last().DateTime - compression.Data.First().DateTime).TotalSeconds <= currentRateTimeInSeconds).ToList();
       
       if (take.Count < takeCount)
       {
