@@ -17,6 +17,8 @@ namespace Lanlaria.Medicine.Domain.Dummy.Eye
         private int closeLeftEyeValue;
         private int openRightEyeValue;
         private int closeRightEyeValue;
+        private readonly object syncObj = new object();
+        private int moves;
 
         public Eyes()
         {
@@ -43,14 +45,22 @@ namespace Lanlaria.Medicine.Domain.Dummy.Eye
         /// </summary>
         public void Close()
         {
-            Manipulated?.Invoke(closeLeftEyeValue, closeRightEyeValue, EyePosition.Close);
-            CurrentPosition = EyePosition.Close;
+            lock (syncObj)
+            {
+                moves++;
+                Manipulated?.Invoke(closeLeftEyeValue, closeRightEyeValue, EyePosition.Close);
+                CurrentPosition = EyePosition.Close;
+            }
         }
 
         public void Open()
         {
-            Manipulated?.Invoke(openLeftEyeValue, openRightEyeValue, EyePosition.Open);
-            CurrentPosition = EyePosition.Open;
+            lock (syncObj)
+            {
+                moves++;
+                Manipulated?.Invoke(openLeftEyeValue, openRightEyeValue, EyePosition.Open);
+                CurrentPosition = EyePosition.Open;
+            }
         }
 
         /// <summary>
@@ -58,18 +68,27 @@ namespace Lanlaria.Medicine.Domain.Dummy.Eye
         /// </summary>
         public void Blink()
         {
-            if (CurrentPosition == EyePosition.Close)
+            int blink;
+            lock (syncObj)
             {
-                Manipulated?.Invoke(openLeftEyeValue, openRightEyeValue, EyePosition.Open);
-                CurrentPosition = EyePosition.Open;
+                if (CurrentPosition == EyePosition.Close)
+                {
+                    Manipulated?.Invoke(openLeftEyeValue, openRightEyeValue, EyePosition.Open);
+                    CurrentPosition = EyePosition.Open;
+                }
+                Close();
+                blink = moves;
             }
-            Close();
-            // Reopening runs on a pool thread after BlinkTime; Blink returns right away, and a
-            // Close called in the meantime will be reversed.
+            // Reopening runs on a pool thread after BlinkTime; Blink returns right away, and an
+            // Open, Close or Blink called in the meantime is not reversed.
             Task.Run(() =>
             {
                 Task.Delay(conf.BlinkTime).Wait();
-                Open();
+                lock (syncObj)
+                {
+                    if (moves == blink)
+                        Open();
+                }
             });
         }
     }
