@@ -31,6 +31,11 @@ namespace Lanlaria.Medicine.Domain.Configuration
 
                 lock (SyncObj)
                 {
+                    if (instance != null)
+                    {
+                        return instance;
+                    }
+
                     if (!Directory.Exists("Configs"))
                     {
                         Directory.CreateDirectory("Configs");

@@ -35,6 +35,9 @@ namespace Lanlaria.Medicine.Domain.Configuration
 
                 lock (SyncObj)
                 {
+                    if (instance != null)
+                        return instance;
+
                     if (File.Exists(ConfigName))
                     {
                         instance = JsonConvert.DeserializeObject<AuscultationDotsConfiguration>(File.ReadAllText(ConfigName));

@@ -77,6 +77,9 @@ namespace Lanlaria.Medicine.Domain.Configuration
 
                 lock (SyncObj)
                 {
+                    if (instance != null)
+                        return instance;
+
                     if (!Directory.Exists("Configs"))
                         Directory.CreateDirectory("Configs");
 
