@@ -29,9 +29,14 @@ namespace Lanlaria.Medicine.Domain.ArterialPressure
 
         public override bool Equals(object obj)
         {
-            // The direct cast throws for a non-Pulsometry argument instead of returning false.
-            Pulsometry model = (Pulsometry)obj;
+            // An argument of another type is not equal.
+            Pulsometry model = obj as Pulsometry;
             return model != null && Diastolic == model.Diastolic && Systolic == model.Systolic && Pulse == model.Pulse;
+        }
+
+        public override int GetHashCode()
+        {
+            return (Diastolic << 16) | (Systolic << 8) | Pulse;
         }
 
         public void SetDiastolic(int value)
