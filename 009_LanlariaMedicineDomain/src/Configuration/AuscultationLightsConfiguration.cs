@@ -32,6 +32,9 @@ namespace Lanlaria.Medicine.Domain.Configuration
 
                 lock (SyncObj)
                 {
+                    if (instance != null)
+                        return instance;
+
                     if (File.Exists(ConfigName))
                     {
                         instance = JsonConvert.DeserializeObject<AuscultationLightsConfiguration>(File.ReadAllText(ConfigName));
