@@ -63,5 +63,17 @@ namespace Lanlaria.Medicine.Domain.SoundPlayers
             }
             return totalBytesRead;
         }
+
+        /// <summary>
+        /// Disposing the loop also disposes the source stream it wraps.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                sourceStream.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

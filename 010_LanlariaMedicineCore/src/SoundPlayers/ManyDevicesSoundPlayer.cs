@@ -48,11 +48,12 @@ namespace Lanlaria.Medicine.Core.SoundPlayers
                 {
                     // A failure on one device is reported through OnMediaFailed, and the remaining
                     // devices still play.
+                    Mp3FileReader reader = null;
                     try
                     {
                         // In the configured-device branch the path is used as given, not prefixed
                         // with the base directory.
-                        Mp3FileReader reader = new Mp3FileReader(soundPath);
+                        reader = new Mp3FileReader(soundPath);
                         WaveStream stream;
                         if (loop)
                         {                            
@@ -67,6 +68,7 @@ namespace Lanlaria.Medicine.Core.SoundPlayers
                     }
                     catch (Exception ex)
                     {
+                        reader?.Dispose();
                         OnMediaFailed?.Invoke(ex.Message);
                     }
                 }
@@ -94,7 +96,10 @@ namespace Lanlaria.Medicine.Core.SoundPlayers
             foreach (var waveOutput in outputs)
             {
                 waveOutput.Output.Stop();
+                waveOutput.Output.Dispose();
+                waveOutput.Stream.Dispose();
             }
+            outputs.Clear();
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Lanlaria.Medicine.Core.SoundPlayers
         private string path;
         /// <summary>
         /// Static fields are shared by every SoundPlayer instance, so StopSound on one instance
-        /// stops whatever another started.
+        /// stops whatever another started, and PlaySound on one replaces it.
         /// </summary>
         private static Mp3FileReader reader;
         private static WaveOut waveOut;
@@ -29,11 +29,10 @@ namespace Lanlaria.Medicine.Core.SoundPlayers
             {
                 return;
             }
-            waveOut.Stop();
-
-            // This flag is never cleared in this class, so after one manual stop the watcher never
-            // restarts playback again.
+            // The flag is set before the stop, so the watcher never sees a manually stopped
+            // player as a finished one; PlaySound clears it.
             isManualStoppingSound = true;
+            waveOut.Stop();
         }
 
         public void PlaySound(string soundPath)
@@ -41,6 +40,7 @@ namespace Lanlaria.Medicine.Core.SoundPlayers
             try
             {
                 path = soundPath;
+                isManualStoppingSound = false;
                 InitPlaying();
             }
             catch (Exception e)
@@ -54,14 +54,18 @@ namespace Lanlaria.Medicine.Core.SoundPlayers
 
         private void InitPlaying()
         {
+            CancellationToken token;
             lock (syncObj)
             {
                 try
                 {
-                    // Cancelling the previous source keeps a not-yet-started watcher task from
-                    // running alongside the new one.
+                    // Cancelling the previous source ends the previous watcher, so only one
+                    // runs alongside the new playback.
                     TokenSource?.Cancel();
                     TokenSource = new CancellationTokenSource();
+                    token = TokenSource.Token;
+                    waveOut?.Dispose();
+                    reader?.Dispose();
                     reader = new Mp3FileReader(AppDomain.CurrentDomain.BaseDirectory + "//" + path);
 
                     var dummySource = new RawSourceWaveStream(new MemoryStream(), new WaveFormat(8000, 16, 1));
@@ -81,7 +85,7 @@ namespace Lanlaria.Medicine.Core.SoundPlayers
             // InitPlaying again with the same path, which loops the sound.
             Task.Factory.StartNew(() =>
                     {
-                        while (true)
+                        while (!token.IsCancellationRequested)
                         {
                             try
                             {
@@ -104,7 +108,7 @@ namespace Lanlaria.Medicine.Core.SoundPlayers
                             }
                         }
                     },
-            TokenSource.Token);
+            token);
         }
         
     }
