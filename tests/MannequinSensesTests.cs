@@ -13,9 +13,11 @@ using Lanlaria.Medicine.Core.Infrastructure.Dummy.PupilInterfaces;
 using Lanlaria.Medicine.Core.Infrastructure.Providers;
 using Lanlaria.Medicine.Core.Services;
 using Lanlaria.Medicine.Domain.ArterialPressure;
+using Lanlaria.Medicine.Domain.Auscultation;
 using Lanlaria.Medicine.Domain.Configuration;
 using Lanlaria.Medicine.Domain.Dummy.Pupils;
 using Lanlaria.Medicine.Domain.Dummy.Pupils.Pathologies;
+using Lanlaria.Medicine.Domain.Infrastructure;
 using Xunit;
 
 namespace RobotPatient.Tests
@@ -227,6 +229,35 @@ namespace RobotPatient.Tests
                     ("03-A1-69", CommandCreator.CreatePupilCommand(0.25, 2))
                 };
                 Assert.All(commands, command => Assert.Equal(command.Item1, BitConverter.ToString(new[] { command.Item2.Id }.Concat(command.Item2.Data).ToArray())));
+            }
+        }
+
+        [Fact]
+        public void TheStethoscopesSoundStopsOnALiftInTheRemoteModeAndOnAResetOfThePathology()
+        {
+            using (var program = new StartedProgram())
+            {
+                // Played on the computer's devices (none here), the lift after six touches in a row
+                // still sends the stop to the mannequin.
+                var remote = new AuscultationService(PlayingSoundType.WinRemote, program.Get<ICommandBus>(), program.Get<IQueryBus>(), program.Get<IDummyDataProvider>());
+                remote.StorageWorkerManager.AddMarkToDot("Пульмональный клапан", 0x01020304);
+                remote.StorageWorkerManager.AddMarkToDot("Аортальный клапан", 0x05060708);
+                remote.SetAuscultationType(AuscultationType.HeartInFront);
+                remote.SetPatology(remote.GetPathologies().Single(pathology => pathology.Name == "Норма"));
+                for (var touch = 0; touch < 6; touch++)
+                {
+                    var label = touch % 2 == 0 ? 0x05060708 : 0x01020304;
+                    program.Mannequin.Send(new byte[] { 19 }.Concat(BitConverter.GetBytes(label)).Concat(new byte[] { 0 }).ToArray());
+                    Assert.True(Wait.Until(() => remote.Auscultation.CurrentDot?.DummyId.Exists(dummy => dummy.Label == label) == true));
+                }
+                Sends(program, CommandCreator.CreateAuscultation("000"), () => program.Mannequin.Send(19, 0, 0, 0, 0, 0), 3);
+
+                // On the mannequin, a reset of the pathology stops its dot's sound.
+                var auscultation = program.Get<IAuscultationService>();
+                auscultation.SetAuscultationType(AuscultationType.HeartInFront);
+                auscultation.SetPatology(auscultation.GetPathologies().Single(pathology => pathology.Name == "Норма"));
+                Sends(program, CommandCreator.CreateAuscultation("062"), () => program.Mannequin.Send(19, 4, 3, 2, 1, 0), 3);
+                Sends(program, CommandCreator.CreateAuscultation("000"), auscultation.ResetSelectedPathology);
             }
         }
     }

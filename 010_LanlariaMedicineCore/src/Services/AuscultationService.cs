@@ -107,14 +107,15 @@ namespace Lanlaria.Medicine.Core.Services
                 return;
             }
             Auscultation.SelectedPathology = null;
-            // Only the local SoundPlayer is stopped; sounds from ManyDevicesSoundPlayer keep
-            // playing.
+            // The old pathology's sound stops on the mannequin and on every player.
+            Send(DefaultSoundNumber);
             SoundPlayer.StopSound();
+            ManyDevicesSoundPlayer.Stop();
         }
         [JsonRpcMethod]
         public void SetLightState(int dotId, bool isEnable)
         {
-            if (Auscultation.SelectedPathology==null)
+            if (Auscultation?.SelectedPathology==null)
             {
                 return;
             }
@@ -165,7 +166,7 @@ namespace Lanlaria.Medicine.Core.Services
 
             // Enabling first returns every dot of the selected pathology to its unlit state, then
             // sends the pathology backlight command.
-            if (isEnable && Auscultation.SelectedPathology!=null)
+            if (isEnable && Auscultation?.SelectedPathology!=null)
             {
                 foreach (var dot in Auscultation.SelectedPathology.Dots)
                 {
@@ -247,6 +248,7 @@ namespace Lanlaria.Medicine.Core.Services
                         SoundPlayer.StopSound();
 
                         SoundPlayer.PlaySound(Auscultation.CurrentDot?.Sound.Path);
+                        count = 0;
                     }
                     break;
                 case PlayingSoundType.WinRemote:
@@ -260,6 +262,7 @@ namespace Lanlaria.Medicine.Core.Services
 
                         ManyDevicesSoundPlayer.Stop();
                         ManyDevicesSoundPlayer.PlaySound(Auscultation.CurrentDot?.Sound.Path);
+                        count = 0;
                     }
                     break;
                 case PlayingSoundType.WinLocalFourChannelsDummy: 
