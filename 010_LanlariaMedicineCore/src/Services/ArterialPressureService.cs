@@ -193,10 +193,15 @@ namespace Lanlaria.Medicine.Core.Services
         }
         private void PlaySound(int dotId)
         {
-            // Zero is handled here by stopping only ManyDevicesSoundPlayer and sending "000", so
-            // the dotId == 0 branches in the switch below are never reached.
+            // Zero is handled here by stopping both players and sending "000", so the dotId == 0
+            // branches in the switch below are never reached. The local player is shared with
+            // the auscultation, so it is stopped only when this service played on it.
             if (dotId == 0)
             {
+                if (isPlaying)
+                {
+                    SoundPlayer.StopSound();
+                }
                 isPlaying = false;
                 ManyDevicesSoundPlayer.Stop();
                 Send("000");
@@ -213,6 +218,7 @@ namespace Lanlaria.Medicine.Core.Services
                
                 case PlayingSoundType.OnlyDevice:
                     Send(soundNumber);
+                    isPlaying = true;
                     break;
                 case PlayingSoundType.WinLocalFourChannels:
                     if (dotId==0)
