@@ -7,6 +7,9 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Lanlaria.Medicine.Core.Infrastructure;
 using Lanlaria.Medicine.Core.Infrastructure.Dummy;
+using Lanlaria.Medicine.Core.Infrastructure.Providers;
+using Lanlaria.Medicine.Core.Services;
+using Lanlaria.Medicine.Core.Services.DummyServices;
 using Lanlaria.Medicine.Domain.Dummy;
 using Lanlaria.Medicine.Domain.Dummy.PrecordialDomain;
 using Lanlaria.Medicine.Domain.Dummy.PrecordialDomain.Enums;
@@ -79,6 +82,15 @@ namespace RobotPatient.Tests
                 Assert.DoesNotContain(Command(1, 5), Received(program, from));
 
                 Sends(program, () => excursion.Breath(false), Command(8, 0), Command(7, 0, 0, 0, 0));
+
+                // A sweat service disposed while on sends it no more.
+                var disposed = new SweatService(program.Get<IDummyDataProvider>(), new PumpController(program.Get<IDummyDataProvider>()));
+                Sends(program, disposed.TurnOn, Command(1, 5), Command(1, 5));
+                disposed.Dispose();
+                Thread.Sleep(1000);
+                from = program.Mannequin.Frames().Count;
+                Thread.Sleep(3000);
+                Assert.DoesNotContain(Command(1, 5), Received(program, from));
             }
         }
 

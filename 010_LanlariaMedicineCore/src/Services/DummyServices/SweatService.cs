@@ -13,6 +13,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
         private readonly IDummyDataProvider dataProvider;
         private readonly IPumpController pumpController;
         private CancellationTokenSource cancellationTokenSource;
+        private readonly object syncObject = new object();
 
         /// <summary>
         /// SweatCommandTime is divided by 100 for the command argument, for example 5000 becomes
@@ -34,7 +35,10 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
         /// </summary>
         public void TurnOff()
         {
-            cancellationTokenSource?.Cancel();
+            lock (syncObject)
+            {
+                cancellationTokenSource?.Cancel();
+            }
             IsOn = false;
             dataProvider.AddCommand(CommandCreator.CreateSweatCommand(0));
             pumpController.TurnOff();
@@ -59,6 +63,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
         {
             pumpController.TurnedOff -= PumpControllerOnTurnedOff;
             pumpController?.Dispose();
+            cancellationTokenSource?.Cancel();
             cancellationTokenSource?.Dispose();
         }
 
@@ -83,7 +88,11 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
             {
                 if (IsOn)
                 {
-                    dataProvider.AddCommand(CommandCreator.CreateSweatCommand(commandTime));
+                    lock (syncObject)
+                    {
+                        if (!token.IsCancellationRequested)
+                            dataProvider.AddCommand(CommandCreator.CreateSweatCommand(commandTime));
+                    }
                     Task.Delay(Domain.Configuration.DummyConfiguration.Default.SweatCommandTime).Wait();
                 }
             }
