@@ -49,12 +49,12 @@ namespace Lanlaria.Medicine.Core.Services
 
         public void StartDefibrillatorWork()
         {
-            // The token source is created before the loop starts, because Send reads TokenSource
-            // on every pass.
+            // The token source is created before the loop starts, and the loop keeps its own
+            // token, so a later Start cannot revive a loop that Stop cancelled.
             TokenSource = new System.Threading.CancellationTokenSource();
+            var token = TokenSource.Token;
 
-
-            Task.Run(() => Send());
+            Task.Run(() => Send(token));
             // The loop reads this field on each pass, so it picks up the new object on its next
             // send.
             sendDefibrillatorData = new SendDefibrillatorData();
@@ -144,13 +144,20 @@ namespace Lanlaria.Medicine.Core.Services
         /// Sends whatever the field holds every 500 ms. The first send happens only after the first
         /// wait.
         /// </summary>
-        private void Send()
+        private void Send(System.Threading.CancellationToken token)
         {
-            while (!TokenSource.IsCancellationRequested)
+            while (!token.IsCancellationRequested)
             {
                 // The wait blocks a pool thread. Cancelling does not cut it short.
                 Task.Delay(TimeSpan.FromMilliseconds(500)).Wait();
-                dataProvider.Send(sendDefibrillatorData);
+                try
+                {
+                    dataProvider.Send(sendDefibrillatorData);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine(e);
+                }
             }
         }
     }
