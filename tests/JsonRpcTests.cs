@@ -14,10 +14,12 @@ using Lanlaria.Medicine.Domain.Configuration;
 using Lanlaria.Medicine.Domain.Dummy.Pulse;
 using Lanlaria.Medicine.Domain.Dummy.Pulse.Enums;
 using NetMQ;
+using Newtonsoft.Json.Linq;
 using RobotPatient.Start;
 using Xunit;
 using ZeroJsonRpcClient;
 using ZeroJsonRpcClient.Clients;
+using ZeroJsonRpcClient.Data;
 
 namespace RobotPatient.Tests
 {
@@ -150,6 +152,24 @@ namespace RobotPatient.Tests
             ZeroJsonRpcClientContext.CleanUp();
             Assert.Throws<KeyNotFoundException>(() => ZeroJsonRpcClientContext.CloseClient(second));
             Assert.ThrowsAny<NetMQException>(() => second.Call("GetPulsometry"));
+        }
+
+        [Fact]
+        public void ACallAfterATimeoutGetsItsOwnReplyAndErrorsKeepTheirMessage()
+        {
+            var rpc = Client();
+            rpc.Settings.RpcTimeout = 0;
+            Assert.Throws<InvalidOperationException>(() => rpc.Call<Pulsometry>("GetPulsometry"));
+            rpc.Settings.RpcTimeout = 5;
+            // The late reply to the call before is not taken for this one's.
+            Assert.Equal(-32601, rpc.Call("NoSuchMethod").Error.Code);
+            Exception thrown = Assert.Throws<JsonRpcException>(() => new AuscultationServiceClient(rpc).GetPathologies());
+            Assert.Equal("Set auscultation type firstly!", thrown.Message);
+
+            // A type name in a reply, here of a type this program does not hold, is read as plain data.
+            var reply = JsonRpcFormatter.ResponseDeserialize<object>(
+                "{\"jsonrpc\":\"2.0\",\"result\":{\"$type\":\"Other.Pulse, Other\",\"Frequency\":70},\"id\":\"1\"}");
+            Assert.Equal(70, (int)((JObject)reply.Result)["Frequency"]);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace ZeroJsonRpcClient
 
         #endregion
 
-        public JsonRpcException(int code, string message, object data)
+        public JsonRpcException(int code, string message, object data) : base(message)
         {
             Code = code;
             Message = message;

@@ -7,7 +7,7 @@ namespace ZeroJsonRpcClient.Data
         public static JsonSerializerSettings JsonSerializerSettings { get; set; } =
             new JsonSerializerSettings
             {
-                TypeNameHandling = TypeNameHandling.Auto,
+                TypeNameHandling = TypeNameHandling.None,
                 DateTimeZoneHandling = DateTimeZoneHandling.Utc,
             };
 

@@ -12,6 +12,10 @@ namespace ZeroJsonRpcClient.Network
         public RequestSender(NetMQSocket socket)
         {
             subSocket = socket;
+            // A call that timed out leaves its reply unread: the next request may still be sent,
+            // and a reply that does not match the last request is dropped.
+            subSocket.Options.Relaxed = true;
+            subSocket.Options.Correlate = true;
         }
 
         public string Send(string jsonRpc, int timeout = 5)
