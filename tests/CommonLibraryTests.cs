@@ -23,6 +23,7 @@ namespace RobotPatient.Tests
             var received = new ConcurrentQueue<byte[]>();
             using (var node = new NetworkNode($"@tcp://127.0.0.1:{port}"))
             using (var peer = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            using (var other = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
             {
                 node.OnReceived += received.Enqueue;
                 peer.Connect(IPAddress.Loopback, port);
@@ -31,6 +32,15 @@ namespace RobotPatient.Tests
                 Assert.True(node.Send(new byte[] { 7, 8 }));
                 Assert.Equal(new byte[] { 7, 8 }, NetworkTests.ReadAtLeast(peer, 2));
                 Assert.True(node.CanListen);
+
+                // The node answers the peer it heard from last.
+                other.Connect(IPAddress.Loopback, port);
+                other.Send(new byte[] { 4 });
+                Assert.True(Wait.Until(() => received.SelectMany(b => b).Count() == 4));
+                peer.Send(new byte[] { 5 });
+                Assert.True(Wait.Until(() => received.SelectMany(b => b).Count() == 5));
+                Assert.True(node.Send(new byte[] { 9 }));
+                Assert.Equal(new byte[] { 9 }, NetworkTests.ReadAtLeast(peer, 1));
             }
         }
 
@@ -92,6 +102,7 @@ namespace RobotPatient.Tests
             Assert.Equal(36.9f, NumericInformation.GetTemperature(EEkgState.Normal));
             Assert.Equal(EHeartAuscultation.WPW, ReanimationToAuscultationConverter.ConvertToHeart(EEkgState.WPWAlive));
             Assert.Equal(EHeartAuscultation.Death, ReanimationToAuscultationConverter.ConvertToHeart(EEkgState.Asystol));
+            Assert.InRange(NumericInformation.GetPulse(EEkgState.GTah), 0, NumericInformation.GetMedicalParamMaxValue(EMedicalParams.Pulse));
             var qualities = Enumerable.Range(0, 200).Select(i => SoundRandomizator.Next()).ToList();
             Assert.All(qualities, q => Assert.InRange(q, 1, 3));
         }
@@ -113,6 +124,9 @@ namespace RobotPatient.Tests
                 var json = JsonHelper<Sample>.LoadFromFile(path);
                 Assert.Equal(sample.Name, json.Name);
                 Assert.Equal(sample.Values, json.Values);
+                // A type name that another program wrote into the file is not followed.
+                File.WriteAllText(path, "{\"$type\":\"Other.Sample, Other\",\"Name\":\"Гриша\"}");
+                Assert.Equal(sample.Name, JsonHelper<Sample>.LoadFromFile(path).Name);
 
                 XmlHelper<Sample>.SaveToFile(sample, path);
                 var xml = XmlHelper<Sample>.LoadFromFile(path);
@@ -122,6 +136,38 @@ namespace RobotPatient.Tests
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void DifNodeTakesTheNextClientWhenOneClosesOrItsSubscriberThrows()
+        {
+            var port = NetworkTests.FreePort();
+            var received = new ConcurrentQueue<byte[]>();
+            using (var node = new DifNode("127.0.0.1", port))
+            using (var second = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            using (var third = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                node.OnReceived += bytes =>
+                {
+                    if (bytes.Contains((byte)9))
+                    {
+                        throw new InvalidOperationException();
+                    }
+                    received.Enqueue(bytes);
+                };
+                // The first client closes with nothing sent; the second one's subscriber throws.
+                using (var first = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+                {
+                    first.Connect(IPAddress.Loopback, port);
+                }
+                second.Connect(IPAddress.Loopback, port);
+                second.Send(new byte[] { 9 });
+                third.Connect(IPAddress.Loopback, port);
+                third.Send(new byte[] { 4, 5 });
+                Assert.True(Wait.Until(() => received.SelectMany(b => b).Count() == 2));
+                Assert.Equal(new byte[] { 4, 5 }, received.SelectMany(b => b));
+                Assert.True(node.CanListen);
             }
         }
     }

@@ -22,7 +22,7 @@ namespace Drabevex.KnowledgeTesting.Utils
         {
             var settings = new JsonSerializerSettings()
             {
-                TypeNameHandling = TypeNameHandling.Auto
+                TypeNameHandling = TypeNameHandling.None
             };
 
             using (StreamReader file = new StreamReader(filePath))

@@ -70,10 +70,18 @@ namespace CommonLibrary.Connection
             {
                 try
                 {
+                    // The client before is closed, so its peer sees the end and its socket is freed.
+                    client?.Client?.Close();
                     client = listener.AcceptTcpClient();
                     client.Client.ReceiveBufferSize = 13;
                     while (client.Connected)
                     {
+                        // A peer that closed reads as ready with nothing to read.
+                        if (client.Client.Poll(0, SelectMode.SelectRead) && client.Available == 0)
+                        {
+                            break;
+                        }
+
                         // Sized by Available, which can be 0; an empty buffer then reaches
                         // OnReceived.
                         byte[] buf = new byte[client.Available];
@@ -94,7 +102,8 @@ namespace CommonLibrary.Connection
                 }
                 catch (Exception)
                 {
-                    CanListen = false;
+                    // Only Dispose ends the listening; any other failure drops this client.
+                    CanListen = !source.IsCancellationRequested;
                 }
             }
         }

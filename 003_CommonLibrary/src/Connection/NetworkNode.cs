@@ -14,6 +14,11 @@ namespace CommonLibrary.Connection
     {
         private readonly StreamSocket socket;
         private readonly CancellationTokenSource source;
+        private Task listening;
+        /// <summary>
+        /// Identity of the peer that sent the last message; replies are routed to it.
+        /// </summary>
+        private byte[] peer;
         public bool CanListen { get; private set; }
 
 
@@ -30,8 +35,8 @@ namespace CommonLibrary.Connection
         public bool Send(byte[] bytes)
         {
             var msg = new NetMQMessage(4);
-            // A stream socket routes by the first frame, which here is the socket's own identity.
-            msg.Append(socket.Options.Identity);
+            // A stream socket routes by the first frame, the identity of the peer to send to.
+            msg.Append(peer);
             msg.Append(bytes);
 
             // Waits up to 20 seconds and returns false on timeout instead of throwing.
@@ -42,24 +47,27 @@ namespace CommonLibrary.Connection
         public void Dispose()
         {
             source.Cancel();
+            // The socket is not thread-safe, so it is closed once the listening loop has ended.
+            Task.WaitAny(listening);
             socket.Close();
             socket.Dispose();
         }
 
         private void ListenAsync(CancellationToken token)
         {
-            Task.Factory.StartNew(() =>
+            listening = Task.Factory.StartNew(() =>
             {
                 while (!token.IsCancellationRequested)
                 {
                     try
                     {
                         byte[] id;
-                        // The first frame is the peer identity and is ignored; the data follows in
+                        // The first frame is the peer identity, kept for Send; the data follows in
                         // a second frame.
                         if (socket.TryReceiveFrameBytes(out id))
                         {
                             byte[] msg = socket.ReceiveFrameBytes();
+                            peer = id;
                             OnReceived?.Invoke(msg);
                         }
                     }

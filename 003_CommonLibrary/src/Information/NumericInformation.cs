@@ -59,7 +59,7 @@ namespace CommonLibrary.Information
                 case EMedicalParams.Temperature:
                     return 42;
                 case EMedicalParams.Pulse:
-                    return 160;
+                    return 200;
                 case EMedicalParams.UpPressure:
                     return 200;
                 case EMedicalParams.LowPressure:

@@ -9,7 +9,8 @@ namespace CommonLibrary.Util
     {
         public static int Next()
         {
-            Random random = new Random();
+            // Seeded apart from the clock, so calls within one tick still differ.
+            Random random = new Random(Guid.NewGuid().GetHashCode());
             // Upper bound is exclusive, so quality is 1..99.
             int quality = random.Next(1, 100);
 
