@@ -10,6 +10,7 @@ using SymeTix.Core.Configuration;
 using SymeTix.DataAccessCore;
 using SymeTix.DataAccessCore.Extensions;
 using SymeTix.DataAccessCore.Models;
+using SymeTix.DataAccessCore.Models.Control;
 using SymeTix.DataAccessCore.Models.Sessions;
 using SymeTix.DataAccessCore.Models.Training;
 using Xunit;
@@ -68,6 +69,8 @@ namespace RobotPatient.Tests
                 Assert.Equal(EScenarioMode.BrokenLeg, repository.GetScenarioById(7).ScenarioMode);
                 Assert.Null(repository.GetScenarioById(8));
                 Assert.Equal(5, repository.GetScenarioByMode(EScenarioMode.Precardial).Id);
+                // The eye indicator's image, as the screen builds its path.
+                Assert.Equal("eye_constricted.png", new Model(repository.GetScenarioById(1).Indicators[4], "eye").GetPath());
             }
         }
 

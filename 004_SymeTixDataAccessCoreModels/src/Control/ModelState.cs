@@ -23,7 +23,7 @@ namespace SymeTix.DataAccessCore.Models.Control
         /// Two states use the same image suffix and differ only by reference, so compare states by
         /// instance, not by Path.
         /// </summary>
-        public static ModelState EyeConstrictedState = new ModelState("_сonstricted.png");
+        public static ModelState EyeConstrictedState = new ModelState("_constricted.png");
         public static ModelState EyeOffState = new ModelState("_inactive.png");
         public static ModelState XiphoidFracture = new ModelState("_xiphoid.png");
         public static ModelState RibsFracture = new ModelState("_ribs.png");
