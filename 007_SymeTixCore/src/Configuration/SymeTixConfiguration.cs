@@ -47,12 +47,15 @@ namespace SymeTix.Core.Configuration
             get
             {
                 // The unlocked check lets later reads skip the lock; a second thread that waited
-                // on the lock loads the file again and replaces the instance.
+                // on the lock takes the instance the first one loaded.
                 if (instance != null)
                     return instance;
 
                 lock (SyncObj)
                 {
+                    if (instance != null)
+                        return instance;
+
                     if (!Directory.Exists("Configs"))
                     {
                         Directory.CreateDirectory("Configs");

@@ -39,6 +39,8 @@ namespace SymeTix.Core.Configuration
                     return instance;
                 lock (SyncObj)
                 {
+                    if (instance != null)
+                        return instance;
                     // The folder must exist before Save writes into it. CreateDirectory is a no-op
                     // if another process created it in the meantime.
                     if (!Directory.Exists("Configs"))

@@ -142,7 +142,7 @@ namespace SymeTix.Core.DateProdivers
         public void HardwareAdapterOnSend(byte modeNumber)
         {
             var command = new byte[] { 0xAA, 0xBB, modeNumber };
-            hardwareAdapter.Send(command);
+            hardwareAdapter?.Send(command);
             logger.Information($"__OUTPUT__ => {BitConverter.ToString(command)}, mode number is {modeNumber}");
         }
 
@@ -186,7 +186,7 @@ namespace SymeTix.Core.DateProdivers
                 }
                 else
                 {
-                    // With no serial ports present the adapter is null, so a later send throws.
+                    // With no serial ports present the adapter is null, so a later send goes nowhere.
                     hardwareAdapter = null;
                     logger.Error("Current com port is null!");
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Autofac;
 using SymeTix.Core.DateProdivers;
@@ -16,7 +17,7 @@ namespace SymeTix.Core.Infrastructure
         protected override void Load(ContainerBuilder builder)
         {
             var serilogger = new LoggerConfiguration().WriteTo.File(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs",
-                $"Log_{DateTime.Now:dd/MM/yyyy-HH_mm_ss}.txt")).CreateLogger();
+                $"Log_{DateTime.Now.ToString("dd.MM.yyyy-HH_mm_ss", CultureInfo.InvariantCulture)}.txt")).CreateLogger();
 
             // A single provider instance is shared by everything that resolves
             // IGrishaDataProvider, and it connects as soon as it is constructed here.
