@@ -10,7 +10,9 @@ using Lanlaria.Medicine.Core.Cpr.Reporter;
 using Lanlaria.Medicine.Core.Extensions;
 using Lanlaria.Medicine.Core.Infrastructure;
 using Lanlaria.Medicine.Core.Infrastructure.Providers;
+using Lanlaria.Medicine.Domain.Cpr;
 using Lanlaria.Medicine.Domain.Cpr.Session;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace RobotPatient.Tests
@@ -89,6 +91,25 @@ namespace RobotPatient.Tests
                 }
 
                 Assert.Null(InDialog(() => session.SaveReportToPdf(document), "key Escape"));
+            }
+        }
+
+        [Fact]
+        public void TheChartsPointsFollowTheTime()
+        {
+            using (new TemporaryWorkingDirectory())
+            {
+                CopyPages();
+                var start = DateTime.Now;
+                var session = new CprSession(30, 2, start, start.AddSeconds(10));
+                // A breath in over a second, then most of it out over two.
+                foreach (var (second, ventilation) in new[] { (0, 0), (1, 500), (3, 100) })
+                    session.Write(new ManekenData { Ventilation = ventilation, DateTime = start.AddSeconds(second) });
+
+                var chart = session.GenerateReport().GetElementbyId("ChartsAreas").Elements("textarea").ElementAt(1).InnerText;
+                var points = JsonConvert.DeserializeObject<List<Point>>(chart).Select(point => point.x).ToList();
+                Assert.Equal(11, points.Count);
+                Assert.Equal(points.OrderBy(x => x), points);
             }
         }
 

@@ -81,8 +81,14 @@ namespace Lanlaria.Medicine.Core.Extensions
             PdfLayoutResult layoutResult;
             var document = htmlConverter.Convert(htmlDocument.DocumentNode.OuterHtml, url, out layoutResult);
 
-            document.Save(saveFileDialog.FileName);
-            document.Close(true);
+            try
+            {
+                document.Save(saveFileDialog.FileName);
+            }
+            finally
+            {
+                document.Close(true);
+            }
 
             return saveFileDialog.FileName;
         }

@@ -139,20 +139,15 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
                             ++i;
                             continue;
                         }
-                        // For a falling value the fifths are added from 4/5 down to 1/5. For a
-                        // rising value they are added from 1/5 up to 4/5. yDeltaAbs keeps its
-                        // sign, so it is negative here.
+                        // For a falling value, as for a rising one, the fifths are added from 1/5
+                        // up to 4/5, in time order. yDeltaAbs keeps its sign, so it is negative
+                        // here.
                         if (rawPoint.y < normalizedPointsList[i - 1].y)
                         {
                             normalizedPointsList.Add(new Point
                             {
-                                x = normalizedPointsList[i - 1].x + xDelta / 5 * 4,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5 * 4
-                            });
-                            normalizedPointsList.Add(new Point
-                            {
-                                x = normalizedPointsList[i - 1].x + xDelta / 5 * 3,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5 * 3
+                                x = normalizedPointsList[i - 1].x + xDelta / 5,
+                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5
                             });
                             normalizedPointsList.Add(new Point
                             {
@@ -161,8 +156,13 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
                             });
                             normalizedPointsList.Add(new Point
                             {
-                                x = normalizedPointsList[i - 1].x + xDelta / 5,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5
+                                x = normalizedPointsList[i - 1].x + xDelta / 5 * 3,
+                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5 * 3
+                            });
+                            normalizedPointsList.Add(new Point
+                            {
+                                x = normalizedPointsList[i - 1].x + xDelta / 5 * 4,
+                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5 * 4
                             });
                         }
                         else
