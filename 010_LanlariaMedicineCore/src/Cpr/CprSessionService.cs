@@ -21,6 +21,8 @@ namespace Lanlaria.Medicine.Core.Cpr
         private List<Session> sessions;
         #endregion
         private IReadOnlyDictionary<string, Student>  manekenDictionary;
+        private Timer timer;
+        private readonly object syncObject = new object();
 
         public CprSessionService(IDummyDataProvider manekenDataProvider)
         {
@@ -29,53 +31,61 @@ namespace Lanlaria.Medicine.Core.Cpr
 
         public void StartSession(string sessionId, IReadOnlyDictionary<string, Student> studentManekenDictionary ,ISessionSnapshotSubscriber subscriber)
         {
-            if (sessionIsPlays)
+            lock (syncObject)
             {
-                throw new InvalidOperationException("Session was started");
-            }
+                if (sessionIsPlays)
+                {
+                    throw new InvalidOperationException("Session was started");
+                }
 
-            sessionIsPlays = true;
-            manekenDictionary = studentManekenDictionary;
-            sessions = new List<Session>();
-            
-            CreateManekenGroup(subscriber);
+                sessionIsPlays = true;
+                manekenDictionary = studentManekenDictionary;
+                sessions = new List<Session>();
+
+                CreateManekenGroup(subscriber);
+            }
         }
         
         /// <summary>
-        /// Unlike StartSession, this has no already-started check, and it schedules a single
-        /// automatic stop after the given number of milliseconds.
+        /// Like StartSession, but it schedules a single automatic stop after the given number of
+        /// milliseconds.
         /// </summary>
         public void StartSessionWithTime(string sessionId, IReadOnlyDictionary<string, Student> studentManekenDictionary ,ISessionSnapshotSubscriber subscriber, int timeMilliseconds)
         {
-            sessionIsPlays = true;
-            manekenDictionary = studentManekenDictionary;
-            sessions = new List<Session>();
-            
-            CreateManekenGroup(subscriber);
+            lock (syncObject)
+            {
+                StartSession(sessionId, studentManekenDictionary, subscriber);
 
-            InitTimer(timeMilliseconds);
+                InitTimer(timeMilliseconds);
+            }
         }
 
         /// <summary>
-        /// Throws when called again after the timer has already stopped the sessions.
+        /// Throws when called again after the timer has already stopped the sessions. A stop by
+        /// hand drops the timer, so it stops nothing later.
         /// </summary>
         public void StopAllSessions()
         {
-            if (!sessionIsPlays)
-                throw new InvalidOperationException("Session was not started");
+            lock (syncObject)
+            {
+                if (!sessionIsPlays)
+                    throw new InvalidOperationException("Session was not started");
 
-            sessionIsPlays = false;
-            foreach (var session in sessions)
-                session.Stop();
+                sessionIsPlays = false;
+                timer?.Dispose();
+                timer = null;
+                foreach (var session in sessions)
+                    session.Stop();
+            }
         }
 
         /// <summary>
-        /// AutoReset is false, so the timer fires once. The timer is not stored, and an exception
-        /// thrown from the Elapsed handler is swallowed by System.Timers.Timer.
+        /// AutoReset is false, so the timer fires once. An exception thrown from the Elapsed
+        /// handler is swallowed by System.Timers.Timer.
         /// </summary>
         private void InitTimer(int timeMilliseconds)
         {
-            var timer = new Timer(timeMilliseconds);
+            timer = new Timer(timeMilliseconds);
             timer.Elapsed += StopAllSessions;
             timer.AutoReset = false;
             timer.Enabled = true;
@@ -84,7 +94,12 @@ namespace Lanlaria.Medicine.Core.Cpr
 
         private void StopAllSessions(object sender, System.Timers.ElapsedEventArgs e)
         {
-            StopAllSessions();
+            lock (syncObject)
+            {
+                // Only the timer of the running sessions stops them.
+                if (sender == timer)
+                    StopAllSessions();
+            }
         }
 
         private void CreateManekenGroup(ISessionSnapshotSubscriber subscriber)
