@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Lanlaria.Medicine.Core.DataProviders.Commands;
 using Lanlaria.Medicine.Core.Infrastructure.Providers;
 using Lanlaria.Medicine.Domain.Dummy;
@@ -20,6 +22,27 @@ namespace RobotPatient.Tests
                 Assert.True(Wait.Until(() => provider.IsAvailable));
                 provider.AddCommand(CommandCreator.CreateCyanosisCommand(77));
                 Assert.True(program.Mannequin.Got(CommandCreator.CreateCyanosisCommand(77)));
+                // Commands added from two threads at once all reach the mannequin (the frames pass 255 bytes). Each round
+                // starts with a command of its own: the link does not send the same frame twice in a row.
+                for (var round = 0; round < 40; round++)
+                {
+                    var from = program.Mannequin.Received.Length;
+                    provider.AddCommand(CommandCreator.CreateCyanosisCommand(round));
+                    var barrier = new Barrier(2);
+                    var adders = Enumerable.Range(0, 2).Select(half => new Thread(() =>
+                    {
+                        barrier.SignalAndWait();
+                        for (var value = 10 + half; value < 250; value += 2)
+                            provider.AddCommand(CommandCreator.CreateCyanosisCommand(value));
+                    })).ToList();
+                    adders.ForEach(adder => adder.Start());
+                    adders.ForEach(adder => adder.Join());
+                    Assert.True(Wait.Until(() =>
+                    {
+                        var sent = BitConverter.ToString(program.Mannequin.Received.Skip(from).ToArray());
+                        return Enumerable.Range(10, 240).All(value => sent.Contains($"04-{value:X2}"));
+                    }), $"round {round}");
+                }
 
                 var events = new ConcurrentQueue<string>();
                 provider.IlluminationReceived += i => events.Enqueue($"light {i.Left} {i.Rigth}");
@@ -42,6 +65,9 @@ namespace RobotPatient.Tests
                 program.Mannequin.Send(12, 45);
                 Assert.True(Wait.Until(() => events.Contains("pump 45")));
                 Assert.DoesNotContain("pump 44", events);
+                // A command cut short at the end of a frame is dropped, not the commands before it.
+                program.Mannequin.Send(12, 46, 15, 0, 0);
+                Assert.True(Wait.Until(() => events.Contains("pump 46")));
 
                 var availability = new List<bool>();
                 provider.AvailabilityChanged += availability.Add;

@@ -55,9 +55,9 @@ namespace Lanlaria.Medicine.Core.DataProviders
 
             // The send loop starts before the debug command is queued below, so the loop may be
             // running when that command is added.
-            Task.Factory.StartNew(Send, TaskCreationOptions.LongRunning, cancellationToken.Token);
+            Task.Factory.StartNew(Send, null, cancellationToken.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
 
-            commands.Add(CommandCreator.CreateDebugCommand(debugEnabled: false));
+            AddCommand(CommandCreator.CreateDebugCommand(debugEnabled: false));
         }
 
         private void HardwareAdapterOnConnectionStateChanged()
@@ -82,14 +82,17 @@ namespace Lanlaria.Medicine.Core.DataProviders
             }
 
             // While the send loop is building a batch, new commands go to side storage; they are
-            // merged into the next batch.
-            if (isAddingCommandLocked)
+            // merged into the next batch. The flag and the lists are read and changed under one lock.
+            lock (commandsSyncObject)
             {
-                temporaryCommandStorage.Add(command);
-                return;
-            }
+                if (isAddingCommandLocked)
+                {
+                    temporaryCommandStorage.Add(command);
+                    return;
+                }
 
-            commands.Add(command);
+                commands.Add(command);
+            }
         }
 
         private void Send(object obj)
@@ -98,7 +101,10 @@ namespace Lanlaria.Medicine.Core.DataProviders
             {
                 lock (syncObject)
                 {
-                    isAddingCommandLocked = true;
+                    lock (commandsSyncObject)
+                    {
+                        isAddingCommandLocked = true;
+                    }
 
                     // The lock stays held during these delays, so a waiting iteration keeps the
                     // flag set and incoming commands stay in side storage.
@@ -125,25 +131,27 @@ namespace Lanlaria.Medicine.Core.DataProviders
         {
             try
             {
-                var commandsStorage = new List<OutgoingHardwareCommand>(temporaryCommandStorage);
-                foreach (var storageCommand in commandsStorage)
+                lock (commandsSyncObject)
                 {
-                    commands.Add(storageCommand);
-                }
+                    var commandsStorage = new List<OutgoingHardwareCommand>(temporaryCommandStorage);
+                    foreach (var storageCommand in commandsStorage)
+                    {
+                        commands.Add(storageCommand);
+                    }
 
-                temporaryCommandStorage.Clear();
+                    temporaryCommandStorage.Clear();
+                }
 
                 hardwareAdapter.Send(CreateCommand());
 
                 // The batch is cleared only after a successful send; on failure the commands stay
-                // queued and are resent with the next batch.
+                // queued and are resent with the next batch, and so do those queued meanwhile.
                 commands.Clear();
                 isAddingCommandLocked = false;
             }
             catch (Exception e)
             {
                 logger.Error(e.Message);
-                temporaryCommandStorage.Clear();
                 isAddingCommandLocked = false;
             }
         }
@@ -284,6 +292,7 @@ namespace Lanlaria.Medicine.Core.DataProviders
 
         private bool isAddingCommandLocked;
         private readonly object syncObject = new object();
+        private readonly object commandsSyncObject = new object();
         private long last;
     }
 }

@@ -42,11 +42,10 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
         {
             var commandsList = new List<IncomingDummyCommand>();
             // Parsing starts at index 2, so the first two bytes are never read as ids, and the
-            // last byte is never used as an id. An unknown byte is skipped one at a time. A
-            // command whose payload runs past the end of the buffer throws
-            // IndexOutOfRangeException.
+            // last byte, the checksum, is never used as an id or payload. An unknown byte, or a
+            // known id whose payload does not fit before the checksum, is skipped one at a time.
             for (var i = 2; i < bytes.Length - 1;)
-                if (ParceCommandsDictionary.ContainsKey(bytes[i]))
+                if (ParceCommandsDictionary.ContainsKey(bytes[i]) && i + ParceCommandsDictionary[bytes[i]].BytesCount < bytes.Length - 1)
                 {
                     var commandId = bytes[i];
                     i++;
