@@ -105,7 +105,7 @@ namespace RobotPatient.Tests
                 Assert.True(program.Mannequin.Got(CommandCreator.CreatePulseCommand(service.CurrentPulse)));
             }
             // An irregular rhythm goes out as a random first byte from 10 to 14.
-            client.SetRhythmMode(true);
+            client.SetRhythmMode(false);
             var rest = CommandCreator.CreatePulseCommand(service.CurrentPulse).Data.Skip(1);
             Assert.True(Wait.Until(() => Enumerable.Range(10, 5).Any(rhythm => program.Mannequin.Got(
                 new OutgoingHardwareCommand { Id = 14, Data = new[] { (byte)rhythm }.Concat(rest).ToArray() }, 0))));

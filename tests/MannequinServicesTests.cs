@@ -40,14 +40,14 @@ namespace RobotPatient.Tests
                 Assert.True(state.CurrentDummyState.ArterialPressureAttached);
                 Assert.Equal(50, battery.BatteryCharge);
 
-                // The charge is the mean of the readings; the alarm comes at 25 or below, and again
-                // only once the mean has risen above it.
-                foreach (var charge in new byte[] { 0, 10, 200, 0, 0 })
+                // The charge is the latest reading; the alarm comes at 25 or below, and again only
+                // once the charge has risen above it.
+                foreach (var charge in new byte[] { 30, 20, 10, 200, 0 })
                 {
                     program.Mannequin.Send(17, charge);
                 }
-                var expected = new[] { "state True True", "battery 50 True", "battery 25 False", "low", "battery 20 False",
-                    "battery 33 True", "battery 26 False", "battery 22 False", "low" };
+                var expected = new[] { "state True True", "battery 50 True", "battery 30 False", "battery 20 False", "low",
+                    "battery 10 False", "battery 72 True", "battery 0 False", "low" };
                 Assert.True(Wait.Until(() => reports.Count == expected.Length));
                 Assert.Equal(expected, reports);
             }
@@ -96,7 +96,8 @@ namespace RobotPatient.Tests
                 Sends(program, () => pulse.SetHandsSymmetry(SymmertyHandsType.Right), Command(14, 0, 1, 0xBF, 0x04));
                 Sends(program, () => pulse.SetLegsSymmetry(SymmertyLegsType.Left), Command(14, 0, 1, 0xBF, 0x14));
                 Sends(program, () => pulse.SetFilling(false), Command(14, 0, 1, 0xBF, 0xFF));
-                Sends(program, () => pulse.SetRhythmMode(true), "0E-0[A-E]-01-BF-FF");
+                Sends(program, () => pulse.SetRhythmMode(false), "0E-0[A-E]-01-BF-FF");
+                Sends(program, () => pulse.SetRhythmMode(true), Command(14, 0, 1, 0xBF, 0xFF));
 
                 var scenario = new Pulse(100) { FormType = FormType.Slow, SymmertyLegsType = SymmertyLegsType.Right };
                 Sends(program, () => pulse.SetScenario(scenario), Command(14, 0, 100, 0xFF, 0x20));

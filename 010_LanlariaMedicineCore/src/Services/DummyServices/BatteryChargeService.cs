@@ -16,8 +16,6 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
         public event Action<BatteryState> BatteryStateUpdateEvent;
 
         private bool isInvoked;
-        private int counter;
-        private int sum;
 
         public BatteryChargeService(IDummyDataProvider dataProvider)
         {
@@ -25,21 +23,18 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
         }
 
         /// <summary>
-        /// BatteryCharge is the integer mean of every reading since start, not the latest one. For
-        /// readings of 80 and 61 the sum is 141, and 141 / 2 gives 70. A null reading counts as 0.
+        /// BatteryCharge is the latest reading. A null reading counts as 0.
         /// </summary>
         private void DataProviderOnBatteryСhargeReceived(BatteryState batteryState)
         {
-            counter++;
-            sum += batteryState.BatteryCharge ?? 0;
             IsCharging = batteryState.IsCharging;
 
-            BatteryCharge = sum / counter;
+            BatteryCharge = batteryState.BatteryCharge ?? 0;
 
             BatteryStateUpdateEvent?.Invoke(new BatteryState(BatteryCharge, IsCharging));
 
-            // Low charge is signalled once when the mean drops to the threshold or below. It is
-            // signalled again only after the mean has risen above the threshold.
+            // Low charge is signalled once when the charge drops to the threshold or below. It is
+            // signalled again only after the charge has risen above the threshold.
             if (!isInvoked && BatteryCharge <= DummyConfiguration.Default.BatteryPredicate)
             {
                 BattaryOnLowCharge?.Invoke();

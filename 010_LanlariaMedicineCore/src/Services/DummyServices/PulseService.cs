@@ -69,7 +69,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
 
         [JsonRpcMethod] public void SetRhythmMode(bool isRhythm)
         {
-            CurrentPulse.IsNotRhythm = isRhythm;
+            CurrentPulse.IsNotRhythm = !isRhythm;
             DataExchange();
         }
 
