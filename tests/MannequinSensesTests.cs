@@ -229,5 +229,23 @@ namespace RobotPatient.Tests
                 Assert.All(commands, command => Assert.Equal(command.Item1, BitConverter.ToString(new[] { command.Item2.Id }.Concat(command.Item2.Data).ToArray())));
             }
         }
+
+        [Fact]
+        public void ThePupilsMeasureTheLightAgainstTheFirstLightTheyCanUse()
+        {
+            using (var program = new StartedProgram())
+            {
+                // The eye manager's normal light is the first light, its right side at the normal size. The full-control
+                // service waits for light on both sides: then 150 over 100 moves the pupils by 0.25. A blink that began
+                // before the eyes' manual mode holds the full-control pupils until 600 ms after the eyes open.
+                program.Get<IEyeService>().SetManualMode();
+                var eyeManager = program.Get<IEyeManager>();
+                Thread.Sleep(1000);
+                eyeManager.SetManualMode(false);
+                Light(program, CommandCreator.CreatePupilCommand(0.5, 0.5), 0, 200);
+                eyeManager.SetManualMode(true);
+                Light(program, CommandCreator.CreatePupilCommand(0.25, 0.25), 100, 100, 150, 150);
+            }
+        }
     }
 }

@@ -157,13 +157,15 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
 
                 dataProvider.AddCommand(CommandCreator.CreateEyeCommand(left, right));
 
-                // The pupils return to automatic mode 600 ms after the eyes open.
+                // The pupils return to automatic mode 600 ms after the eyes open, if they are
+                // still open.
                 if(eyePosition == EyePosition.OpenEye)
                 {
                     Task.Run(() =>
                     {
                         Task.Delay(600).Wait();
-                        pupilService?.ResetManualMode();
+                        if (eyes.CurrentPosition == EyePosition.OpenEye)
+                            pupilService?.ResetManualMode();
                     });
                 }
             }

@@ -42,10 +42,10 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
 			SetPatalogy(PupilPathologyType.Health);
 
 			this.dataProvider = dataProvider;
-			this.dataProvider.IlluminationReceived += DataProviderOnIlluminationReceived;
 			// This one-shot handler records the first illumination as the baseline level and then
-			// unsubscribes itself.
+			// unsubscribes itself; it is subscribed first, so the first sample is measured against it.
 			this.dataProvider.IlluminationReceived += IllumitationStartSettings;
+			this.dataProvider.IlluminationReceived += DataProviderOnIlluminationReceived;
 			// The rebuild fires every TimeBetweenRebuilding milliseconds, starting one full
 			// interval after construction.
 			rebuilderTimer = new Timer(obj =>
@@ -204,10 +204,13 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
 		private void DataProviderOnIlluminationReceived(Illumination illumination)
 		{
 			if (IsManualMode)
+			{
+				pupilStopwatch.Restart();
 				return;
+			}
 
-			// The stopwatch restarts on every sample, even a skipped one, so deltaTime covers only
-			// the gap since the previous sample.
+			// The stopwatch restarts on every sample, even a skipped one or one in manual mode, so
+			// deltaTime covers only the gap since the previous sample.
 			if (!isBlinking && !isRebuilding)
 			{
 				double deltaTime = pupilStopwatch.ElapsedMilliseconds;

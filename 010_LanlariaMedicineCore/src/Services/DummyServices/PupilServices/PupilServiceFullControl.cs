@@ -39,14 +39,15 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
         }
 
         /// <summary>
-        /// The first sample becomes the reference level, even in manual mode. Later samples are
-        /// handled as ratios to it, for example 150 over a reference of 100 gives 1.5.
+        /// The first sample with light on both sides becomes the reference level, even in manual
+        /// mode; until then samples are dropped. Later samples are handled as ratios to it, for
+        /// example 150 over a reference of 100 gives 1.5.
         /// </summary>
         private void DataProviderOnIlluminationReceived(Illumination illumination)
         {
             Console.WriteLine($"{illumination.Left}  {illumination.Rigth}");
 
-            if (normIllumination == null)
+            if (normIllumination == null && illumination.Left != 0 && illumination.Rigth != 0)
             {
                 normIllumination = new Illumination()
                 {
@@ -55,7 +56,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
                 };
             }
 
-            if (manualMod == true)
+            if (manualMod == true || normIllumination == null)
                 return;
 
             // A sample is dropped if either eye changed by less than MinDeviation since the last
@@ -64,8 +65,6 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
                 || Math.Abs(lastIllumination.Rigth - illumination.Rigth) < conf.MinDeviation)
                 return;
 
-            // A zero reference level makes this ratio infinite or NaN, because the division is
-            // done in float.
             var currLeft = (float)illumination.Left / normIllumination.Left;
             var currRight = (float)illumination.Rigth / normIllumination.Rigth;
             patologyWork(currLeft, currRight, out bool sended);
