@@ -43,6 +43,10 @@ namespace Lanlaria.Medicine.Core.Configuration
 
                 lock (SyncObj)
                 {
+                    // Another thread may have loaded it while this one waited for the lock.
+                    if (instance != null)
+                        return instance;
+
                     // File.WriteAllText fails if the folder is missing, so the folder is created
                     // before the default file is written.
                     if (!Directory.Exists("Configs"))

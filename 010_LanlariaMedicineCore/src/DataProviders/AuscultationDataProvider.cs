@@ -47,9 +47,8 @@ namespace Lanlaria.Medicine.Core.DataProviders
 
             var checkSun = message.ComputeChecksum();
 
-            // A zero point id resets the sound to "0" before the checksum is tested, so even a
-            // corrupt frame with a zero second byte triggers this send.
-            if (message[1] == 0)
+            // A zero point id in a frame whose checksum holds resets the sound to "0".
+            if (message[1] == 0 && checkSun == 0)
             {
                 SendAuscultationSound("0");
             }

@@ -53,6 +53,7 @@ namespace Lanlaria.Medicine.Core.DataProviders.SyncServices.RequestResponse
 
         public void Dispose()
         {
+            token?.Cancel();
             requestSocket?.Dispose();
             token?.Dispose();
         }

@@ -52,6 +52,7 @@ namespace Lanlaria.Medicine.Core.DataProviders.SyncServices.RequestResponse
 
         public void Dispose()
         {
+            token?.Cancel();
             responseSocket?.Dispose();
             token?.Dispose();
         }
