@@ -245,6 +245,8 @@ namespace RobotPatient.Tests
                 Light(program, CommandCreator.CreatePupilCommand(0.5, 0.5), 0, 200);
                 eyeManager.SetManualMode(true);
                 Light(program, CommandCreator.CreatePupilCommand(0.25, 0.25), 100, 100, 150, 150);
+                // Light into one eye alone moves both pupils: (200 + 150) / 2 over 100 closes them by 0.375.
+                Light(program, CommandCreator.CreatePupilCommand(0, 0), 200, 150);
             }
         }
     }

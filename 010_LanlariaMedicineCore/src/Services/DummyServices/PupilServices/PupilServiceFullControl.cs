@@ -59,10 +59,10 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
             if (manualMod == true || normIllumination == null)
                 return;
 
-            // A sample is dropped if either eye changed by less than MinDeviation since the last
-            // handled sample.
+            // A sample is dropped if both eyes changed by less than MinDeviation since the last
+            // handled sample; light into one eye alone is handled.
             if (Math.Abs(lastIllumination.Left - illumination.Left) < conf.MinDeviation
-                || Math.Abs(lastIllumination.Rigth - illumination.Rigth) < conf.MinDeviation)
+                && Math.Abs(lastIllumination.Rigth - illumination.Rigth) < conf.MinDeviation)
                 return;
 
             var currLeft = (float)illumination.Left / normIllumination.Left;
