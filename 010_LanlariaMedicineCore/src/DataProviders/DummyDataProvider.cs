@@ -82,7 +82,8 @@ namespace Lanlaria.Medicine.Core.DataProviders
             }
 
             // While the send loop is building a batch, new commands go to side storage; they are
-            // merged into the next batch. The flag and the lists are read and changed under one lock.
+            // merged into the next batch. The flag and the lists are read and changed under one
+            // lock.
             lock (commandsSyncObject)
             {
                 if (isAddingCommandLocked)
