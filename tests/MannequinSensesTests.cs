@@ -260,5 +260,25 @@ namespace RobotPatient.Tests
                 Sends(program, CommandCreator.CreateAuscultation("000"), auscultation.ResetSelectedPathology);
             }
         }
+
+        [Fact]
+        public void ThePupilsMeasureTheLightAgainstTheFirstLightTheyCanUse()
+        {
+            using (var program = new StartedProgram())
+            {
+                // The eye manager's normal light is the first light, its right side at the normal size. The full-control
+                // service waits for light on both sides: then 150 over 100 moves the pupils by 0.25. A blink that began
+                // before the eyes' manual mode holds the full-control pupils until 600 ms after the eyes open.
+                program.Get<IEyeService>().SetManualMode();
+                var eyeManager = program.Get<IEyeManager>();
+                Thread.Sleep(1000);
+                eyeManager.SetManualMode(false);
+                Light(program, CommandCreator.CreatePupilCommand(0.5, 0.5), 0, 200);
+                eyeManager.SetManualMode(true);
+                Light(program, CommandCreator.CreatePupilCommand(0.25, 0.25), 100, 100, 150, 150);
+                // Light into one eye alone moves both pupils: (200 + 150) / 2 over 100 closes them by 0.375.
+                Light(program, CommandCreator.CreatePupilCommand(0, 0), 200, 150);
+            }
+        }
     }
 }
