@@ -141,6 +141,19 @@ namespace RobotPatient.Tests
                 adapter.Disconnect();
             }
         }
+
+        [Fact]
+        public void SerialAdapterDisposedWhileListeningStaysClosed()
+        {
+            using (var pair = new SerialPair())
+            {
+                var adapter = new SerialPortDataAdapter(new SerialPortConnectionInfo(pair.Program, 9600));
+                Assert.True(Wait.Until(() => adapter.ConnectionState == EConnectionState.Connected));
+                adapter.Dispose();
+                Thread.Sleep(500);
+                Assert.Equal(EConnectionState.Disconnected, adapter.ConnectionState);
+            }
+        }
     }
 
     /// <summary>

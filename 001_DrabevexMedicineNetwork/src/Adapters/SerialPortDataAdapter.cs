@@ -18,6 +18,7 @@ namespace Drabevex.Medicine.Network.Adapters
         private CancellationTokenSource    source;
         private SerialPort                 serialPort;
         private Task                       listenTask;
+        private bool                       disposed;
         
         private EConnectionState connectionState;
 
@@ -97,7 +98,15 @@ namespace Drabevex.Medicine.Network.Adapters
                 if (bytesCount > 0)
                 {
                     byte[] buffer = new byte[bytesCount];
-                    serialPort.Read(buffer, 0, bytesCount);
+                    try
+                    {
+                        serialPort.Read(buffer, 0, bytesCount);
+                    }
+                    catch (Exception)
+                    {
+                        CloseSerialPort();
+                        break;
+                    }
                     OnDataReceived?.Invoke(buffer);
                 }
 
@@ -129,11 +138,11 @@ namespace Drabevex.Medicine.Network.Adapters
             {
                 Disconnect();
                 
-                // Retries every 10 ms in the background until Connect reaches Opened, with no
-                // limit on the number of attempts.
+                // Retries every 10 ms in the background until Connect reaches Opened or the adapter
+                // is disposed, with no limit on the number of attempts.
                 Task.Run(() =>
                 {
-                    while (ConnectionState != EConnectionState.Opened)
+                    while (!disposed && ConnectionState != EConnectionState.Opened)
                     {
                         Connect();
                         Task.Delay(10).Wait();
@@ -196,17 +205,27 @@ namespace Drabevex.Medicine.Network.Adapters
 
         public void CloseSerialPort()
         {
-            // Setting the state first sets off Reconnect while the old port is still open.
+            // Setting the state sets off Reconnect, which may open a new port at once; the port
+            // and source are taken first, so only the old ones are closed here.
+            var oldSource = source;
+            var oldPort   = serialPort;
             ConnectionState = EConnectionState.Closed;
-            source.Cancel();
-            serialPort.Close();
+            oldSource.Cancel();
+            oldPort.Close();
         }
         
         public void Dispose()
         {
+            // Stops the reconnect loop, then closes the port and ends the listen loop; a task
+            // still running cannot be disposed.
+            disposed = true;
+            Disconnect();
             source?.Dispose();
             serialPort?.Dispose();
-            listenTask?.Dispose();
+            if (listenTask?.IsCompleted == true)
+            {
+                listenTask.Dispose();
+            }
         }
     }
 }
