@@ -154,6 +154,78 @@ namespace RobotPatient.Tests
                 Assert.Equal(EConnectionState.Disconnected, adapter.ConnectionState);
             }
         }
+
+        [Fact]
+        public void TcpClientAdapterDeliversFramesInOrderAfterReconnects()
+        {
+            var port = FreePort();
+            var device = new TcpListener(IPAddress.Loopback, port);
+            device.Start();
+            var adapter = new TcpClientDataAdapter(new TcpConnectionInfo(IPAddress.Loopback, port));
+            var received = new ConcurrentQueue<byte>();
+            var handling = 0;
+            var overlapped = false;
+            // A subscriber that takes its time, as a data provider decoding a frame does.
+            adapter.OnDataReceived += bytes =>
+            {
+                overlapped |= Interlocked.Increment(ref handling) > 1;
+                Thread.Sleep(200);
+                foreach (var b in bytes) received.Enqueue(b);
+                Interlocked.Decrement(ref handling);
+            };
+            try
+            {
+                var socket = device.AcceptSocket();
+                for (var i = 0; i < 3; i++)
+                {
+                    Assert.True(Wait.Until(() => adapter.ConnectionState == EConnectionState.Connected));
+                    adapter.Reconnect();
+                    socket.Close();
+                    socket = device.AcceptSocket();
+                }
+                Assert.True(Wait.Until(() => adapter.ConnectionState == EConnectionState.Connected));
+                for (byte b = 1; b <= 5; b++)
+                {
+                    socket.Send(new[] { b });
+                    Thread.Sleep(50);
+                }
+                Assert.True(Wait.Until(() => received.Count == 5));
+                Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, received);
+                Assert.False(overlapped);
+            }
+            finally
+            {
+                adapter.Dispose();
+                device.Stop();
+            }
+        }
+
+        [Fact]
+        public void TcpClientAdapterFollowsANewAddressAndStopsWhenDisposed()
+        {
+            var port = FreePort();
+            var device = new TcpListener(IPAddress.Loopback, port);
+            device.Start();
+            var adapter = new TcpClientDataAdapter(new TcpConnectionInfo(IPAddress.Loopback, FreePort()));
+            try
+            {
+                adapter.ChangeConnectionInfo(new TcpConnectionInfo(IPAddress.Loopback, port));
+                Assert.True(Wait.Until(device.Pending));
+                device.AcceptSocket().Close();
+                device.Stop();
+                Assert.True(Wait.Until(() => adapter.ConnectionState == EConnectionState.Disconnected));
+
+                adapter.Dispose();
+                device = new TcpListener(IPAddress.Loopback, port);
+                device.Start();
+                Thread.Sleep(1500);
+                Assert.False(device.Pending());
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
     }
 
     /// <summary>

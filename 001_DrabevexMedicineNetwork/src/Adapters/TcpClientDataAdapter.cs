@@ -45,8 +45,9 @@ namespace Drabevex.Medicine.Network.Adapters
         }
 
         private TcpConnectionInfo  connectionInfo;
-        private readonly IPEndPoint    endPoint;
+        private          IPEndPoint    endPoint;
         private          Socket        client;
+        private          bool          disposed;
         
         private CancellationTokenSource cancellationTokenSource;
         /// <summary>
@@ -124,6 +125,12 @@ namespace Drabevex.Medicine.Network.Adapters
         {
             try
             {
+                if (disposed)
+                {
+                    return;
+                }
+                // Ends the receive loop of the connection being replaced.
+                cancellationTokenSource?.Cancel();
                 // A socket whose connection failed or ended does not connect again under Mono, so
                 // every attempt takes a new one.
                 client.Close();
@@ -141,9 +148,7 @@ namespace Drabevex.Medicine.Network.Adapters
             try
             {
                 connectionState = EConnectionState.Closed;
-                // Throws before any receive loop has started, because the source is still null;
-                // the error is only logged.
-                if (cancellationTokenSource.Token.CanBeCanceled)
+                if (cancellationTokenSource != null)
                 {
                     cancellationTokenSource?.Cancel();
                 }
@@ -162,21 +167,23 @@ namespace Drabevex.Medicine.Network.Adapters
                 return;
             }
 
-            // The endpoint is readonly and was built in the constructor, so the new address is
-            // used only in log messages.
+            // Takes effect on the next connect; Reconnect closes the current connection first.
             connectionInfo = info;
+            endPoint       = new IPEndPoint(info.Ip, info.Port);
+            Reconnect();
         }
 
         private void StartReceiving()
         {
-            cancellationTokenSource = new CancellationTokenSource();
-            // The token only stops the task from starting; the loop checks the source itself.
-            Task.Factory.StartNew(ReceiveTask, cancellationTokenSource.Token);
+            var source = cancellationTokenSource = new CancellationTokenSource();
+            // The token only stops the task from starting; the loop checks its own source, which
+            // the next Connect or Disconnect cancels.
+            Task.Factory.StartNew(() => ReceiveTask(source), source.Token);
         }
 
-        private void ReceiveTask()
+        private void ReceiveTask(CancellationTokenSource source)
         {
-            while (!cancellationTokenSource.IsCancellationRequested)
+            while (!source.IsCancellationRequested)
             {
                 if (ConnectionState == EConnectionState.Opened && client.Available > 0)
                 {
@@ -201,7 +208,9 @@ namespace Drabevex.Medicine.Network.Adapters
 
         public void Dispose()
         {
-            client?.Disconnect(false);
+            // No connect is tried after this; Disconnect also closes a socket that is not connected.
+            disposed = true;
+            Disconnect();
             client?.Dispose();
             cancellationTokenSource?.Dispose();
         }
