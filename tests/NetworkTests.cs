@@ -226,6 +226,26 @@ namespace RobotPatient.Tests
                 device.Stop();
             }
         }
+
+        [Fact]
+        public void TcpListenerAdapterLetsGoOfAClientThatLeftAndOfItsPortWhenDisposed()
+        {
+            var port = FreePort();
+            var adapter = new TcpListenerDataAdapter(port);
+            adapter.Start();
+            using (var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                client.Connect(IPAddress.Loopback, port);
+                client.Shutdown(SocketShutdown.Send);
+                client.ReceiveTimeout = 30000;
+                Assert.Equal(0, client.Receive(new byte[1]));
+            }
+            adapter.Dispose();
+            using (var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                Assert.Throws<SocketException>(() => client.Connect(IPAddress.Loopback, port));
+            }
+        }
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
@@ -20,7 +21,7 @@ namespace Drabevex.Medicine.Network.Adapters
         /// <summary>
         /// Each accepted socket owns its own token, which stops that socket's receive loop.
         /// </summary>
-        private readonly Dictionary<Socket, CancellationTokenSource> dictionary = new Dictionary<Socket, CancellationTokenSource>();
+        private readonly ConcurrentDictionary<Socket, CancellationTokenSource> dictionary = new ConcurrentDictionary<Socket, CancellationTokenSource>();
 
         public TcpListenerDataAdapter(int port)
         {
@@ -42,12 +43,11 @@ namespace Drabevex.Medicine.Network.Adapters
                 while (!tokenSource.IsCancellationRequested)
                 {
                     // Blocks until a client connects, so the cancellation check runs only after
-                    // each accept.
+                    // each accept; Dispose stops the listener, which ends the wait with an exception.
                     var newSocket = tcpListener.AcceptSocket();
                     var token = new CancellationTokenSource();
-                    // Written on the accept thread while Send reads and removes entries;
-                    // Dictionary is not synchronised.
-                    dictionary.Add(newSocket, token);
+                    // Written on the accept thread while Send reads and removes entries.
+                    dictionary.TryAdd(newSocket, token);
                     Task.Run(() => {Receive(newSocket, token);}, token.Token);
                 }
             });
@@ -62,16 +62,15 @@ namespace Drabevex.Medicine.Network.Adapters
                 {
                     socket?.Send(bytes);
                 }
-                catch (SocketException ex)
+                catch (Exception ex) when (ex is SocketException || ex is ObjectDisposedException)
                 {
                     Console.Error.WriteLine($"Unable to send data to {socket}\n{ex.Message}");
                     // Drops a client only when the send failed and the socket reports it is
-                    // disconnected.
-                    if (socket != null && !socket.Connected)
+                    // disconnected, unless its receive loop has dropped it already.
+                    if (socket != null && !socket.Connected && dictionary.TryRemove(socket, out var token))
                     {
-                        dictionary[socket].Cancel();
+                        token.Cancel();
                         socket.Close();
-                        dictionary.Remove(socket);
                     }
                 }
             }
@@ -91,6 +90,13 @@ namespace Drabevex.Medicine.Network.Adapters
                     socket.Receive(buffer);
                     dataRecievedAction?.Invoke(buffer);
                 }
+                // Readable with nothing to read: the client closed the link, so its socket goes.
+                else if (socket.Poll(0, SelectMode.SelectRead) && socket.Available == 0)
+                {
+                    dictionary.TryRemove(socket, out _);
+                    socket.Close();
+                    return;
+                }
                 // Polls every 100 ms and hands each batch of available bytes to the callback as it
                 // arrives.
                 Task.Delay(100).Wait();
@@ -100,6 +106,7 @@ namespace Drabevex.Medicine.Network.Adapters
         public void Dispose()
         {
             tokenSource.Cancel();
+            tcpListener.Stop();
             foreach (var pair in dictionary)
             {
                 pair.Value.Cancel();
