@@ -48,7 +48,7 @@ namespace Drabevex.Medicine.Network.Helpers
         /// </summary>
         public static bool IsTcpHostEnable(string host, int port)
         {
-            if (!IPAddress.TryParse(host, out var endPoint))
+            if (!IPAddress.TryParse(host, out var endPoint) || endPoint.AddressFamily != AddressFamily.InterNetwork)
             {
                 return false;
             }
