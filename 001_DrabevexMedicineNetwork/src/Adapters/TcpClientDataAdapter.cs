@@ -196,6 +196,8 @@ namespace Drabevex.Medicine.Network.Adapters
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.Message);
+                        // The loop ends here, so the link is closed and reconnected as on a drop.
+                        ConnectionState = EConnectionState.Closed;
                         break;
                     }
                 }
