@@ -176,21 +176,25 @@ namespace RobotPatient.Tests
             try
             {
                 var socket = device.AcceptSocket();
-                for (var i = 0; i < 3; i++)
+                for (var i = 1; i <= 7; i++)
                 {
-                    Assert.True(Wait.Until(() => adapter.ConnectionState == EConnectionState.Connected));
-                    adapter.Reconnect();
-                    socket.Close();
-                    socket = device.AcceptSocket();
+                    // The link is up once a byte from the device has come through it.
+                    socket.Send(new byte[] { 0 });
+                    Assert.True(Wait.Until(() => received.Count == i));
+                    if (i < 7)
+                    {
+                        adapter.Reconnect();
+                        socket.Close();
+                        socket = device.AcceptSocket();
+                    }
                 }
-                Assert.True(Wait.Until(() => adapter.ConnectionState == EConnectionState.Connected));
                 for (byte b = 1; b <= 5; b++)
                 {
                     socket.Send(new[] { b });
                     Thread.Sleep(50);
                 }
-                Assert.True(Wait.Until(() => received.Count == 5));
-                Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, received);
+                Assert.True(Wait.Until(() => received.Count == 12));
+                Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 0, 1, 2, 3, 4, 5 }, received);
                 Assert.False(overlapped);
             }
             finally

@@ -106,7 +106,7 @@ namespace Drabevex.Medicine.Network.Adapters
             {
                 socket.EndConnect(asyncResult);
                 ConnectionState = EConnectionState.Opened;
-                StartReceiving();
+                StartReceiving(socket);
             }
             catch (Exception ex)
             {
@@ -173,38 +173,42 @@ namespace Drabevex.Medicine.Network.Adapters
             Reconnect();
         }
 
-        private void StartReceiving()
+        private void StartReceiving(Socket socket)
         {
             var source = cancellationTokenSource = new CancellationTokenSource();
-            // The token only stops the task from starting; the loop checks its own source, which
-            // the next Connect or Disconnect cancels.
-            Task.Factory.StartNew(() => ReceiveTask(source), source.Token);
+            // The token only stops the task from starting; the loop reads its own socket and checks
+            // its own source, which the next Connect or Disconnect cancels.
+            Task.Factory.StartNew(() => ReceiveTask(socket, source), source.Token);
         }
 
-        private void ReceiveTask(CancellationTokenSource source)
+        private void ReceiveTask(Socket socket, CancellationTokenSource source)
         {
             while (!source.IsCancellationRequested)
             {
-                if (ConnectionState == EConnectionState.Opened && client.Available > 0)
+                if (ConnectionState == EConnectionState.Opened && socket.Available > 0)
                 {
                     try
                     {
-                        byte[] buffer = new byte[client.Available];
-                        client.Receive(buffer);
+                        byte[] buffer = new byte[socket.Available];
+                        socket.Receive(buffer);
                         OnDataReceived?.Invoke(buffer);
                     }
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.Message);
-                        // The loop ends here, so the link is closed and reconnected as on a drop.
-                        ConnectionState = EConnectionState.Closed;
+                        // The loop ends here, so a link not closed on purpose is closed and
+                        // reconnected as on a drop.
+                        if (!source.IsCancellationRequested)
+                        {
+                            ConnectionState = EConnectionState.Closed;
+                        }
                         break;
                     }
                 }
                 Task.Delay(10).Wait();
                 // Re-evaluated every 10 ms; a false result sets the state to Closed and
                 // reconnects.
-                ConnectionState = SocketConnected() ? EConnectionState.Opened : EConnectionState.Closed;
+                ConnectionState = SocketConnected(socket) ? EConnectionState.Opened : EConnectionState.Closed;
             }
         }
 
@@ -221,10 +225,10 @@ namespace Drabevex.Medicine.Network.Adapters
         /// A socket that polls readable with 0 bytes available means the peer closed the
         /// connection; every other case counts as connected. The poll waits up to 1 ms.
         /// </summary>
-        private bool SocketConnected()
+        private bool SocketConnected(Socket socket)
         {
-            bool isPolled = client.Poll(1000, SelectMode.SelectRead);
-            bool isAvailable = client.Available == 0;
+            bool isPolled = socket.Poll(1000, SelectMode.SelectRead);
+            bool isAvailable = socket.Available == 0;
             return !isPolled || !isAvailable;
         }
     }
