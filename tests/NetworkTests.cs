@@ -141,6 +141,115 @@ namespace RobotPatient.Tests
                 adapter.Disconnect();
             }
         }
+
+        [Fact]
+        public void SerialAdapterDisposedWhileListeningStaysClosed()
+        {
+            using (var pair = new SerialPair())
+            {
+                var adapter = new SerialPortDataAdapter(new SerialPortConnectionInfo(pair.Program, 9600));
+                Assert.True(Wait.Until(() => adapter.ConnectionState == EConnectionState.Connected));
+                adapter.Dispose();
+                Thread.Sleep(500);
+                Assert.Equal(EConnectionState.Disconnected, adapter.ConnectionState);
+            }
+        }
+
+        [Fact]
+        public void TcpClientAdapterDeliversFramesInOrderAfterReconnects()
+        {
+            var port = FreePort();
+            var device = new TcpListener(IPAddress.Loopback, port);
+            device.Start();
+            var adapter = new TcpClientDataAdapter(new TcpConnectionInfo(IPAddress.Loopback, port));
+            var received = new ConcurrentQueue<byte>();
+            var handling = 0;
+            var overlapped = false;
+            // A subscriber that takes its time, as a data provider decoding a frame does.
+            adapter.OnDataReceived += bytes =>
+            {
+                overlapped |= Interlocked.Increment(ref handling) > 1;
+                Thread.Sleep(200);
+                foreach (var b in bytes) received.Enqueue(b);
+                Interlocked.Decrement(ref handling);
+            };
+            try
+            {
+                var socket = device.AcceptSocket();
+                for (var i = 1; i <= 7; i++)
+                {
+                    // The link is up once a byte from the device has come through it.
+                    socket.Send(new byte[] { 0 });
+                    Assert.True(Wait.Until(() => received.Count == i));
+                    if (i < 7)
+                    {
+                        adapter.Reconnect();
+                        socket.Close();
+                        socket = device.AcceptSocket();
+                    }
+                }
+                for (byte b = 1; b <= 5; b++)
+                {
+                    socket.Send(new[] { b });
+                    Thread.Sleep(50);
+                }
+                Assert.True(Wait.Until(() => received.Count == 12));
+                Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 0, 1, 2, 3, 4, 5 }, received);
+                Assert.False(overlapped);
+            }
+            finally
+            {
+                adapter.Dispose();
+                device.Stop();
+            }
+        }
+
+        [Fact]
+        public void TcpClientAdapterFollowsANewAddressAndStopsWhenDisposed()
+        {
+            var port = FreePort();
+            var device = new TcpListener(IPAddress.Loopback, port);
+            device.Start();
+            var adapter = new TcpClientDataAdapter(new TcpConnectionInfo(IPAddress.Loopback, FreePort()));
+            try
+            {
+                adapter.ChangeConnectionInfo(new TcpConnectionInfo(IPAddress.Loopback, port));
+                Assert.True(Wait.Until(device.Pending));
+                device.AcceptSocket().Close();
+                device.Stop();
+                Assert.True(Wait.Until(() => adapter.ConnectionState == EConnectionState.Disconnected));
+
+                adapter.Dispose();
+                device = new TcpListener(IPAddress.Loopback, port);
+                device.Start();
+                Thread.Sleep(1500);
+                Assert.False(device.Pending());
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
+        [Fact]
+        public void TcpListenerAdapterLetsGoOfAClientThatLeftAndOfItsPortWhenDisposed()
+        {
+            var port = FreePort();
+            var adapter = new TcpListenerDataAdapter(port);
+            adapter.Start();
+            using (var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                client.Connect(IPAddress.Loopback, port);
+                client.Shutdown(SocketShutdown.Send);
+                client.ReceiveTimeout = 30000;
+                Assert.Equal(0, client.Receive(new byte[1]));
+            }
+            adapter.Dispose();
+            using (var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                Assert.Throws<SocketException>(() => client.Connect(IPAddress.Loopback, port));
+            }
+        }
     }
 
     /// <summary>

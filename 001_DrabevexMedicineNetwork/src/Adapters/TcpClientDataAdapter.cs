@@ -45,8 +45,9 @@ namespace Drabevex.Medicine.Network.Adapters
         }
 
         private TcpConnectionInfo  connectionInfo;
-        private readonly IPEndPoint    endPoint;
+        private          IPEndPoint    endPoint;
         private          Socket        client;
+        private          bool          disposed;
         
         private CancellationTokenSource cancellationTokenSource;
         /// <summary>
@@ -105,7 +106,7 @@ namespace Drabevex.Medicine.Network.Adapters
             {
                 socket.EndConnect(asyncResult);
                 ConnectionState = EConnectionState.Opened;
-                StartReceiving();
+                StartReceiving(socket);
             }
             catch (Exception ex)
             {
@@ -124,6 +125,12 @@ namespace Drabevex.Medicine.Network.Adapters
         {
             try
             {
+                if (disposed)
+                {
+                    return;
+                }
+                // Ends the receive loop of the connection being replaced.
+                cancellationTokenSource?.Cancel();
                 // A socket whose connection failed or ended does not connect again under Mono, so
                 // every attempt takes a new one.
                 client.Close();
@@ -141,9 +148,7 @@ namespace Drabevex.Medicine.Network.Adapters
             try
             {
                 connectionState = EConnectionState.Closed;
-                // Throws before any receive loop has started, because the source is still null;
-                // the error is only logged.
-                if (cancellationTokenSource.Token.CanBeCanceled)
+                if (cancellationTokenSource != null)
                 {
                     cancellationTokenSource?.Cancel();
                 }
@@ -162,46 +167,56 @@ namespace Drabevex.Medicine.Network.Adapters
                 return;
             }
 
-            // The endpoint is readonly and was built in the constructor, so the new address is
-            // used only in log messages.
+            // Takes effect on the next connect; Reconnect closes the current connection first.
             connectionInfo = info;
+            endPoint       = new IPEndPoint(info.Ip, info.Port);
+            Reconnect();
         }
 
-        private void StartReceiving()
+        private void StartReceiving(Socket socket)
         {
-            cancellationTokenSource = new CancellationTokenSource();
-            // The token only stops the task from starting; the loop checks the source itself.
-            Task.Factory.StartNew(ReceiveTask, cancellationTokenSource.Token);
+            var source = cancellationTokenSource = new CancellationTokenSource();
+            // The token only stops the task from starting; the loop reads its own socket and checks
+            // its own source, which the next Connect or Disconnect cancels.
+            Task.Factory.StartNew(() => ReceiveTask(socket, source), source.Token);
         }
 
-        private void ReceiveTask()
+        private void ReceiveTask(Socket socket, CancellationTokenSource source)
         {
-            while (!cancellationTokenSource.IsCancellationRequested)
+            while (!source.IsCancellationRequested)
             {
-                if (ConnectionState == EConnectionState.Opened && client.Available > 0)
+                if (ConnectionState == EConnectionState.Opened && socket.Available > 0)
                 {
                     try
                     {
-                        byte[] buffer = new byte[client.Available];
-                        client.Receive(buffer);
+                        byte[] buffer = new byte[socket.Available];
+                        socket.Receive(buffer);
                         OnDataReceived?.Invoke(buffer);
                     }
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.Message);
+                        // The loop ends here, so a link not closed on purpose is closed and
+                        // reconnected as on a drop.
+                        if (!source.IsCancellationRequested)
+                        {
+                            ConnectionState = EConnectionState.Closed;
+                        }
                         break;
                     }
                 }
                 Task.Delay(10).Wait();
                 // Re-evaluated every 10 ms; a false result sets the state to Closed and
                 // reconnects.
-                ConnectionState = SocketConnected() ? EConnectionState.Opened : EConnectionState.Closed;
+                ConnectionState = SocketConnected(socket) ? EConnectionState.Opened : EConnectionState.Closed;
             }
         }
 
         public void Dispose()
         {
-            client?.Disconnect(false);
+            // No connect is tried after this; Disconnect also closes a socket that is not connected.
+            disposed = true;
+            Disconnect();
             client?.Dispose();
             cancellationTokenSource?.Dispose();
         }
@@ -210,10 +225,10 @@ namespace Drabevex.Medicine.Network.Adapters
         /// A socket that polls readable with 0 bytes available means the peer closed the
         /// connection; every other case counts as connected. The poll waits up to 1 ms.
         /// </summary>
-        private bool SocketConnected()
+        private bool SocketConnected(Socket socket)
         {
-            bool isPolled = client.Poll(1000, SelectMode.SelectRead);
-            bool isAvailable = client.Available == 0;
+            bool isPolled = socket.Poll(1000, SelectMode.SelectRead);
+            bool isAvailable = socket.Available == 0;
             return !isPolled || !isAvailable;
         }
     }
