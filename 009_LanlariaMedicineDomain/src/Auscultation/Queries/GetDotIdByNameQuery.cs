@@ -20,11 +20,11 @@ namespace Lanlaria.Medicine.Domain.Auscultation.Queries
     /// <summary>
     /// Maps a dot's name to its Id.
     /// </summary>
-    public class GetGroupQueryHandler : IQueryHandler<GetDotIdByNameQuery, int>
+    public class GetDotIdByNameQueryHandler : IQueryHandler<GetDotIdByNameQuery, int>
     {
         private readonly IDataContext dataContext;
 
-        public GetGroupQueryHandler(IDataContext dataContext)
+        public GetDotIdByNameQueryHandler(IDataContext dataContext)
         {
             this.dataContext = dataContext;
         }
@@ -35,9 +35,9 @@ namespace Lanlaria.Medicine.Domain.Auscultation.Queries
         {
             // Name matching uses string.Equals, so it is exact. First returns the first match when
             // names repeat and throws when there is no match.
-            var group = dataContext.Query<Dot>().First(dot => dot.Name.Equals(spec.DotName));
+            var dot = dataContext.Query<Dot>().First(_ => _.Name.Equals(spec.DotName));
 
-            return group.Id;
+            return dot.Id;
         }
 
         #endregion

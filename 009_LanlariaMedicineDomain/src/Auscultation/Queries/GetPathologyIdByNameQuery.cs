@@ -30,10 +30,10 @@ namespace Lanlaria.Medicine.Domain.Auscultation.Queries
         {
             // Exact, case-sensitive match. When names repeat, the first pathology found wins, and
             // a missing name throws.
-            var group = dataContext.Query<Pathology>()
-                .First(pathology => pathology.Name.Equals(spec.PathologyName));
+            var pathology = dataContext.Query<Pathology>()
+                .First(_ => _.Name.Equals(spec.PathologyName));
 
-            return group.Id;
+            return pathology.Id;
         }
 
         #endregion
