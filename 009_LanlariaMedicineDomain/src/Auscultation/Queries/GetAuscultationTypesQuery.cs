@@ -24,10 +24,8 @@ namespace Lanlaria.Medicine.Domain.Auscultation.Queries
 
         public IEnumerable<AuscultationType> Ask(GetAuscultationTypesQuery spec)
         {
-            // The cast from the data-access enum to the common enum goes by numeric value, so the
-            // two enums must keep matching values. Distinct drops repeats, so ten dots of one type
-            // give a single entry.
-            return dataContext.Query<Dot>().Select(_ => (AuscultationType) _.Type).Distinct();
+            // Distinct drops repeats, so ten dots of one type give a single entry.
+            return dataContext.Query<Dot>().Select(_ => _.Type).Distinct();
         }
 
         #endregion
