@@ -50,29 +50,29 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
             // The configuration is the source of the labels, and the database entries are updated
             // to match it.
             var dots = AuscultationDotsConfiguration.Defalult.Dots;
-            var dotgIds = queryBus.Query<GetDotsQuery, IEnumerable<Dot>>(new GetDotsQuery()).ToList();
-            var dummysIds = queryBus.Query<GetDummyDotsQuery, IEnumerable<DummyDot>>(new GetDummyDotsQuery()).ToList();
+            var storedDots = queryBus.Query<GetDotsQuery, IEnumerable<Dot>>(new GetDotsQuery()).ToList();
+            var storedDummyDots = queryBus.Query<GetDummyDotsQuery, IEnumerable<DummyDot>>(new GetDummyDotsQuery()).ToList();
             // If the stored dot count differs from the configuration, nothing is updated at all.
             // Updating part of the set could leave labels that belong to other dots.
-            if (!dotgIds.Count.Equals(dots.Count))
+            if (!storedDots.Count.Equals(dots.Count))
             {
                 return;
             }
             foreach (ChangingDot confDot in dots)
             {
-                var dotDumms = dummysIds.Where(i => i.DotId == confDot.DotId).ToList();
+                var dotDummyDots = storedDummyDots.Where(i => i.DotId == confDot.DotId).ToList();
                 // Pairing is by position, so both lists must hold the same dots in the same order.
                 // A count mismatch skips this dot instead of risking a wrong pairing or an index
                 // past the end.
-                var any = confDot.DummysId.Count.Equals(dotDumms.Count);
-                if (!any)
+                var sameCount = confDot.DummysId.Count.Equals(dotDummyDots.Count);
+                if (!sameCount)
                     continue;
                 for (int i = 0; i < confDot.DummysId.Count; i++)
                 {
                     // The label is only rewritten where it differs. The stored DotId and Id are
                     // kept, so only the label changes.
-                    if(confDot.DummysId[i].Label != dotDumms[i].Label)
-                        commandBus.Handle(new UpdateDummyDotCommand(confDot.DummysId[i].Label,dotDumms[i].DotId,dotDumms[i].Id));
+                    if(confDot.DummysId[i].Label != dotDummyDots[i].Label)
+                        commandBus.Handle(new UpdateDummyDotCommand(confDot.DummysId[i].Label,dotDummyDots[i].DotId,dotDummyDots[i].Id));
                 }
             }
         }
@@ -146,11 +146,11 @@ namespace Lanlaria.Medicine.Domain.Auscultation.DbInitializers
                         {
                             // These results are not used. The ids added to the sound come from the
                             // already loaded lists below.
-                            var dotId = queryBus.Query<GetDotIdByNameQuery, int>(new GetDotIdByNameQuery(dotsNames[index]));
-                            var pathId = queryBus.Query<GetPathologyIdByNameQuery, int>(new GetPathologyIdByNameQuery(pathologyName));
-                            var dotId2 = dots.First(v => v.Name.Equals(dotsNames[index])).Id;
-                            var pathId2 = pathologys.First(v => v.Name.Equals(pathologyName)).Id;
-                            sounds.Add(new CreateSound(soundsPaths[index], "", dotId2, pathId2, type));
+                            var queriedDotId = queryBus.Query<GetDotIdByNameQuery, int>(new GetDotIdByNameQuery(dotsNames[index]));
+                            var queriedPathId = queryBus.Query<GetPathologyIdByNameQuery, int>(new GetPathologyIdByNameQuery(pathologyName));
+                            var dotId = dots.First(v => v.Name.Equals(dotsNames[index])).Id;
+                            var pathId = pathologys.First(v => v.Name.Equals(pathologyName)).Id;
+                            sounds.Add(new CreateSound(soundsPaths[index], "", dotId, pathId, type));
                         }
                         commandBus.Handle(new CreateSoundCommand(sounds));
                         return;
