@@ -21,7 +21,7 @@ namespace Drabevex.Medicine.Network.Adapters
         /// <summary>
         /// Each accepted socket owns its own token, which stops that socket's receive loop.
         /// </summary>
-        private readonly ConcurrentDictionary<Socket, CancellationTokenSource> dictionary = new ConcurrentDictionary<Socket, CancellationTokenSource>();
+        private readonly ConcurrentDictionary<Socket, CancellationTokenSource> clients = new ConcurrentDictionary<Socket, CancellationTokenSource>();
 
         public TcpListenerDataAdapter(int port)
         {
@@ -47,7 +47,7 @@ namespace Drabevex.Medicine.Network.Adapters
                     var newSocket = tcpListener.AcceptSocket();
                     var token = new CancellationTokenSource();
                     // Written on the accept thread while Send reads and removes entries.
-                    dictionary.TryAdd(newSocket, token);
+                    clients.TryAdd(newSocket, token);
                     Task.Run(() => {Receive(newSocket, token);}, token.Token);
                 }
             });
@@ -56,7 +56,7 @@ namespace Drabevex.Medicine.Network.Adapters
         public void Send(byte[] bytes)
         {
             // Iterates over a copy so entries can be removed during the loop.
-            foreach (var socket in new List<Socket>(dictionary.Keys))
+            foreach (var socket in new List<Socket>(clients.Keys))
             {
                 try
                 {
@@ -67,7 +67,7 @@ namespace Drabevex.Medicine.Network.Adapters
                     Console.Error.WriteLine($"Unable to send data to {socket}\n{ex.Message}");
                     // Drops a client only when the send failed and the socket reports it is
                     // disconnected, unless its receive loop has dropped it already.
-                    if (socket != null && !socket.Connected && dictionary.TryRemove(socket, out var token))
+                    if (socket != null && !socket.Connected && clients.TryRemove(socket, out var token))
                     {
                         token.Cancel();
                         socket.Close();
@@ -93,7 +93,7 @@ namespace Drabevex.Medicine.Network.Adapters
                 // Readable with nothing to read: the client closed the link, so its socket goes.
                 else if (socket.Poll(0, SelectMode.SelectRead) && socket.Available == 0)
                 {
-                    dictionary.TryRemove(socket, out _);
+                    clients.TryRemove(socket, out _);
                     socket.Close();
                     return;
                 }
@@ -107,7 +107,7 @@ namespace Drabevex.Medicine.Network.Adapters
         {
             tokenSource.Cancel();
             tcpListener.Stop();
-            foreach (var pair in dictionary)
+            foreach (var pair in clients)
             {
                 pair.Value.Cancel();
                 pair.Key.Close();
