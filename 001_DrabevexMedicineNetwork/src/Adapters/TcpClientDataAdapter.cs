@@ -228,8 +228,8 @@ namespace Drabevex.Medicine.Network.Adapters
         private bool SocketConnected(Socket socket)
         {
             bool isPolled = socket.Poll(1000, SelectMode.SelectRead);
-            bool isAvailable = socket.Available == 0;
-            return !isPolled || !isAvailable;
+            bool isEmpty = socket.Available == 0;
+            return !isPolled || !isEmpty;
         }
     }
 }
