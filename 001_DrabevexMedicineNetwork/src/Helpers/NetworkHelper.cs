@@ -48,7 +48,7 @@ namespace Drabevex.Medicine.Network.Helpers
         /// </summary>
         public static bool IsTcpHostEnable(string host, int port)
         {
-            if (!IPAddress.TryParse(host, out var endPoint) || endPoint.AddressFamily != AddressFamily.InterNetwork)
+            if (!IPAddress.TryParse(host, out var address) || address.AddressFamily != AddressFamily.InterNetwork)
             {
                 return false;
             }
@@ -56,7 +56,7 @@ namespace Drabevex.Medicine.Network.Helpers
             var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
             // Connect closes the socket itself when it fails, so no Close is needed on this path.
-            if (!socket.Connect(new IPEndPoint(endPoint, port), TimeSpan.FromMilliseconds(500)))
+            if (!socket.Connect(new IPEndPoint(address, port), TimeSpan.FromMilliseconds(500)))
             {
                 return false;
             }
