@@ -15,8 +15,7 @@ namespace CommonLibrary.Connection
             var crcService = new CRC8();
             byte checkSum = crcService.Calculate(message, n);
             byte currentCheckSum = message[n];
-            bool result = checkSum == currentCheckSum;
-            return result;
+            return checkSum == currentCheckSum;
         }
 
         /// <summary>
@@ -26,8 +25,7 @@ namespace CommonLibrary.Connection
         {
             byte checkSum = CRC31.Calculate(message, n, start);
             byte currentCheckSum = message[n];
-            bool result = checkSum == currentCheckSum;
-            return result;
+            return checkSum == currentCheckSum;
         }
 
         /// <summary>

@@ -40,8 +40,7 @@ namespace CommonLibrary.Connection
             msg.Append(bytes);
 
             // Waits up to 20 seconds and returns false on timeout instead of throwing.
-            bool res = socket.TrySendMultipartMessage(TimeSpan.FromSeconds(20), msg);
-            return res;
+            return socket.TrySendMultipartMessage(TimeSpan.FromSeconds(20), msg);
         }
 
         public void Dispose()
