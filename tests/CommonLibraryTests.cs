@@ -66,10 +66,10 @@ namespace RobotPatient.Tests
         [Fact]
         public void BitHelpersReadNibblesAndBits()
         {
-            Assert.Equal(0x07, BytesConverter.GetLowByte(0xA7));
-            Assert.Equal(0x0A, BytesConverter.GetHighByte(0xA7));
-            Assert.Equal(0x85, BytesConverter.SetHighByte(0x05, true));
-            Assert.Equal(0x05, BytesConverter.SetHighByte(0x85, false));
+            Assert.Equal(0x07, BytesConverter.GetLowNibble(0xA7));
+            Assert.Equal(0x0A, BytesConverter.GetHighNibble(0xA7));
+            Assert.Equal(0x85, BytesConverter.SetHighBit(0x05, true));
+            Assert.Equal(0x05, BytesConverter.SetHighBit(0x85, false));
             Assert.True(BytesConverter.GetBit(0x04, 2));
             Assert.False(BytesConverter.GetBit(0x04, 1));
             Assert.False(BytesConverter.CheckBitsTo(0x04, 2));

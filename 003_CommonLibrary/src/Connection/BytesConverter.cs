@@ -29,9 +29,9 @@ namespace CommonLibrary.Connection
         }
 
         /// <summary>
-        /// Despite the name, returns the low nibble, 0..15. Example: 0xA7 gives 0x07.
+        /// Returns the low nibble, 0..15. Example: 0xA7 gives 0x07.
         /// </summary>
-        public static byte GetLowByte(byte value)
+        public static byte GetLowNibble(byte value)
         {
             return (byte)((0x0F) & value);
         }
@@ -40,7 +40,7 @@ namespace CommonLibrary.Connection
         /// <summary>
         /// High nibble moved down to 0..15. Example: 0xA7 gives 0x0A.
         /// </summary>
-        public static byte GetHighByte(byte value)
+        public static byte GetHighNibble(byte value)
         {
             return (byte)((0xF0 & value) >> 4);
         }
@@ -56,7 +56,7 @@ namespace CommonLibrary.Connection
         /// Sets or clears bit 7. BitArray puts bit 0 at the least significant bit, so 0x05 with
         /// true gives 0x85.
         /// </summary>
-        public static byte SetHighByte(byte b, bool value)
+        public static byte SetHighBit(byte b, bool value)
         {
             byte[] bytes = new byte[1];
 
