@@ -91,8 +91,7 @@ namespace Lanlaria.Medicine.Core.Configuration
             // carries JsonProperty.
             if (File.Exists(ConfigName))
             {
-                var config = JsonConvert.DeserializeObject<CprModuleConfiguration>(File.ReadAllText(ConfigName));
-                return config;
+                return JsonConvert.DeserializeObject<CprModuleConfiguration>(File.ReadAllText(ConfigName));
             }
 
             var configuration = new CprModuleConfiguration();
