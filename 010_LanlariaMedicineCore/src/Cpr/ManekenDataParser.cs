@@ -32,7 +32,7 @@ namespace Lanlaria.Medicine.Core.Cpr
         {
             // The factory must exist before any packet arrives, because both parse routines call
             // dataCreatingFunc.
-            ResolveManekenType();
+            CreateDataFactory();
             
             parsersActions = new Dictionary<byte, Action>
             {
@@ -68,7 +68,7 @@ namespace Lanlaria.Medicine.Core.Cpr
             return buffer.Count;
         }
 
-        private void ResolveManekenType()
+        private void CreateDataFactory()
         {
             manekenDataFactory = new ManekenDataFactory(configuration.CompressionCoef, 
                 configuration.VentilationCoef, configuration.CompressionNoise);
@@ -140,7 +140,7 @@ namespace Lanlaria.Medicine.Core.Cpr
                     var manekenDataCollection = new List<ManekenData>(1); 
                     // With one mannequin this runs once, for i = 1, reading bytes 1, 2, 4, 3 as in
                     // the single packet.
-                    for (int i = 1; i < 4; i+=4)
+                    for (int i = 1; i < 4; i+=BytesPerManeken)
                     {
                         manekenDataCollection.Add(dataCreatingFunc(new byte[]
                         {
