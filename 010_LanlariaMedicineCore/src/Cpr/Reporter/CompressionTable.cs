@@ -104,19 +104,15 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
                 return 0;
             }
 
-            double temp = ((double) RightCompressionsCount/ (double) TotalCompressionsCount) * 100;
-
-            RightCompressionsPercent = (int) temp;
+            RightCompressionsPercent = (int) ((double) RightCompressionsCount / TotalCompressionsCount * 100);
 
             return RightCompressionsPercent;
         }
 
         private int CalculateFalseCompressionCount(CprSession session)
         {
-            var rights = RightCompressionsCount;
-
             // Relies on CalculateRightCompressionsCount having already run.
-            return session.Cycles.SelectNestedCollections(cycle => cycle.Compressions).Count() - rights;
+            return session.Cycles.SelectNestedCollections(cycle => cycle.Compressions).Count() - RightCompressionsCount;
         }
 
         private double CalculateAverageDepth(CprSession session)
