@@ -135,45 +135,45 @@ namespace Lanlaria.Medicine.Core.Extensions
         /// </summary>
         internal static List<bool[]> GetAuscultationBacklightData(this BitArray bitArray, AuscultationType type)
         {
-            var t = new List<bool[]>();
+            var groups = new List<bool[]>();
             switch (type)
             {
                 case AuscultationType.None:
                 case AuscultationType.Intestine:
-                    t.Add(new bool[8]);
-                    t.Add(new bool[8]);
-                    t.Add(new bool[8]);
+                    groups.Add(new bool[8]);
+                    groups.Add(new bool[8]);
+                    groups.Add(new bool[8]);
                     break;
                 case AuscultationType.GolosForm1Variant:
-                    t.Add(new bool[8]);
-                    t.Add(new bool[8]);
-                    t.Add(new bool[8] { true, true, true, true, false, false, false, false });
+                    groups.Add(new bool[8]);
+                    groups.Add(new bool[8]);
+                    groups.Add(new bool[8] { true, true, true, true, false, false, false, false });
                     break;
                 case AuscultationType.GolosForm3Variant:
-                    t.Add(new bool[8] { true, true, true, true, true, true, true, true });
-                    t.Add(new bool[8] { true, true, true, true, true, true, true, true });
-                    t.Add(new bool[8]);
+                    groups.Add(new bool[8] { true, true, true, true, true, true, true, true });
+                    groups.Add(new bool[8] { true, true, true, true, true, true, true, true });
+                    groups.Add(new bool[8]);
                     break;
                 case AuscultationType.Heart:
-                    t.Add(new bool[8]);
-                    t.Add(new bool[8]);
-                    t.Add(new bool[8]);
+                    groups.Add(new bool[8]);
+                    groups.Add(new bool[8]);
+                    groups.Add(new bool[8]);
                     break;
                 case AuscultationType.LensTon1:
-                    t.Add(new bool[8]);
-                    t.Add(new bool[8]);
-                    t.Add(new bool[8]);
+                    groups.Add(new bool[8]);
+                    groups.Add(new bool[8]);
+                    groups.Add(new bool[8]);
                     break;
                 case AuscultationType.LensTon2:
-                    t.Add(new bool[8]);
-                    t.Add(new bool[8]);
-                    t.Add(new bool[8]);
+                    groups.Add(new bool[8]);
+                    groups.Add(new bool[8]);
+                    groups.Add(new bool[8]);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(type), type, null);
             }
 
-            return t;
+            return groups;
         }
 
         /// <summary>
@@ -183,12 +183,12 @@ namespace Lanlaria.Medicine.Core.Extensions
         /// </summary>
         internal static byte[] GetAuscultationBacklightDataByNumber(this byte[] bytes, int number)
         {
-            var t = new BitArray(24);
+            var bits = new BitArray(24);
 
-            t[number] = true;
+            bits[number] = true;
 
             var bytesResult = new byte[3];
-            t.CopyTo(bytesResult, 0);
+            bits.CopyTo(bytesResult, 0);
 
             return bytesResult;
         }

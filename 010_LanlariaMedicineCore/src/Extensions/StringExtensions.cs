@@ -13,9 +13,8 @@ namespace Lanlaria.Medicine.Core.Extensions
                 return string.Empty;
             }
 
-            var t = path;
-            var s = t.Remove(0, t.Length - 7);
-            return s.Remove(3, s.Length - 3);
+            var tail = path.Remove(0, path.Length - 7);
+            return tail.Remove(3, tail.Length - 3);
         }
     }
 }
