@@ -16,7 +16,7 @@ namespace Lanlaria.Medicine.Core.Extensions
             var byte3 = bytes[2];
 
             long value = 0;
-            if (unchecked((sbyte)byte3) < 0)
+            if ((sbyte)byte3 < 0)
             {
                 int temp;
                 byte3 -= 128;
