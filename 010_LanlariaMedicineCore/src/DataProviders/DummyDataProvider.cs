@@ -96,7 +96,7 @@ namespace Lanlaria.Medicine.Core.DataProviders
             }
         }
 
-        private void Send(object obj)
+        private void Send(object state)
         {
             while (!cancellationToken.IsCancellationRequested)
             {
@@ -207,17 +207,17 @@ namespace Lanlaria.Medicine.Core.DataProviders
 
                 logger.Information("__INPUT__ <= " + BitConverter.ToString(bytes));
                 var commands = CommandsParcer.ParceCommands(bytes);
-                var unikCommands = new List<IncomingDummyCommand>();
+                var uniqueCommands = new List<IncomingDummyCommand>();
                 // When one frame carries a signal more than once, only the first occurrence is
                 // kept.
                 foreach (var command in commands)
                 {
-                    if (unikCommands.Exists(b => b.Command == command.Command) == false)
+                    if (uniqueCommands.Exists(b => b.Command == command.Command) == false)
                     {
-                        unikCommands.Add(command);
+                        uniqueCommands.Add(command);
                     }
                 }
-                foreach (var command in unikCommands)
+                foreach (var command in uniqueCommands)
                 {
                     switch (command.Command)
                     {
@@ -249,9 +249,9 @@ namespace Lanlaria.Medicine.Core.DataProviders
                             break;
 
                         case IncomingDummySignal.BatteryСharge:
-                            var batterySharge = CommandsParcer.ParceBatteryСharge(command);
-                            logger.Information($"Parsed command: {nameof(IncomingDummySignal.BatteryСharge)}, IsCharging {batterySharge.IsCharging}, Value {batterySharge.BatteryCharge}");
-                            BatteryСhargeReceived?.Invoke(batterySharge);
+                            var batteryState = CommandsParcer.ParceBatteryСharge(command);
+                            logger.Information($"Parsed command: {nameof(IncomingDummySignal.BatteryСharge)}, IsCharging {batteryState.IsCharging}, Value {batteryState.BatteryCharge}");
+                            BatteryСhargeReceived?.Invoke(batteryState);
                             break;
 
                         case IncomingDummySignal.Cpr:
@@ -261,9 +261,9 @@ namespace Lanlaria.Medicine.Core.DataProviders
                             break;
 
                         case IncomingDummySignal.Auscultation:
-                            var isAuscultationActive = CommandsParcer.ParceAuscultation(command);
-                            logger.Information($"Parsed command: {nameof(IncomingDummySignal.Auscultation)}, Value {isAuscultationActive}");
-                            AuscultationReceived?.Invoke(isAuscultationActive);
+                            var dotId = CommandsParcer.ParceAuscultation(command);
+                            logger.Information($"Parsed command: {nameof(IncomingDummySignal.Auscultation)}, Value {dotId}");
+                            AuscultationReceived?.Invoke(dotId);
                             break;
 
                         case IncomingDummySignal.ArterialPressure:
