@@ -45,15 +45,15 @@ namespace Lanlaria.Medicine.Core.DataProviders
                 return;
             }
 
-            var checkSun = message.ComputeChecksum();
+            var checksum = message.ComputeChecksum();
 
             // A zero point id in a frame whose checksum holds resets the sound to "0".
-            if (message[1] == 0 && checkSun == 0)
+            if (message[1] == 0 && checksum == 0)
             {
                 SendAuscultationSound("0");
             }
 
-            if (checkSun != 0)
+            if (checksum != 0)
             {
                 Console.WriteLine("Error in the checksum");
                 return;
