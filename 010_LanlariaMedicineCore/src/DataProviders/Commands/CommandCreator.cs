@@ -46,18 +46,18 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
         {
             // GetAuscultationBacklightData is called three times on fresh arrays and only one
             // element is taken each time, giving the three backlight bytes in order.
-            var dataArray1 = new BitArray(8).GetAuscultationBacklightData(type)[0];
-            var dataArray2 = new BitArray(8).GetAuscultationBacklightData(type)[1];
-            var dataArray3 = new BitArray(8).GetAuscultationBacklightData(type)[2];
+            var firstByteBits = new BitArray(8).GetAuscultationBacklightData(type)[0];
+            var secondByteBits = new BitArray(8).GetAuscultationBacklightData(type)[1];
+            var thirdByteBits = new BitArray(8).GetAuscultationBacklightData(type)[2];
             return new OutgoingHardwareCommand
             {
                 Id = CommandsDictionary[OutgoingDummyCommand.AuskultationBacklight],
                 OutgoingDummyCommand =  OutgoingDummyCommand.AuskultationBacklight,
                 Data = new []
                 {
-                    new BitArray(dataArray1).ConvertToByte(),
-                    new BitArray(dataArray2).ConvertToByte(),
-                    new BitArray(dataArray3).ConvertToByte()
+                    new BitArray(firstByteBits).ConvertToByte(),
+                    new BitArray(secondByteBits).ConvertToByte(),
+                    new BitArray(thirdByteBits).ConvertToByte()
                 }
             };
         }
@@ -92,11 +92,11 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
         {
             // The payload is four bytes in a fixed order: the region bits, the apex flag, the
             // frequency, then the upper impulse flag.
-            var firtstDiapason = new BitArray(8).GetPrecardialData(precordial);
-            var secondDipason = new BitArray(8) {[0] = precordial.HeartRegionType == Domain.Dummy.PrecordialDomain.Enums.ViewHeartRegionType.Apex};
+            var regionBits = new BitArray(8).GetPrecardialData(precordial);
+            var apexBits = new BitArray(8) {[0] = precordial.HeartRegionType == Domain.Dummy.PrecordialDomain.Enums.ViewHeartRegionType.Apex};
             // Any impulse type other than Negative sets bit 0.
-            var secondThrid = new BitArray(8) {[0] = precordial.ForceUpperImpulseType != Domain.Dummy.PrecordialDomain.Enums.ForceUpperImpulseType.Negative};
-            var dataList = new List<BitArray>{ firtstDiapason, secondDipason, secondThrid};
+            var upperImpulseBits = new BitArray(8) {[0] = precordial.ForceUpperImpulseType != Domain.Dummy.PrecordialDomain.Enums.ForceUpperImpulseType.Negative};
+            var dataList = new List<BitArray>{ regionBits, apexBits, upperImpulseBits};
             return new OutgoingHardwareCommand
             {
                 Id = CommandsDictionary[OutgoingDummyCommand.Precardial],
@@ -123,24 +123,24 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
             {
                 // An irregular rhythm is sent as a random value from 10 to 14, because the upper
                 // bound of Random.Next is exclusive; a regular rhythm is sent as 0.
-                var randVal = new Random();
-                dataList.Add(Convert.ToByte(randVal.Next(10, 15)));
+                var random = new Random();
+                dataList.Add(Convert.ToByte(random.Next(10, 15)));
             }
             else
                 dataList.Add(Convert.ToByte(0));
             // Convert.ToByte throws OverflowException when the frequency is outside 0..255.
             dataList.Add(Convert.ToByte(pulse.Frequency));       //1, 50-150
-            var array = pulse.GetMotorcycleStates();
+            var motorStates = pulse.GetMotorcycleStates();
             // Bits 0-5 carry the first six motor states, and bits 6-7 are set by the switch below
             // from FormType.
             var firstByte = new BitArray(8)
             {
-                [0] = array[0],
-                [1] = array[1],
-                [2] = array[2],
-                [3] = array[3],
-                [4] = array[4],
-                [5] = array[5]
+                [0] = motorStates[0],
+                [1] = motorStates[1],
+                [2] = motorStates[2],
+                [3] = motorStates[3],
+                [4] = motorStates[4],
+                [5] = motorStates[5]
             };
             // The form type is encoded in bits 6 and 7: Normal is 00, Hardness is 01, Filament is
             // 10 and Slow is 11, with bit 6 written first. Any other value leaves both bits clear.
