@@ -158,10 +158,8 @@ namespace Lanlaria.Medicine.Core.DataProviders
             var batteryLevelBte = bytes[10];
             var batteryLevelFromFloor = bytes[11];
 
-            var newDefibrillatorData = new DefibrillatorData(isCharging, isCharged, signalOfTheDefibrillatorCharge, isShockButtonPressed, isShockButtonDisabled
+            defibrillatorData = new DefibrillatorData(isCharging, isCharged, signalOfTheDefibrillatorCharge, isShockButtonPressed, isShockButtonDisabled
                 , defibrillatorState, ordinaryVoltage, isShockButtonFuse, bioCurrent, batteryLevelBte, batteryLevelFromFloor);
-
-            defibrillatorData = newDefibrillatorData;
 
             NewData?.Invoke(defibrillatorData);
         }
