@@ -12,7 +12,7 @@ namespace Lanlaria.Medicine.Core.Infrastructure.Dummy
 
         Excursion CurrentExcursion { get; set; }
 
-        void Breath(bool flag);
+        void Breath(bool isBreath);
 
         /// <summary>
         /// Rate is an integer set separately from turning breathing on or off.
