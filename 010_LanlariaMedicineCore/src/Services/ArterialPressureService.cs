@@ -64,13 +64,13 @@ namespace Lanlaria.Medicine.Core.Services
         /// <summary>
         /// Readings above 500 are dropped; the rest are shifted down by 5, e.g. 125 becomes 120.
         /// </summary>
-        private void DummyDataProviderOnArterialPressureReceived(int i)
+        private void DummyDataProviderOnArterialPressureReceived(int pressure)
         {
-            if (i>500)
+            if (pressure>500)
             {
                 return;
             }
-            currentPressure = i-5;
+            currentPressure = pressure-5;
             PressureIncreased?.Invoke(currentPressure);
         }
 
