@@ -34,9 +34,9 @@ namespace Lanlaria.Medicine.Core.Services.DummyServicesClientRealisations
         {
             IsForwardLungs = isForwardLungs;
 
-            var t = jsonRpcClient.Call(nameof(SetLugnsMode), isForwardLungs);
+            var response = jsonRpcClient.Call(nameof(SetLugnsMode), isForwardLungs);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void SetAuscultationType(AuscultationType auscultationType)
@@ -55,19 +55,19 @@ namespace Lanlaria.Medicine.Core.Services.DummyServicesClientRealisations
             Auscultation.Type = auscultationType;
             Auscultation = new AuscultationModel(auscultationType);
 
-            var t = jsonRpcClient.Call(nameof(SetAuscultationType), auscultationType);
+            var response = jsonRpcClient.Call(nameof(SetAuscultationType), auscultationType);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
      
 
         public List<Pathology> GetPathologies()
         {
-            var t = jsonRpcClient.Call<List<Pathology>>(nameof(GetPathologies));
+            var response = jsonRpcClient.Call<List<Pathology>>(nameof(GetPathologies));
 
-            ProcessResponce(t);
+            ProcessResponce(response);
 
-            return t.Result;
+            return response.Result;
         }
 
         /// <summary>
@@ -78,11 +78,11 @@ namespace Lanlaria.Medicine.Core.Services.DummyServicesClientRealisations
         {
             if (Auscultation.SelectedPathology != null)
             {
-                var t = jsonRpcClient.Call<List<Dot>>(nameof(GetCurrentDots));
+                var response = jsonRpcClient.Call<List<Dot>>(nameof(GetCurrentDots));
 
-                ProcessResponce(t);
+                ProcessResponce(response);
 
-                return t.Result;
+                return response.Result;
             }
 
             return new List<Dot>();
@@ -105,9 +105,9 @@ namespace Lanlaria.Medicine.Core.Services.DummyServicesClientRealisations
 
             Auscultation.SelectedPathology = pathology;
 
-            var t = jsonRpcClient.Call(nameof(SetPatology), pathology);
+            var response = jsonRpcClient.Call(nameof(SetPatology), pathology);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         /// <summary>
@@ -120,25 +120,25 @@ namespace Lanlaria.Medicine.Core.Services.DummyServicesClientRealisations
                 Auscultation.SelectedPathology = null;
             }
 
-            var t =
+            var response =
                 jsonRpcClient.Call( nameof(ResetSelectedPathology));
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void SetLightState(int dotId, bool isEnable)
         {
-            var t = jsonRpcClient.Call( nameof(SetLightState), dotId, isEnable);
+            var response = jsonRpcClient.Call( nameof(SetLightState), dotId, isEnable);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void SetLightStateByPathology(AuscultationType type, bool isEnable)
         {
-            var t =
+            var response =
                 jsonRpcClient.Call( nameof(SetLightStateByPathology), type, isEnable);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
     }
 }

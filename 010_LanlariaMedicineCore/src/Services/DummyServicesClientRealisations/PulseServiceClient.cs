@@ -25,84 +25,84 @@ namespace Lanlaria.Medicine.Core.Services.DummyServicesClientRealisations
         public void SetRhythmMode(bool isRhythm)
         {
             
-            var t = jsonRpcClient.Call(nameof(SetRhythmMode), isRhythm);
+            var response = jsonRpcClient.Call(nameof(SetRhythmMode), isRhythm);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void SetFrequency(int frequency)
         {
            
-            var t = jsonRpcClient.Call(nameof(SetFrequency), frequency);
+            var response = jsonRpcClient.Call(nameof(SetFrequency), frequency);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void SetForm(FormType formType)
         {
             
-            var t = jsonRpcClient.Call(nameof(SetForm), formType);
+            var response = jsonRpcClient.Call(nameof(SetForm), formType);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void SetHandsSymmetry(SymmertyHandsType symmertyHandsType)
         {
 
-            var t = jsonRpcClient.Call( 
+            var response = jsonRpcClient.Call( 
                 nameof(SetHandsSymmetry),
                 symmertyHandsType
             );
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void SetLegsSymmetry(SymmertyLegsType symmertyLegsType)
         {
            
-            var t = jsonRpcClient.Call(nameof(SetLegsSymmetry), symmertyLegsType);
+            var response = jsonRpcClient.Call(nameof(SetLegsSymmetry), symmertyLegsType);
   
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void SetFilling(bool value)
         {
            
-            var t = jsonRpcClient.Call(nameof(SetFilling), value);
+            var response = jsonRpcClient.Call(nameof(SetFilling), value);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void SetScenario(Pulse pulse)
         {
             
-            var t = jsonRpcClient.Call(nameof(SetScenario), pulse);
+            var response = jsonRpcClient.Call(nameof(SetScenario), pulse);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void TurnOffAll()
         {
             
-            var t = jsonRpcClient.Call(nameof(TurnOffAll));
+            var response = jsonRpcClient.Call(nameof(TurnOffAll));
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void ResetDefaults()
         {
             
-            var t = jsonRpcClient.Call(nameof(ResetDefaults));
+            var response = jsonRpcClient.Call(nameof(ResetDefaults));
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public void SetArterialPressureMode(bool value)
         {
            
-            var t = jsonRpcClient.Call(nameof(SetArterialPressureMode), value);
+            var response = jsonRpcClient.Call(nameof(SetArterialPressureMode), value);
 
-            ProcessResponce(t);
+            ProcessResponce(response);
         }
 
         public Pulse CurrentPulse {
@@ -116,11 +116,11 @@ namespace Lanlaria.Medicine.Core.Services.DummyServicesClientRealisations
         public Pulse GetCurrentPulse()
         {
             
-            var t = jsonRpcClient.Call<Pulse>(nameof(GetCurrentPulse));
+            var response = jsonRpcClient.Call<Pulse>(nameof(GetCurrentPulse));
 
-            ProcessResponce(t);
+            ProcessResponce(response);
 
-            return t.Result;
+            return response.Result;
         }
 
         /// <summary>
