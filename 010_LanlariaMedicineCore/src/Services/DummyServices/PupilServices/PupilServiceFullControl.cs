@@ -160,6 +160,6 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
             dataProvider.IlluminationReceived -= DataProviderOnIlluminationReceived;
         }
 
-        delegate void PatologyWorkDel(float lef, float right, out bool sended);
+        delegate void PatologyWorkDel(float left, float right, out bool sended);
     }
 }
