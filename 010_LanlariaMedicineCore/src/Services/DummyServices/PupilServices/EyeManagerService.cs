@@ -48,7 +48,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
 			this.dataProvider.IlluminationReceived += DataProviderOnIlluminationReceived;
 			// The rebuild fires every TimeBetweenRebuilding milliseconds, starting one full
 			// interval after construction.
-			rebuilderTimer = new Timer(obj =>
+			rebuilderTimer = new Timer(state =>
 			{
 				PupilsRebuild();
 			}, null, configuration.TimeBetweenRebuilding, configuration.TimeBetweenRebuilding);
