@@ -39,7 +39,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
 
         private void DataExchange()
         {
-            dataProvider.AddCommand(CommandCreator.CreateAuskultationBacklightCommand((CurrentState.AuscultationType)));
+            dataProvider.AddCommand(CommandCreator.CreateAuskultationBacklightCommand(CurrentState.AuscultationType));
 
         }
     }

@@ -117,7 +117,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
 
         private void DataExchange()
         {
-            dataProvider.AddCommand(CommandCreator.CreatePrecordialCommand((CurrentPrecordial)));
+            dataProvider.AddCommand(CommandCreator.CreatePrecordialCommand(CurrentPrecordial));
         }
         
         public void ResetDefaults()

@@ -151,7 +151,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
 
         private void DataExchange()
         {
-            dataProvider.AddCommand(CommandCreator.CreatePulseCommand((CurrentPulse)));
+            dataProvider.AddCommand(CommandCreator.CreatePulseCommand(CurrentPulse));
         }
 
         public void Dispose()
