@@ -43,10 +43,10 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
         /// <summary>
         /// Дыхание
         /// </summary>
-        /// <param name="flag"></param>
-        public void Breath(bool flag)
+        /// <param name="isBreath"></param>
+        public void Breath(bool isBreath)
         {
-            IsBreath = flag;
+            IsBreath = isBreath;
 
             // Breathing on sends the default reservoir pressure. Breathing off sends pressure 0
             // and the zero-rate excursion. In both cases the excursion command is queued after the
