@@ -14,7 +14,7 @@ namespace Lanlaria.Medicine.Core.Extensions
         /// Writes a two-bit code for the pupil position: Out gives 1,0, NotChanged gives 1,1 and In
         /// gives 0,1. The pair 0,0 is never produced. Both indices must lie within the array.
         /// </summary>
-        internal static void GetPupilData(this BitArray bitArray, PupilPosition position, int firstIndex, int secondIndex)
+        internal static void SetPupilData(this BitArray bitArray, PupilPosition position, int firstIndex, int secondIndex)
         {
             switch (position)
             {

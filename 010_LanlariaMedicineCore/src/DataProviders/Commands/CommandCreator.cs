@@ -312,8 +312,8 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
         {
             // The left pupil state goes into bits 0-1 and the right into bits 2-3.
             var firstByte = new BitArray(8);
-            firstByte.GetPupilData(pupilState.Left, 0, 1);
-            firstByte.GetPupilData(pupilState.Rigth, 2, 3);
+            firstByte.SetPupilData(pupilState.Left, 0, 1);
+            firstByte.SetPupilData(pupilState.Rigth, 2, 3);
             return new OutgoingHardwareCommand
             {
                 OutgoingDummyCommand = OutgoingDummyCommand.Pupils,
