@@ -24,8 +24,8 @@ namespace Lanlaria.Medicine.DataAccess
         {
             // Only marks the entity as Added; nothing reaches the database until Commit or
             // CommitAsync saves the context.
-            var dbEntityEntry = Set<T>();
-            dbEntityEntry.Add(entity);
+            var dbSet = Set<T>();
+            dbSet.Add(entity);
         }
         public void Update<T>(T entity) where T : class
         {
@@ -37,36 +37,36 @@ namespace Lanlaria.Medicine.DataAccess
         }
         public void Update<T>(T entity, Action<T> updateAction) where T : class
         {
-            var dbEntityEntry = Set<T>();
+            var dbSet = Set<T>();
             // A detached entity is attached as Unchanged before the action runs, so change
             // tracking records only what updateAction assigns.
-            var res = Entry(entity);
-            if (res.State == EntityState.Detached)
-                dbEntityEntry.Attach(entity);
+            var entry = Entry(entity);
+            if (entry.State == EntityState.Detached)
+                dbSet.Attach(entity);
             updateAction(entity);
         }
         public void Delete<T>(T entity) where T : class
         {
-            var dbEntityEntry = Set<T>();
+            var dbSet = Set<T>();
             // Remove needs a tracked entity; attaching first lets a detached instance be deleted
             // by its key without loading it.
             if (Entry(entity).State == EntityState.Detached)
-                dbEntityEntry.Attach(entity);
-            dbEntityEntry.Remove(entity);
+                dbSet.Attach(entity);
+            dbSet.Remove(entity);
         }
         public void DeleteRange<T>(ICollection<T> entities) where T : class
         {
-            var dbEntityEntry = Set<T>();
+            var dbSet = Set<T>();
 
             // Each detached item is attached on its own because entities already tracked by this
             // context must not be attached again.
             foreach (var entity in entities)
             {
                 if (Entry(entity).State == EntityState.Detached)
-                    dbEntityEntry.Attach(entity);
+                    dbSet.Attach(entity);
             }
 
-            dbEntityEntry.RemoveRange(entities);
+            dbSet.RemoveRange(entities);
         }
 
         public IQueryable<T> Query<T>() where T : class => Set<T>();
