@@ -81,10 +81,10 @@ namespace Lanlaria.Medicine.DataAccess
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            modelBuilder.Entity<Dot>().HasKey(data => data.Id);
+            modelBuilder.Entity<Dot>().HasKey(dot => dot.Id);
             modelBuilder.Entity<Pathology>().HasKey(pathology => pathology.Id);
             modelBuilder.Entity<Sound>().HasKey(sound => sound.Id);
-            modelBuilder.Entity<DummyDot>().HasKey(dummyDoys => dummyDoys.Id);
+            modelBuilder.Entity<DummyDot>().HasKey(dummyDot => dummyDot.Id);
         }
     }
 
