@@ -88,7 +88,7 @@ namespace Lanlaria.Medicine.DataAccess
         }
     }
 
-    internal class MsSqlDesignTimeDbContextFactory : IDesignTimeDbContextFactory<DataContext>
+    internal class SqliteDesignTimeDbContextFactory : IDesignTimeDbContextFactory<DataContext>
     {
         public DataContext CreateDbContext(string[] args)
         {
