@@ -7,15 +7,15 @@ namespace ZeroJsonRpcClient.Network
 {
     public class RequestSender : IRequestSender
     {
-        private readonly NetMQSocket subSocket;
+        private readonly NetMQSocket socket;
 
         public RequestSender(NetMQSocket socket)
         {
-            subSocket = socket;
+            this.socket = socket;
             // A call that timed out leaves its reply unread: the next request may still be sent,
             // and a reply that does not match the last request is dropped.
-            subSocket.Options.Relaxed = true;
-            subSocket.Options.Correlate = true;
+            socket.Options.Relaxed = true;
+            socket.Options.Correlate = true;
         }
 
         public string Send(string jsonRpc, int timeout = 5)
@@ -23,10 +23,10 @@ namespace ZeroJsonRpcClient.Network
             var message = new NetMQMessage(4);
             message.AppendEmptyFrame();
             message.Append(jsonRpc, Encoding.Unicode);
-            subSocket.TrySendMultipartMessage(TimeSpan.FromSeconds(timeout), message);
+            socket.TrySendMultipartMessage(TimeSpan.FromSeconds(timeout), message);
 
             NetMQMessage result = null;
-            var gotIt = subSocket.TryReceiveMultipartMessage(TimeSpan.FromSeconds(timeout), ref result, 4);
+            var gotIt = socket.TryReceiveMultipartMessage(TimeSpan.FromSeconds(timeout), ref result, 4);
             if (!gotIt)
             {
                 return String.Empty;
@@ -37,8 +37,8 @@ namespace ZeroJsonRpcClient.Network
 
         public void Dispose()
         {
-            subSocket.Close();
-            subSocket.Dispose();
+            socket.Close();
+            socket.Dispose();
         }
     }
 }
