@@ -18,8 +18,7 @@ namespace Lanlaria.Medicine.Domain.Cpr {
     }
 
     public static ManekenData CreateDirectData(int id, int compression, bool hands, int ventilation, DateTime date) {
-      var data = new ManekenData(id, compression, hands, ventilation, date);
-      return data;
+      return new ManekenData(id, compression, hands, ventilation, date);
     }
 
     /// <summary>
@@ -33,8 +32,7 @@ namespace Lanlaria.Medicine.Domain.Cpr {
       // Ventilation is dropped whenever a compression was registered.
       int vent = compress != 0 ? 0 : Convert.ToInt32(bytes[3]* ventilationCoef);
       DateTime time = DateTime.Now;
-      var data = new ManekenData(id, compress, hands, vent, time);
-      return data;
+      return new ManekenData(id, compress, hands, vent, time);
     }
 
     private int CalculateCompression(byte[] bytes) {
