@@ -26,7 +26,7 @@ namespace Lanlaria.Medicine.Domain.Cpr.Session
             this.ventilationCount = ventilationCount;
         }
 
-        private int i = 0;
+        private int readingCount = 0;
         [CanBeNull]
         public Cycle AddData(ManekenData manekenData)
         {
@@ -38,11 +38,11 @@ namespace Lanlaria.Medicine.Domain.Cpr.Session
                 return next;
             }
 
-            if (i > 123)
+            if (readingCount > 123)
             {
                 Console.WriteLine();
             }
-            i++;
+            readingCount++;
             var result = cprActions.Last().AddData(manekenData);
             // An Inactivity is kept even when empty. Other new actions are kept only if they
             // already hold readings, which drops the empty Compression that Depressure can return.
