@@ -43,7 +43,7 @@ namespace Lanlaria.Medicine.Domain.Cpr.Snapshot
       // Counts only ended compressions. One is correct if any of its samples had Hands set.
       // Returns 0 when there are none.
       var compressionList = compressions.Where(i => i.IsEnded).ToList();
-      var trueRightHand = compressionList.Count(tick => tick.Data.Any(data => data.Hands));
+      var trueRightHand = compressionList.Count(compression => compression.Data.Any(data => data.Hands));
       return compressionList.Count == 0
         ? 0
         : trueRightHand / (float)compressionList.Count * 100;

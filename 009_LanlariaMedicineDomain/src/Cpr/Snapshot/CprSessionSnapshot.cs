@@ -99,10 +99,10 @@ namespace Lanlaria.Medicine.Domain.Cpr.Snapshot
             Time = session.Time;
             var inactivityDuration = CalculateActionsTime(
                 session.Cycles.SelectNestedCollections(cycle => cycle.Inactivity).ToList());
-            var ventilation =
+            var ventilationDuration =
                 CalculateActionsTime(
                     session.Cycles.SelectNestedCollections(cycle => cycle.Ventilation).ToList());
-            Fraction = CalculateFraction(Time, ventilation, inactivityDuration);
+            Fraction = CalculateFraction(Time, ventilationDuration, inactivityDuration);
         }
 
         /// <summary>
