@@ -24,11 +24,11 @@ namespace Lanlaria.Medicine.Domain.Dummy.Pulse
         /// </summary>
         List<bool> motorcycleState = new List<bool>(6) {true, true, true, true, true, true};
 
-        public void SetMotorcycleState(List<bool> bools)
+        public void SetMotorcycleState(List<bool> states)
         {
             // Stores the caller's list itself, so later changes the caller makes show up here; the
             // length is not checked.
-            motorcycleState = bools;
+            motorcycleState = states;
         }
 
         public List<bool> GetMotorcycleStates()
