@@ -68,7 +68,7 @@ namespace Lanlaria.Medicine.Domain.Dummy.Eye
         /// </summary>
         public void Blink()
         {
-            int blink;
+            int movesAtBlink;
             lock (syncObj)
             {
                 if (CurrentPosition == EyePosition.Close)
@@ -77,7 +77,7 @@ namespace Lanlaria.Medicine.Domain.Dummy.Eye
                     CurrentPosition = EyePosition.Open;
                 }
                 Close();
-                blink = moves;
+                movesAtBlink = moves;
             }
             // Reopening runs on a pool thread after BlinkTime; Blink returns right away, and an
             // Open, Close or Blink called in the meantime is not reversed.
@@ -86,7 +86,7 @@ namespace Lanlaria.Medicine.Domain.Dummy.Eye
                 Task.Delay(conf.BlinkTime).Wait();
                 lock (syncObj)
                 {
-                    if (moves == blink)
+                    if (moves == movesAtBlink)
                         Open();
                 }
             });
