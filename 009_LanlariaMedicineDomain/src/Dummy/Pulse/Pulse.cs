@@ -22,19 +22,19 @@ namespace Lanlaria.Medicine.Domain.Dummy.Pulse
         /// <summary>
         /// Six flags, all true by default.
         /// </summary>
-        List<bool> motorcycleState = new List<bool>(6) {true, true, true, true, true, true};
+        List<bool> motorState = new List<bool>(6) {true, true, true, true, true, true};
 
-        public void SetMotorcycleState(List<bool> states)
+        public void SetMotorState(List<bool> states)
         {
             // Stores the caller's list itself, so later changes the caller makes show up here; the
             // length is not checked.
-            motorcycleState = states;
+            motorState = states;
         }
 
-        public List<bool> GetMotorcycleStates()
+        public List<bool> GetMotorStates()
         {
             // Returns a copy, so callers cannot change the stored states through it.
-            return new List<bool>(motorcycleState);
+            return new List<bool>(motorState);
         }
     }
 }

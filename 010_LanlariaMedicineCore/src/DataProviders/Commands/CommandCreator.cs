@@ -130,7 +130,7 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
                 dataList.Add(Convert.ToByte(0));
             // Convert.ToByte throws OverflowException when the frequency is outside 0..255.
             dataList.Add(Convert.ToByte(pulse.Frequency));       //1, 50-150
-            var array = pulse.GetMotorcycleStates();
+            var array = pulse.GetMotorStates();
             // Bits 0-5 carry the first six motor states, and bits 6-7 are set by the switch below
             // from FormType.
             var firstByte = new BitArray(8)

@@ -62,7 +62,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
             }
 
             // Six flags, one per motor, and all flags except the hand-driven ones stay on.
-            CurrentPulse.SetMotorcycleState(commands);
+            CurrentPulse.SetMotorState(commands);
 
             DataExchange();
         }
@@ -104,7 +104,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
         [JsonRpcMethod] public void TurnOffAll()
         {
             // The next voltage reading sets the motor flags again.
-            CurrentPulse.SetMotorcycleState(new List<bool> {false, false, false, false, false, false});
+            CurrentPulse.SetMotorState(new List<bool> {false, false, false, false, false, false});
             DataExchange();
         }
 
