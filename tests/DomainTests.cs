@@ -123,9 +123,9 @@ namespace RobotPatient.Tests
         public void ExcursionScalesTheBreathPhasesWithTheRate()
         {
             var fast = new Excursion(32);
-            Assert.Equal((5, 3, 7, 2), (fast.InspirationTime, fast.AfterInspirationTime, fast.ExpeditionTime, fast.AfterExpeditionTime));
+            Assert.Equal((5, 3, 7, 2), (fast.InspirationTime, fast.AfterInspirationTime, fast.ExpirationTime, fast.AfterExpirationTime));
             var none = new Excursion(0);
-            Assert.Equal((0, 0, 0, 0), (none.InspirationTime, none.AfterInspirationTime, none.ExpeditionTime, none.AfterExpeditionTime));
+            Assert.Equal((0, 0, 0, 0), (none.InspirationTime, none.AfterInspirationTime, none.ExpirationTime, none.AfterExpirationTime));
         }
 
         [Fact]

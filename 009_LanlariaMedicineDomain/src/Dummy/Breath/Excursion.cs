@@ -15,8 +15,8 @@ namespace Lanlaria.Medicine.Domain.Dummy.Breath
         public int InspirationTime { get; set; }
         public int AfterInspirationTime { get; set; }
 
-        public int ExpeditionTime { get; set; }
-        public int AfterExpeditionTime { get; set; }
+        public int ExpirationTime { get; set; }
+        public int AfterExpirationTime { get; set; }
 
         public double Rate { get; set; }
 
@@ -31,23 +31,23 @@ namespace Lanlaria.Medicine.Domain.Dummy.Breath
                 Rate = rate;
                 InspirationTime = (int) (IdealExcursion.InspirationTime / coef);
                 AfterInspirationTime = (int) (IdealExcursion.AfterInspirationTime / coef);
-                ExpeditionTime = (int) (IdealExcursion.ExpeditionTime / coef);
-                AfterExpeditionTime = (int) (IdealExcursion.AfterExpeditionTime / coef);
+                ExpirationTime = (int) (IdealExcursion.ExpirationTime / coef);
+                AfterExpirationTime = (int) (IdealExcursion.AfterExpirationTime / coef);
             }
             else
             {
                 Rate = rate;
                 InspirationTime = 0;
                 AfterInspirationTime = 0;
-                ExpeditionTime = 0;
-                AfterExpeditionTime = 0;
+                ExpirationTime = 0;
+                AfterExpirationTime = 0;
             }
         }
 
-        private Excursion(int inspirationTime, int afterInspirationTime, int expeditionTime, int afterExpeditionTime, int rate)
+        private Excursion(int inspirationTime, int afterInspirationTime, int expirationTime, int afterExpirationTime, int rate)
         {
-            AfterExpeditionTime = afterExpeditionTime;
-            ExpeditionTime = expeditionTime;
+            AfterExpirationTime = afterExpirationTime;
+            ExpirationTime = expirationTime;
             AfterInspirationTime = afterInspirationTime;
             InspirationTime = inspirationTime;
             Rate = rate;

@@ -279,8 +279,8 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
                 {
                     (byte)excursion.InspirationTime,       //0, 2-7
                     (byte)excursion.AfterInspirationTime,  //0, 2-7
-                    (byte)excursion.ExpeditionTime,        //0, 2-7
-                    (byte)excursion.AfterExpeditionTime    //0, 2-7
+                    (byte)excursion.ExpirationTime,        //0, 2-7
+                    (byte)excursion.AfterExpirationTime    //0, 2-7
                 }
             };
         }
