@@ -130,7 +130,7 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
                 dataList.Add(Convert.ToByte(0));
             // Convert.ToByte throws OverflowException when the frequency is outside 0..255.
             dataList.Add(Convert.ToByte(pulse.Frequency));       //1, 50-150
-            var motorStates = pulse.GetMotorcycleStates();
+            var motorStates = pulse.GetMotorStates();
             // Bits 0-5 carry the first six motor states, and bits 6-7 are set by the switch below
             // from FormType.
             var firstByte = new BitArray(8)
@@ -279,8 +279,8 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
                 {
                     (byte)excursion.InspirationTime,       //0, 2-7
                     (byte)excursion.AfterInspirationTime,  //0, 2-7
-                    (byte)excursion.ExpeditionTime,        //0, 2-7
-                    (byte)excursion.AfterExpeditionTime    //0, 2-7
+                    (byte)excursion.ExpirationTime,        //0, 2-7
+                    (byte)excursion.AfterExpirationTime    //0, 2-7
                 }
             };
         }
