@@ -3,7 +3,7 @@ using SymeTix.Common.Enums;
 using SymeTix.DataAccessCore.Models.Sessions;
 using SymeTix.DataAccessCore.Models.Student;
 using SymeTix.DataAccessCore.Models.Training;
-using Training2 = SymeTix.DataAccessCore.Models.Training.Training;
+using TrainingModel = SymeTix.DataAccessCore.Models.Training.Training;
 using StudentModel = SymeTix.DataAccessCore.Models.Student.Student;
 
 namespace SymeTix.DataAccessCore.Models
@@ -21,7 +21,7 @@ namespace SymeTix.DataAccessCore.Models
 
         bool CreateStudent(string studentName, string groupName);
 
-        void CreateTraining(Training2 training);
+        void CreateTraining(TrainingModel training);
 
         void RemoveGroup(string groupName);
 
@@ -33,11 +33,11 @@ namespace SymeTix.DataAccessCore.Models
 
         List<Test> GetAllTestsByStudent(StudentModel student);
 
-        List<Training2> GetAllTrainingsByTypeAndStudent(StudentModel student, ETrainingType trainingType);
+        List<TrainingModel> GetAllTrainingsByTypeAndStudent(StudentModel student, ETrainingType trainingType);
 
-        void RemoveTraining(Training2 training);
+        void RemoveTraining(TrainingModel training);
 
-        List<Operation> GetOperationByExam(Training2 training);
+        List<Operation> GetOperationByExam(TrainingModel training);
 
         List<Scenario> GetListOfScenarios();
 

@@ -6,7 +6,7 @@ using SymeTix.DataAccessCore.Models.Control;
 using SymeTix.DataAccessCore.Models.Sessions;
 using SymeTix.DataAccessCore.Models.Student;
 using SymeTix.DataAccessCore.Models.Training;
-using Training2 = SymeTix.DataAccessCore.Models.Training.Training;
+using TrainingModel = SymeTix.DataAccessCore.Models.Training.Training;
 using StudentModel = SymeTix.DataAccessCore.Models.Student.Student;
 
 namespace SymeTix.DataAccessCore.Models
@@ -78,7 +78,7 @@ namespace SymeTix.DataAccessCore.Models
             return true;
         }
 
-        public void CreateTraining(Training2 training)
+        public void CreateTraining(TrainingModel training)
         {
             dataContext.Create(training);
             dataContext.Commit();
@@ -119,7 +119,7 @@ namespace SymeTix.DataAccessCore.Models
             return stud.Tests.ToList();
         }
 
-        public List<Training2> GetAllTrainingsByTypeAndStudent(StudentModel student, ETrainingType trainingType)
+        public List<TrainingModel> GetAllTrainingsByTypeAndStudent(StudentModel student, ETrainingType trainingType)
         {
             // ThenInclude attaches to the preceding Include, so Acts are loaded for each exam,
             // which callers need to read actions without another query.
@@ -130,16 +130,16 @@ namespace SymeTix.DataAccessCore.Models
             return stud.Exams.Where(b => b.TrainingType == trainingType).ToList();
         }
 
-        public void RemoveTraining(Training2 training)
+        public void RemoveTraining(TrainingModel training)
         {
             // Matches by Id only; throws when no training has this id.
-            dataContext.Delete(dataContext.Query<Training2>().First(s => s.Id == training.Id));
+            dataContext.Delete(dataContext.Query<TrainingModel>().First(s => s.Id == training.Id));
             dataContext.Commit();
         }
 
-        public List<Operation> GetOperationByExam(Training2 training)
+        public List<Operation> GetOperationByExam(TrainingModel training)
         {
-            var exam = dataContext.Query<Training2>().Include(_ => _.Acts).FirstOrDefault(_ => _.Id == training.Id);
+            var exam = dataContext.Query<TrainingModel>().Include(_ => _.Acts).FirstOrDefault(_ => _.Id == training.Id);
             // Throws when the training id is not found.
             return exam.Acts.ToList();
         }
