@@ -141,7 +141,7 @@ namespace SymeTix.Core.DateProdivers
         /// </summary>
         public void HardwareAdapterOnSend(byte modeNumber)
         {
-            var command = new byte[] { 0xAA, 0xBB, modeNumber };
+            var command = new byte[] { SendByte, 0xBB, modeNumber };
             hardwareAdapter?.Send(command);
             logger.Information($"__OUTPUT__ => {BitConverter.ToString(command)}, mode number is {modeNumber}");
         }
