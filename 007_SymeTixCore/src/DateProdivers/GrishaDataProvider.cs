@@ -69,21 +69,21 @@ namespace SymeTix.Core.DateProdivers
 
             try
             {
-                var command = new byte[partialIndex + bytes.Length];
-                Array.Copy(partialCommand, command, partialIndex);
-                Array.Copy(bytes, 0, command, partialIndex, bytes.Length);
+                var received = new byte[partialIndex + bytes.Length];
+                Array.Copy(partialCommand, received, partialIndex);
+                Array.Copy(bytes, 0, received, partialIndex, bytes.Length);
                 partialIndex = 0;
 
                 int lastIndex = 0;
                 // Fewer than five bytes are never scanned; they are only kept as the tail.
-                if (command.Length >= 5)
+                if (received.Length >= 5)
                 {
-                    for (int i = 0, count = command.Length; i < count - 1; i++)
+                    for (int i = 0, count = received.Length; i < count - 1; i++)
                     {
-                        if (command[i] == ReceiveByte)
+                        if (received[i] == ReceiveByte)
                         {
-                            int startPayloadIndex = i;
-                            int payloadLength = command[i + 1];
+                            int frameStartIndex = i;
+                            int payloadLength = received[i + 1];
                             i++;
                             // Only advances i over the payload, stopping early if the buffer ends;
                             // a nonzero remainder means the frame is incomplete.
@@ -96,11 +96,11 @@ namespace SymeTix.Core.DateProdivers
                             // For a frame 0xB1, 3, a, b, c the size is 5: header, length byte, two
                             // data bytes and the checksum, since the last counted byte is the
                             // checksum.
-                            size = i - startPayloadIndex + 1;
+                            size = i - frameStartIndex + 1;
                             checkCRC8 = new byte[size - 1];
                             // A frame longer than the six-byte buffer throws here; the catch then
                             // drops the buffered bytes.
-                            Array.Copy(command, startPayloadIndex, this.command, 0, size);
+                            Array.Copy(received, frameStartIndex, this.command, 0, size);
                             Array.Copy(this.command, 0, checkCRC8, 0, size - 1);
 
                             if (this.command[size -1] == ChecksumHelper.ComputeChecksumByTable(checkCRC8))
@@ -122,10 +122,10 @@ namespace SymeTix.Core.DateProdivers
 
                 // Bytes before a header that lost its place are kept too, and a tail longer than
                 // six bytes throws on the copy and clears the buffer.
-                if (command.Length > lastIndex)
+                if (received.Length > lastIndex)
                 {
-                    partialIndex = command.Length - lastIndex;
-                    Array.Copy(command, lastIndex, partialCommand, 0, partialIndex);
+                    partialIndex = received.Length - lastIndex;
+                    Array.Copy(received, lastIndex, partialCommand, 0, partialIndex);
                 }
             }
             catch (Exception e)
