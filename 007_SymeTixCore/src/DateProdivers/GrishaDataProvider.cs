@@ -224,7 +224,7 @@ namespace SymeTix.Core.DateProdivers
         /// </summary>
         private byte GetLowByte(byte value)
         {
-            return (byte)((0x0F & value));
+            return (byte)(0x0F & value);
         }
 
         private byte GetHighByte(byte value)
