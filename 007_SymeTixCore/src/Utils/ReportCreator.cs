@@ -64,7 +64,7 @@ namespace SymeTix.Core.Utils
             {
                 var acts = document.GetElementbyId("acts");
 
-                var dubplioperations = new List<DublicatingOperation>();
+                var operationRuns = new List<DublicatingOperation>();
 
                 // Acts are sorted by time first so that runs of the same name are adjacent;
                 // without sorting, repeats separated in the list would not merge.
@@ -72,19 +72,19 @@ namespace SymeTix.Core.Utils
                 {
                     // Only a match with the last run extends it; the same name after a different
                     // act starts a new run.
-                    if (dubplioperations.Count > 0 && dubplioperations.Last().Operation.Equals(operation.Name))
+                    if (operationRuns.Count > 0 && operationRuns.Last().Operation.Equals(operation.Name))
                     {
-                        dubplioperations.Last().DublicateCount++;
-                        dubplioperations.Last().RangeEndTime = operation.Time;
+                        operationRuns.Last().DublicateCount++;
+                        operationRuns.Last().RangeEndTime = operation.Time;
                         continue;
                     }
 
                     // RangeEndTime stays zero for a run of one, which is why the single-act format
                     // prints only the start time.
-                    dubplioperations.Add(new DublicatingOperation() { Operation = operation.Name, RangeStartTime = operation.Time, DublicateCount = 1 });
+                    operationRuns.Add(new DublicatingOperation() { Operation = operation.Name, RangeStartTime = operation.Time, DublicateCount = 1 });
                 }
 
-                dubplioperations.ForEach(operation =>
+                operationRuns.ForEach(operation =>
                 {
                     string text;
 
