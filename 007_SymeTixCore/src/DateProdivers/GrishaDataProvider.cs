@@ -309,19 +309,19 @@ namespace SymeTix.Core.DateProdivers
                     }
                     break;
                 case 0x04:
-                    int pucnhResult = bytes[3];
-                    if (pucnhResult == 0)
+                    int punchResult = bytes[3];
+                    if (punchResult == 0)
                     {
                         OnPerformAction?.Invoke(EActionType.PrecardialPunch, EActionResult.Error);
                         logger.Information($"Parsed command: PrecardialPunch, result: {EActionResult.Error}");
 
                     }
-                    else if (pucnhResult == 0x01)
+                    else if (punchResult == 0x01)
                     {
                         OnPerformAction?.Invoke(EActionType.PrecardialPunch, EActionResult.Success);
                         logger.Information($"Parsed command: PrecardialPunch, result: {EActionResult.Success}");
                     }
-                    else if (pucnhResult == 0x02)
+                    else if (punchResult == 0x02)
                     {
                         OnPerformAction?.Invoke(EActionType.PrecardialPunch, EActionResult.TooHigh);
                         logger.Information($"Parsed command: PrecardialPunch, result: {EActionResult.TooHigh}");
