@@ -153,7 +153,7 @@ namespace SymeTix.DataAccessCore
     /// Used only by design-time tooling, which needs a context it can build without the
     /// application's container.
     /// </summary>
-    class SqLiteDesignTimeDbContextFactory 
+    class SqliteDesignTimeDbContextFactory 
         : Microsoft.EntityFrameworkCore.Design.IDesignTimeDbContextFactory<DataContext>
     {
         public DataContext CreateDbContext(string[] args)
