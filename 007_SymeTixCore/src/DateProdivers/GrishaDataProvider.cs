@@ -69,21 +69,21 @@ namespace SymeTix.Core.DateProdivers
 
             try
             {
-                var command = new byte[partialIndex + bytes.Length];
-                Array.Copy(partialCommand, command, partialIndex);
-                Array.Copy(bytes, 0, command, partialIndex, bytes.Length);
+                var received = new byte[partialIndex + bytes.Length];
+                Array.Copy(partialCommand, received, partialIndex);
+                Array.Copy(bytes, 0, received, partialIndex, bytes.Length);
                 partialIndex = 0;
 
                 int lastIndex = 0;
                 // Fewer than five bytes are never scanned; they are only kept as the tail.
-                if (command.Length >= 5)
+                if (received.Length >= 5)
                 {
-                    for (int i = 0, count = command.Length; i < count - 1; i++)
+                    for (int i = 0, count = received.Length; i < count - 1; i++)
                     {
-                        if (command[i] == ReceiveByte)
+                        if (received[i] == ReceiveByte)
                         {
-                            int startPayloadIndex = i;
-                            int payloadLength = command[i + 1];
+                            int frameStartIndex = i;
+                            int payloadLength = received[i + 1];
                             i++;
                             // Only advances i over the payload, stopping early if the buffer ends;
                             // a nonzero remainder means the frame is incomplete.
@@ -96,11 +96,11 @@ namespace SymeTix.Core.DateProdivers
                             // For a frame 0xB1, 3, a, b, c the size is 5: header, length byte, two
                             // data bytes and the checksum, since the last counted byte is the
                             // checksum.
-                            size = i - startPayloadIndex + 1;
+                            size = i - frameStartIndex + 1;
                             checkCRC8 = new byte[size - 1];
                             // A frame longer than the six-byte buffer throws here; the catch then
                             // drops the buffered bytes.
-                            Array.Copy(command, startPayloadIndex, this.command, 0, size);
+                            Array.Copy(received, frameStartIndex, this.command, 0, size);
                             Array.Copy(this.command, 0, checkCRC8, 0, size - 1);
 
                             if (this.command[size -1] == ChecksumHelper.ComputeChecksumByTable(checkCRC8))
@@ -122,10 +122,10 @@ namespace SymeTix.Core.DateProdivers
 
                 // Bytes before a header that lost its place are kept too, and a tail longer than
                 // six bytes throws on the copy and clears the buffer.
-                if (command.Length > lastIndex)
+                if (received.Length > lastIndex)
                 {
-                    partialIndex = command.Length - lastIndex;
-                    Array.Copy(command, lastIndex, partialCommand, 0, partialIndex);
+                    partialIndex = received.Length - lastIndex;
+                    Array.Copy(received, lastIndex, partialCommand, 0, partialIndex);
                 }
             }
             catch (Exception e)
@@ -141,7 +141,7 @@ namespace SymeTix.Core.DateProdivers
         /// </summary>
         public void HardwareAdapterOnSend(byte modeNumber)
         {
-            var command = new byte[] { 0xAA, 0xBB, modeNumber };
+            var command = new byte[] { SendByte, 0xBB, modeNumber };
             hardwareAdapter?.Send(command);
             logger.Information($"__OUTPUT__ => {BitConverter.ToString(command)}, mode number is {modeNumber}");
         }
@@ -224,7 +224,7 @@ namespace SymeTix.Core.DateProdivers
         /// </summary>
         private byte GetLowByte(byte value)
         {
-            return (byte)((0x0F & value));
+            return (byte)(0x0F & value);
         }
 
         private byte GetHighByte(byte value)
@@ -309,19 +309,19 @@ namespace SymeTix.Core.DateProdivers
                     }
                     break;
                 case 0x04:
-                    int pucnhResult = bytes[3];
-                    if (pucnhResult == 0)
+                    int punchResult = bytes[3];
+                    if (punchResult == 0)
                     {
                         OnPerformAction?.Invoke(EActionType.PrecardialPunch, EActionResult.Error);
                         logger.Information($"Parsed command: PrecardialPunch, result: {EActionResult.Error}");
 
                     }
-                    else if (pucnhResult == 0x01)
+                    else if (punchResult == 0x01)
                     {
                         OnPerformAction?.Invoke(EActionType.PrecardialPunch, EActionResult.Success);
                         logger.Information($"Parsed command: PrecardialPunch, result: {EActionResult.Success}");
                     }
-                    else if (pucnhResult == 0x02)
+                    else if (punchResult == 0x02)
                     {
                         OnPerformAction?.Invoke(EActionType.PrecardialPunch, EActionResult.TooHigh);
                         logger.Information($"Parsed command: PrecardialPunch, result: {EActionResult.TooHigh}");
@@ -410,15 +410,15 @@ namespace SymeTix.Core.DateProdivers
                     {
                         // Codes 1 and 2 swap meaning between the two protocols: with fewer than
                         // nine scenarios 2 is success, otherwise 1 is.
-                        var has2BeriBeriTrainings = modeCount < 9;
-                        var actionResult = !has2BeriBeriTrainings ? EActionResult.Success : EActionResult.Error;
+                        var hasFewerThanNineModes = modeCount < 9;
+                        var actionResult = !hasFewerThanNineModes ? EActionResult.Success : EActionResult.Error;
                         OnPerformAction?.Invoke(EActionType.Bleeding, actionResult);
                         logger.Information($"Parsed command: Bleeding, result: {actionResult}");
                     }
                     else if (bloodingResult == 0x02)
                     {
-                        var has2BeriBeriTrainings = modeCount < 9;
-                        var bleedingState = has2BeriBeriTrainings ? EActionResult.Success : EActionResult.Error;
+                        var hasFewerThanNineModes = modeCount < 9;
+                        var bleedingState = hasFewerThanNineModes ? EActionResult.Success : EActionResult.Error;
                         OnPerformAction?.Invoke(EActionType.Bleeding, bleedingState);
                         logger.Information($"Parsed command: Bleeding, result: {bleedingState}");
                     }
