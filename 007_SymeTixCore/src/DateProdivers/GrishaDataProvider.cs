@@ -410,15 +410,15 @@ namespace SymeTix.Core.DateProdivers
                     {
                         // Codes 1 and 2 swap meaning between the two protocols: with fewer than
                         // nine scenarios 2 is success, otherwise 1 is.
-                        var hasFewerThanNineModes = modeCount < 9;
-                        var actionResult = !hasFewerThanNineModes ? EActionResult.Success : EActionResult.Error;
+                        var has2BeriBeriTrainings = modeCount < 9;
+                        var actionResult = !has2BeriBeriTrainings ? EActionResult.Success : EActionResult.Error;
                         OnPerformAction?.Invoke(EActionType.Bleeding, actionResult);
                         logger.Information($"Parsed command: Bleeding, result: {actionResult}");
                     }
                     else if (bloodingResult == 0x02)
                     {
-                        var hasFewerThanNineModes = modeCount < 9;
-                        var bleedingState = hasFewerThanNineModes ? EActionResult.Success : EActionResult.Error;
+                        var has2BeriBeriTrainings = modeCount < 9;
+                        var bleedingState = has2BeriBeriTrainings ? EActionResult.Success : EActionResult.Error;
                         OnPerformAction?.Invoke(EActionType.Bleeding, bleedingState);
                         logger.Information($"Parsed command: Bleeding, result: {bleedingState}");
                     }
