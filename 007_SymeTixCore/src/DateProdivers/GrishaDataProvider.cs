@@ -220,14 +220,14 @@ namespace SymeTix.Core.DateProdivers
         }
 
         /// <summary>
-        /// Returns the low nibble, for example 0x3C gives 0x0C; GetHighByte gives 0x03.
+        /// Returns the low nibble, for example 0x3C gives 0x0C; GetHighNibble gives 0x03.
         /// </summary>
-        private byte GetLowByte(byte value)
+        private byte GetLowNibble(byte value)
         {
             return (byte)(0x0F & value);
         }
 
-        private byte GetHighByte(byte value)
+        private byte GetHighNibble(byte value)
         {
             return (byte)((0xF0 & value) >> 4);
         }
