@@ -52,8 +52,8 @@ namespace SymeTix.DataAccessCore
         public void Update<T>(T entity, Action<T> updateAction) where T : class
         {
             var dbSet = Set<T>();
-            var e = Entry(entity);
-            if (e.State == EntityState.Detached)
+            var entry = Entry(entity);
+            if (entry.State == EntityState.Detached)
             {
                 // Attaching first makes the tracker record only the changes made by updateAction;
                 // a detached entity would be ignored on save.
@@ -65,8 +65,8 @@ namespace SymeTix.DataAccessCore
         public void Delete<T>(T entity) where T : class
         {
             var dbSet = Set<T>();
-            var e = Entry(entity);
-            if (e.State == EntityState.Detached)
+            var entry = Entry(entity);
+            if (entry.State == EntityState.Detached)
             {
                 // A detached entity has to be tracked before Remove so the save can issue the
                 // delete for its key.
@@ -80,8 +80,8 @@ namespace SymeTix.DataAccessCore
             var dbSet = Set<T>();
             foreach (var entity in entities)
             {
-                var e = Entry(entity);
-                if (e.State == EntityState.Detached)
+                var entry = Entry(entity);
+                if (entry.State == EntityState.Detached)
                 {
                     dbSet.Attach(entity);
                 }
