@@ -14,8 +14,8 @@ namespace Lanlaria.Medicine.Common.Models.Auscultation
             if (string.IsNullOrEmpty(Path))
                 return string.Empty;
 
-            var str = Path.Remove(0, Path.Length - 7);
-            return str.Remove(3, str.Length - 3); 
+            var tail = Path.Remove(0, Path.Length - 7);
+            return tail.Remove(3, tail.Length - 3); 
         }
     }
 }
