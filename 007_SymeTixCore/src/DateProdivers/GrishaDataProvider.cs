@@ -243,8 +243,8 @@ namespace SymeTix.Core.DateProdivers
         /// </summary>
         private void InvokeReceivedCommand(byte[] bytes)
         {
-            byte action = bytes[2];
-            switch (action)
+            byte messageType = bytes[2];
+            switch (messageType)
             {
                 case 0x01:
                     int modeId = bytes[3];
