@@ -33,7 +33,7 @@ namespace CommonLibrary.Connection
         /// </summary>
         public static byte GetLowNibble(byte value)
         {
-            return (byte)((0x0F) & value);
+            return (byte)(0x0F & value);
         }
 
 
