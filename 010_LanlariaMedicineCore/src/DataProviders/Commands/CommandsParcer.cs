@@ -34,7 +34,7 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
         /// <summary>
         /// Проверка генерации видеопотока
         /// </summary>
-        private static DateTime lastVideoNumber = DateTime.Now;
+        private static DateTime lastVideoNumberTime = DateTime.Now;
         /// <summary>
         /// Разпарсить команды, поступающие от дамми
         /// </summary>
@@ -194,8 +194,8 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
             for (var i = 0; i < bits.Length; i++)
                 if (bits[i])
                 {
-                    if ((DateTime.Now - lastVideoNumber).TotalSeconds > 3)
-                        lastVideoNumber = DateTime.Now;
+                    if ((DateTime.Now - lastVideoNumberTime).TotalSeconds > 3)
+                        lastVideoNumberTime = DateTime.Now;
                     else
                         return 999;
                     return i;
