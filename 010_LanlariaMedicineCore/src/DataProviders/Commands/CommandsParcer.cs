@@ -125,12 +125,11 @@ namespace Lanlaria.Medicine.Core.DataProviders.Commands
 
         public static Illumination ParceIllumination(IncomingDummyCommand command)
         {
-            var illumination = new Illumination
+            return new Illumination
             {
                 Left = command.Data[0],
                 Rigth = command.Data[1]
             };
-            return illumination;
         }
 
         public static int ParcePumpPressure(IncomingDummyCommand command)
