@@ -127,8 +127,8 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
                 }
                 else
                 {
-                    int yDeltaAbs = rawPoint.y - normalizedPointsList[i - 1].y;
-                    if (yDeltaAbs > 10 || yDeltaAbs < -10)
+                    int yDelta = rawPoint.y - normalizedPointsList[i - 1].y;
+                    if (yDelta > 10 || yDelta < -10)
                     {
                         var xDelta = rawPoint.x - normalizedPointsList[i - 1].x;
 
@@ -140,29 +140,29 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
                             continue;
                         }
                         // For a falling value, as for a rising one, the fifths are added from 1/5
-                        // up to 4/5, in time order. yDeltaAbs keeps its sign, so it is negative
+                        // up to 4/5, in time order. yDelta keeps its sign, so it is negative
                         // here.
                         if (rawPoint.y < normalizedPointsList[i - 1].y)
                         {
                             normalizedPointsList.Add(new Point
                             {
                                 x = normalizedPointsList[i - 1].x + xDelta / 5,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5
+                                y = normalizedPointsList[i - 1].y + yDelta / 5
                             });
                             normalizedPointsList.Add(new Point
                             {
                                 x = normalizedPointsList[i - 1].x + xDelta / 5 * 2,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5 * 2
+                                y = normalizedPointsList[i - 1].y + yDelta / 5 * 2
                             });
                             normalizedPointsList.Add(new Point
                             {
                                 x = normalizedPointsList[i - 1].x + xDelta / 5 * 3,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5 * 3
+                                y = normalizedPointsList[i - 1].y + yDelta / 5 * 3
                             });
                             normalizedPointsList.Add(new Point
                             {
                                 x = normalizedPointsList[i - 1].x + xDelta / 5 * 4,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5 * 4
+                                y = normalizedPointsList[i - 1].y + yDelta / 5 * 4
                             });
                         }
                         else
@@ -170,22 +170,22 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
                             normalizedPointsList.Add(new Point
                             {
                                 x = normalizedPointsList[i - 1].x + xDelta / 5,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5
+                                y = normalizedPointsList[i - 1].y + yDelta / 5
                             });
                             normalizedPointsList.Add(new Point
                             {
                                 x = normalizedPointsList[i - 1].x + xDelta / 5 * 2,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5 *2
+                                y = normalizedPointsList[i - 1].y + yDelta / 5 *2
                             });
                             normalizedPointsList.Add(new Point
                             {
                                 x = normalizedPointsList[i - 1].x + xDelta / 5 * 3,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5 * 3
+                                y = normalizedPointsList[i - 1].y + yDelta / 5 * 3
                             });
                             normalizedPointsList.Add(new Point
                             {
                                 x = normalizedPointsList[i - 1].x + xDelta / 5 * 4,
-                                y = normalizedPointsList[i - 1].y + yDeltaAbs / 5 * 4
+                                y = normalizedPointsList[i - 1].y + yDelta / 5 * 4
                             });
                             
                         }
