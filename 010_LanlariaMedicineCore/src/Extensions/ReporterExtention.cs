@@ -98,9 +98,9 @@ namespace Lanlaria.Medicine.Core.Extensions
         /// list must have at least as many items as there are empty nodes, or First throws
         /// InvalidOperationException. The list is emptied as it is used.
         /// </summary>
-        private static void FillDataTable<T>(HtmlDocument htmlDocument, string tableTag, ICollection<T> dataList)
+        private static void FillDataTable<T>(HtmlDocument htmlDocument, string tableId, ICollection<T> dataList)
         {
-            foreach (var node in htmlDocument.GetElementbyId(tableTag).ChildNodes.Nodes())
+            foreach (var node in htmlDocument.GetElementbyId(tableId).ChildNodes.Nodes())
             {
                 if (node.InnerHtml != string.Empty)
                 {
