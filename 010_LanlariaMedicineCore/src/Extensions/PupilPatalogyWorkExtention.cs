@@ -9,11 +9,11 @@ namespace Lanlaria.Medicine.Core.Extensions
         /// band of minDeviation: close above it, open below it. For example, with minDeviation 0.1
         /// a value of 1.05 sends nothing and sended stays false.
         /// </summary>
-        internal static void NormWork(this PupilServiceFullControl service, float leftDiff, 
-            float rightDiff, out bool sended)
+        internal static void NormWork(this PupilServiceFullControl service, float leftRatio, 
+            float rightRatio, out bool sended)
         {
             sended = false;
-            var value = (leftDiff + rightDiff) / 2;
+            var value = (leftRatio + rightRatio) / 2;
 
             if (value >= 1 + service.minDeviation)
             {
@@ -32,20 +32,20 @@ namespace Lanlaria.Medicine.Core.Extensions
         /// <summary>
         /// Only the left ratio is read, and it drives both pupils.
         /// </summary>
-        internal static void RightOptiNerveDamageWork(this PupilServiceFullControl service, float leftDiff, 
-            float rightDiff, out bool sended)
+        internal static void RightOptiNerveDamageWork(this PupilServiceFullControl service, float leftRatio, 
+            float rightRatio, out bool sended)
         {
             sended = false;
-            if (leftDiff >= 1 + service.minDeviation)
+            if (leftRatio >= 1 + service.minDeviation)
             {
-                service.Close(true, leftDiff);
-                service.Close(false, leftDiff);
+                service.Close(true, leftRatio);
+                service.Close(false, leftRatio);
                 sended = true;
             }
-            else if (leftDiff <= 1 - service.minDeviation)
+            else if (leftRatio <= 1 - service.minDeviation)
             {
-                service.Open(true, leftDiff);
-                service.Open(false, leftDiff);
+                service.Open(true, leftRatio);
+                service.Open(false, leftRatio);
                 sended = true;
             }
         }
@@ -53,20 +53,20 @@ namespace Lanlaria.Medicine.Core.Extensions
         /// <summary>
         /// Only the right ratio is read, and it drives both pupils.
         /// </summary>
-        internal static void LeftOptiNerveDamageWork(this PupilServiceFullControl service, float leftDiff,
-            float rightDiff, out bool sended)
+        internal static void LeftOptiNerveDamageWork(this PupilServiceFullControl service, float leftRatio,
+            float rightRatio, out bool sended)
         {
             sended = false;
-            if (rightDiff >= 1 + service.minDeviation)
+            if (rightRatio >= 1 + service.minDeviation)
             {
-                service.Close(true, rightDiff);
-                service.Close(false, rightDiff);
+                service.Close(true, rightRatio);
+                service.Close(false, rightRatio);
                 sended = true;
             }
-            else if (rightDiff <= 1 - service.minDeviation)
+            else if (rightRatio <= 1 - service.minDeviation)
             {
-                service.Open(true, rightDiff);
-                service.Open(false, rightDiff);
+                service.Open(true, rightRatio);
+                service.Open(false, rightRatio);
                 sended = true;
             }
         }
@@ -74,11 +74,11 @@ namespace Lanlaria.Medicine.Core.Extensions
         /// <summary>
         /// Only the side passed as true moves, driven by the larger of the two ratios.
         /// </summary>
-        internal static void RightOculomotorNerveInjuryWork(this PupilServiceFullControl service, float leftDiff,
-            float rightDiff, out bool sended)
+        internal static void RightOculomotorNerveInjuryWork(this PupilServiceFullControl service, float leftRatio,
+            float rightRatio, out bool sended)
         {
             sended = false;
-            var value = System.Math.Max(leftDiff, rightDiff);
+            var value = System.Math.Max(leftRatio, rightRatio);
             if (value >= 1 + service.minDeviation)
             {
                 service.Close(true, value);
@@ -94,11 +94,11 @@ namespace Lanlaria.Medicine.Core.Extensions
         /// <summary>
         /// Only the side passed as false moves, driven by the larger of the two ratios.
         /// </summary>
-        internal static void LeftOculomotorNerveInjuryWork(this PupilServiceFullControl service, float leftDiff,
-            float rightDiff, out bool sended)
+        internal static void LeftOculomotorNerveInjuryWork(this PupilServiceFullControl service, float leftRatio,
+            float rightRatio, out bool sended)
         {
             sended = false;
-            var value = System.Math.Max(leftDiff, rightDiff);
+            var value = System.Math.Max(leftRatio, rightRatio);
             if (value >= 1 + service.minDeviation)
             {
                 service.Close(false, value);
