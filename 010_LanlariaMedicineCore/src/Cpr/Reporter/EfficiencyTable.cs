@@ -104,8 +104,8 @@ namespace Lanlaria.Medicine.Core.Cpr.Reporter
             // The flow fraction combines total session time, time spent on ventilation and idle
             // time.
             var inactivePeriod = CalculateActionsTime(session.Cycles.SelectNestedCollections(cycle => cycle.Inactivity).ToList());
-            var manevrTime = CalculateActionsTime(session.Cycles.SelectNestedCollections(cycle => cycle.Ventilation).ToList());
-            Flow = (int)CprSessionSnapshot.CalculateFraction(session.Time, manevrTime, inactivePeriod);
+            var ventilationTime = CalculateActionsTime(session.Cycles.SelectNestedCollections(cycle => cycle.Ventilation).ToList());
+            Flow = (int)CprSessionSnapshot.CalculateFraction(session.Time, ventilationTime, inactivePeriod);
             return Flow;
         }
 
