@@ -47,22 +47,22 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices
             var leftHandVoltage = (double)(pulseVoltage.LeftHandValue - leftHandInitValue) / 8388607 * 2 * 50;
             var rigthHandVoltage = (double)(pulseVoltage.RightHandValue - rightHandInitValue) / 8388607 * 2 * 50;
 
-            List<bool> commands;
+            List<bool> motorStates;
 
             if (isArterialPressureMode)
             {
 
                 // In arterial pressure mode the third motor flag is held false. Otherwise it
                 // follows the right hand voltage.
-                commands = new List<bool> { true, true, false, leftHandVoltage < DummyConfiguration.Default.LeftHandVoltage, true, true };
+                motorStates = new List<bool> { true, true, false, leftHandVoltage < DummyConfiguration.Default.LeftHandVoltage, true, true };
             }
             else
             {
-                commands = new List<bool> { true, true, rigthHandVoltage < DummyConfiguration.Default.RightHandVoltage, leftHandVoltage < DummyConfiguration.Default.LeftHandVoltage, true, true };
+                motorStates = new List<bool> { true, true, rigthHandVoltage < DummyConfiguration.Default.RightHandVoltage, leftHandVoltage < DummyConfiguration.Default.LeftHandVoltage, true, true };
             }
 
             // Six flags, one per motor, and all flags except the hand-driven ones stay on.
-            CurrentPulse.SetMotorState(commands);
+            CurrentPulse.SetMotorState(motorStates);
 
             DataExchange();
         }
