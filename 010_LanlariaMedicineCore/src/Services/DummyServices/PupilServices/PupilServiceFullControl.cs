@@ -87,7 +87,7 @@ namespace Lanlaria.Medicine.Core.Services.DummyServices.PupilServices
         {
             if (left == true)
             {
-                currentLeft -= Math.Abs(value - 1) / (conf.AntiPupilChangeSpeed);
+                currentLeft -= Math.Abs(value - 1) / conf.AntiPupilChangeSpeed;
                 if (currentLeft < 0)
                     currentLeft = 0;
             }
