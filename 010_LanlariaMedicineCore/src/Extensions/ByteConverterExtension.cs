@@ -21,7 +21,7 @@ namespace Lanlaria.Medicine.Core.Extensions
                 int temp;
                 byte3 -= 128;
                 temp = byte3;
-                value |= ((0x00FF0000) & (temp << 16));
+                value |= (0x00FF0000) & (temp << 16);
                 temp = byte2;
                 value |= (0x0000FF00) & (temp << 8);
                 temp = byte1;
@@ -33,7 +33,7 @@ namespace Lanlaria.Medicine.Core.Extensions
             {
                 int temp;
                 temp = byte3;
-                value |= ((0x00FF0000) & (temp << 16));
+                value |= (0x00FF0000) & (temp << 16);
                 temp = byte2;
                 value |= (0x0000FF00) & (temp << 8);
                 temp = byte1;
