@@ -4,12 +4,14 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Xml.Serialization;
 using CommonLibrary.Connection;
 using CommonLibrary.Enums;
 using CommonLibrary.Information;
 using CommonLibrary.Protocol;
 using CommonLibrary.Util;
 using Drabevex.KnowledgeTesting.Utils;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace RobotPatient.Tests
@@ -111,6 +113,17 @@ namespace RobotPatient.Tests
         {
             public string Name { get; set; }
             public int[] Values { get; set; }
+            public Answer Best { get; set; }
+        }
+
+        [XmlInclude(typeof(ChoiceAnswer))]
+        public class Answer
+        {
+        }
+
+        public class ChoiceAnswer : Answer
+        {
+            public int Weight { get; set; }
         }
 
         [Fact]
@@ -119,14 +132,15 @@ namespace RobotPatient.Tests
             var path = Path.GetTempFileName();
             try
             {
-                var sample = new Sample { Name = "Гриша", Values = new[] { 1, 2 } };
+                var sample = new Sample { Name = "Гриша", Values = new[] { 1, 2 }, Best = new ChoiceAnswer { Weight = 3 } };
                 JsonHelper<Sample>.SaveToFile(sample, path);
                 var json = JsonHelper<Sample>.LoadFromFile(path);
                 Assert.Equal(sample.Name, json.Name);
                 Assert.Equal(sample.Values, json.Values);
-                // A type name that another program wrote into the file is not followed.
+                Assert.Equal(3, Assert.IsType<ChoiceAnswer>(json.Best).Weight);
+                // A type name that another program wrote into the file is not followed: the file is refused.
                 File.WriteAllText(path, "{\"$type\":\"Other.Sample, Other\",\"Name\":\"Гриша\"}");
-                Assert.Equal(sample.Name, JsonHelper<Sample>.LoadFromFile(path).Name);
+                Assert.Throws<JsonSerializationException>(() => JsonHelper<Sample>.LoadFromFile(path));
 
                 XmlHelper<Sample>.SaveToFile(sample, path);
                 var xml = XmlHelper<Sample>.LoadFromFile(path);

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 namespace Drabevex.KnowledgeTesting.Utils
 {
@@ -22,12 +24,23 @@ namespace Drabevex.KnowledgeTesting.Utils
         {
             var settings = new JsonSerializerSettings()
             {
-                TypeNameHandling = TypeNameHandling.None
+                TypeNameHandling = TypeNameHandling.Auto,
+                SerializationBinder = new OwnTypesBinder()
             };
 
             using (StreamReader file = new StreamReader(filePath))
             {
                 return JsonConvert.DeserializeObject<T>(file.ReadToEnd(), settings);
+            }
+        }
+
+        // Follows only the type names of T's own assembly, so a file can't make another program's type.
+        private class OwnTypesBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = base.BindToType(assemblyName, typeName);
+                return type.Assembly == typeof(T).Assembly ? type : null;
             }
         }
     }
